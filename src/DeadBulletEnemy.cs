@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class DeadBulletEnemy : Enemy
+{
+    public Sprite BulletSprite;
+    public GameObject BulletPrefab;
+    public int BulletNum = 10;
+
+    public override void Destruction()
+    {
+        SpawnButllet();
+        base.Destruction();
+    }
+
+    /// <summary>
+    /// Fires BulletNum bullets in an even ring with a random starting angle.
+    /// </summary>
+    public void SpawnButllet()
+    {
+        float delta = Random.Range(0, 360);
+        for (int i = 0; i < BulletNum; i++)
+        {
+            // 360 / BulletNum is integer division, so with 7 bullets the step is 51 degrees and
+            // the ring leaves a gap of 3 degrees.
+            CreateBullet(transform.position, Vector3.forward * (360 / BulletNum * i + delta));
+        }
+    }
+
+    protected Bullet CreateBullet(Vector3 pos, Vector3 rot)
+    {
+        GameObject temp = IxraTixPool.Spawn(BulletPrefab, transform.parent);
+        Bullet bullet = temp.GetComponent<Bullet>();
+
+        bullet.transform.position = pos;
+        bullet.transform.eulerAngles = rot;
+        if (BulletSprite)
+        {
+            bullet.SpriteRenderer.sprite = BulletSprite;
+        }
+        // The bullets take their owner and damage from part 0, so part 0 must still exist when
+        // Destruction runs.
+        bullet.SetInfo(MainParts[0]);
+        bullet.SetDamage(MainParts[0].GetDamage());
+
+        return bullet;
+    }
+}

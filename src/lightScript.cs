@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class lightScript : MonoBehaviour
+{
+    bool Impact;
+    public float Sqr;
+    void Start()
+    {
+        Impact = true;
+        gameObject.GetComponent<Light>().intensity = 7;
+        // Sqr is intensity squared with its sign kept: 7 gives 49.
+        Sqr = gameObject.GetComponent<Light>().intensity*
+              gameObject.GetComponent<Light>().intensity* 
+             (gameObject.GetComponent<Light>().intensity<0?-1:1);  
+
+    }
+
+    void Update()
+    {
+        if (Impact)
+        {
+            // The per-frame drop is 1/deltaTime × Sqr × 0.0001; at 60 fps that is 60 × 49 × 0.0001
+            // ≈ 0.29.
+            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.0001f;
+            if (gameObject.GetComponent<Light>().intensity <= 0)
+            {
+                Destroy(gameObject);
+            }
+        }
+    }
+}
