@@ -129,6 +129,6 @@ public class AchievItem : MonoBehaviour
                 
         // The bar width is WProcess scaled by progress, capped at full width. The height is left
         // unchanged.
-        ImageProcess.rectTransform.DOSizeDelta(new Vector2(WProcess*Mathf.Min(AchieveInfo.CurrentValue /AchieveInfo.NextValue,1),ImageProcess.rectTransform.sizeDelta.y), 0.3f);
+        ImageProcess.rectTransform.DOSizeDelta(new Vector2(WProcess*Mathf.Min((float)AchieveInfo.CurrentValue /AchieveInfo.NextValue,1),ImageProcess.rectTransform.sizeDelta.y), 0.3f);
     }
 }

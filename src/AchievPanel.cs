@@ -62,7 +62,7 @@ public class AchievPanel : GameState
 		}
 	}
 
-	private void Start()
+	public override void Start()
 	{
 		for (var i = 0; i < this.ButtonBonusQuests.Length; i++)
 		{

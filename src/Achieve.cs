@@ -3,12 +3,12 @@ using UnityEngine;
 public enum AchieveType
 {
     KILL_ENEMY,
-    COLLECT_COIN,
+    COLLECT_STARS,
     DESTROY_BOSS,
-    SUPER_BOMB,
-    USE_SHIP,
-    FLY_METER,
-    COLLECT_POWERUP,
+    UNLOCK_CARD,
+    UPGRADE_MAIN,
+    UPGRADE_TINY,
+    UPGRADE_POWER_CORE,
     PLAY
 }
 

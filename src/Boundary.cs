@@ -34,8 +34,8 @@ public class Boundary : BaseController
     }
 
     /// <summary>
-    /// Releasing the touch stops the fighter and, while targetting, drops time to 0.1 for slow
-    /// motion. The ternary is always 0.1 here because the condition already requires TARGETTING.
+    /// Releasing the touch stops the fighter and, during play, drops time to 0.1 for slow
+    /// motion. The ternary is always 0.1 here because the condition already requires PLAYING.
     /// </summary>
     void OnMouseUp()
     {
@@ -44,9 +44,9 @@ public class Boundary : BaseController
             PlayController.Player.MainFighter.PlayerMoving.IsMove = false;
         }
             
-        if (!PlayerMoving.IsPointerOverGameObject() && PlayController.GameStatus == GameStatus.TARGETTING)
+        if (!PlayerMoving.IsPointerOverGameObject() && PlayController.GameStatus == PlayController.Game_Status.PLAYING)
         {
-            Time.timeScale = PlayController.GameStatus == GameStatus.TARGETTING ? 0.1f : 1f;
+            Time.timeScale = PlayController.GameStatus == PlayController.Game_Status.PLAYING ? 0.1f : 1f;
         }
     }
     /// <summary>
@@ -55,7 +55,7 @@ public class Boundary : BaseController
     /// </summary>
     void OnMouseDown()
     {
-        if (!PlayerMoving.IsPointerOverGameObject() && PlayController.Player.MainFighter && PlayController.GameStatus == GameStatus.TARGETTING)
+        if (!PlayerMoving.IsPointerOverGameObject() && PlayController.Player.MainFighter && PlayController.GameStatus == PlayController.Game_Status.PLAYING)
         {
             Time.timeScale = 1f;
 

@@ -1,4 +1,3 @@
-using GameController;
 using UnityEngine;
 using DG.Tweening;
 using System.Collections;

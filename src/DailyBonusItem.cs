@@ -53,20 +53,20 @@ public class DailyBonusItem : MonoBehaviour
     public void SetInfo(DialogDailyBonus.PrizeId prizeId, Sprite sprite)
     {
         PrizeId = prizeId;
-        // Depends on PrizeId order. Up to XSHIP the prize is one item with no label. TINYSHIP up
-        // to POWERCORE gives 5–14, and POWERCORE onward gives 4–9. Types between XSHIP and
-        // TINYSHIP give 1000–9000 in steps of 1000.
-        if (PrizeId <= DialogDailyBonus.PrizeId.XSHIP)
+        // Depends on PrizeId order. Up to CLEAR_ENEMYTER the prize is one item with no label.
+        // BONUS_GEM1 up to ENERGY gives 5–14, and ENERGY onward gives 4–9. Types between
+        // CLEAR_ENEMYTER and BONUS_GEM1 give 1000–9000 in steps of 1000.
+        if (PrizeId <= DialogDailyBonus.PrizeId.CLEAR_ENEMYTER)
         {
             Value = 1;
             TextValue.text = string.Empty;
         }
-        else if (PrizeId >= DialogDailyBonus.PrizeId.TINYSHIP && PrizeId < DialogDailyBonus.PrizeId.POWERCORE)
+        else if (PrizeId >= DialogDailyBonus.PrizeId.BONUS_GEM1 && PrizeId < DialogDailyBonus.PrizeId.ENERGY)
         {
             Value = Random.Range(5, 15);
             TextValue.text = " +" + Value;
         }
-        else if (PrizeId >= DialogDailyBonus.PrizeId.POWERCORE)
+        else if (PrizeId >= DialogDailyBonus.PrizeId.ENERGY)
         {
             Value = Random.Range(4, 10);
             TextValue.text = " +" + Value;

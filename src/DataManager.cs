@@ -336,7 +336,7 @@ public class DataManager
         var playerPart = Preference.Instance.DataGame.PlayerProfile.GetTinyInfo(id);
         var numBullet = (float)partInfo.MaxBulletAmount;
         var damge = (partInfo.Damage + playerPart.Level * partInfo.IncreaseDamage);
-        damge += GetTotalBuffCard(CardType.MAIN_SHIP_DAMAGE) * damge / 100f;
+        damge += GetTotalBuffCard(CardType.SUB_SHIP_DAMAGE) * damge / 100f;
         var hp = (partInfo.Hp + playerPart.Level * partInfo.IncreaseHp);
         var cooldown = partInfo.AttackSpeed - playerPart.Level * partInfo.IncreaseAttackSpeed;
         // Tiny ship id 0 is rated with double its bullet count.
@@ -421,7 +421,7 @@ public class DataManager
             QuestInfo info = new QuestInfo();
             // Capping at MaxStage - 5 keeps the window stage..stage+4 within the last stage index.
             var stage = System.Math.Min(LastStage(), Preference.Instance.DataGame.MaxStage - 5);
-            info.Init(QuestType.WATCH_ADS, stage, stage + 4);
+            info.Init(QuestType.DAILY_WATCH_VIDEO, stage, stage + 4);
             Preference.Instance.DataGame.QuestInfos.Add(info);
             for (int i = 0; i < nums.Length; i++)
             {
@@ -459,7 +459,7 @@ public class DataManager
                 nums[i] = 2;
             }
             Preference.Instance.DataGame.OfferInfos[i].OfferType = (OfferType) nums[i];
-            if (Preference.Instance.DataGame.OfferInfos[i].OfferType == OfferType.GEM)
+            if (Preference.Instance.DataGame.OfferInfos[i].OfferType == OfferType.AD)
             {
                 Preference.Instance.DataGame.OfferInfos[i].Value = 1;
                 // Range's upper bound is exclusive for ints, so the price is 100..140 in steps of
@@ -630,15 +630,15 @@ public class DataManager
 
 
     /// <summary>
-    /// Fills up to 3 in priority order: in-game RECEIVE quests, then other RECEIVE quests, then any
-    /// quest. Fewer than 3 come back only when fewer quests exist.
+    /// Fills up to 3 in priority order: in-game quests still in progress (Status 0), then other
+    /// quests in progress, then any quest. Fewer than 3 come back only when fewer quests exist.
     /// </summary>
     public List<QuestInfo> Get3QuestInfos()
     {
         var result = new List<QuestInfo>();
         for (int i = 0; i < Preference.Instance.DataGame.QuestInfos.Count; i++)
         {
-            if (Preference.Instance.DataGame.QuestInfos[i].Status == QuestStatus.RECEIVE && Preference.Instance.DataGame.QuestInfos[i].IsIngame && result.Count < 3)
+            if (Preference.Instance.DataGame.QuestInfos[i].Status == 0 && Preference.Instance.DataGame.QuestInfos[i].IsIngame && result.Count < 3)
             {
                 result.Add(Preference.Instance.DataGame.QuestInfos[i]);
             }
@@ -648,7 +648,7 @@ public class DataManager
         {
             for (int i = 0; i < Preference.Instance.DataGame.QuestInfos.Count; i++)
             {
-                if (Preference.Instance.DataGame.QuestInfos[i].Status == QuestStatus.RECEIVE && !result.Contains(Preference.Instance.DataGame.QuestInfos[i]) && result.Count < 3)
+                if (Preference.Instance.DataGame.QuestInfos[i].Status == 0 && !result.Contains(Preference.Instance.DataGame.QuestInfos[i]) && result.Count < 3)
                 {
                     result.Add(Preference.Instance.DataGame.QuestInfos[i]);
                 }

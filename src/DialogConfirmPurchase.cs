@@ -39,9 +39,9 @@ public class DialogConfirmPurchase : Popup
         base.Show();
         _offerInfo = offerInfo;
         _callBack = callBack;
-        // Speed spin and key offers hide the pieces badge. Ship, sub ship and core piece offers
+        // Super box (AD) and key offers hide the pieces badge. Ship, sub ship and core piece offers
         // show it with current pieces out of 40.
-        if (offerInfo.OfferType == OfferType.SPEED_SPIN)
+        if (offerInfo.OfferType == OfferType.AD)
         {
             GoPieces.gameObject.SetActive(false);
             ImageIcon.sprite = GameController.PrefabController.BoxsSprite[1];

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
 using UnityEngine.Events;
-using GameController;
 /// <summary>
 /// Manager Dialog Instant Evolution
 /// </summary>
@@ -39,7 +38,7 @@ public class DialogInstantEvolution : Popup {
     /// <summary>
     /// show part before and after evolution
     /// </summary>
-    public void Show (Part part, UpgradeItem upgradeItem) {
+    public void Show (Part part, UpgradeItem upgradeItem = null) {
         // Base show runs first so the popup is active before its child views are switched on and
         // off below.
         base.Show ();

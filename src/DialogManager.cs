@@ -1,6 +1,5 @@
 using DG.Tweening;
 using System.Collections.Generic;
-using Ultilities;
 using UnityEngine;
 using UnityEngine.UI;
 

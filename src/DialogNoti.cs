@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using GameController;
 
 /// <summary>
 /// manager dialog notification
@@ -77,6 +76,7 @@ public class DialogNoti : Popup {
     public void Show (string content, string title, Color titleColor) {
         TextContent.text = content;
         TextTitle.text = title;
+        TextTitle.color = titleColor;
         _callBack = null;
         base.Show ();
     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Collections;
-using GameController;
 
 /// <summary>
 /// Manager dialog open box
@@ -205,7 +204,7 @@ public class DialogOpenBox : Popup {
     public void ClaimItem(BoxItemInfo boxItemInfo) {
         // Relies on the BoxItemType order: each check catches every value up to that member, so
         // the enum must stay ordered boosters, coin, gem, key, ship, tiny ship, power core.
-        if (boxItemInfo.BoxItemType <= DialogBox.BoxItemType.BOOSTER_FREEZE) {
+        if (boxItemInfo.BoxItemType <= DialogBox.BoxItemType.CLEAR_ENEMYTER) {
             // The enum value itself is the index into NumBoosters, so booster types must start at
             // 0.
             Preference.Instance.DataGame.PlayerProfile.NumBoosters [(int)boxItemInfo.BoxItemType] += boxItemInfo.Amount;

@@ -56,13 +56,13 @@ public class DialogReplacePlane : Popup
 		// MAIN ships swap in their own skeleton data asset by id before setting the saved skin.
 		// SUB parts reuse the tiny skeleton and change only the skin, and any other type falls
 		// back to a power core sprite.
-		if (part.Type == PartType.MAIN)
+		if (part.Type == (int)PartType.MAIN)
 		{
 			SkeletonGraphicShip.gameObject.SetActive(value: true);
 			BaseController.SetSkeletonDataAsset(SkeletonGraphicShip, GameController.PrefabController.ShipsConstructAsset[part.Id]);
 			BaseController.SetSkeletionSkin(SkeletonGraphicShip, Preference.Instance.DataGame.PlayerProfile.ShipParts[part.Id].NameSkin);
 		}
-		else if (part.Type == PartType.SUB)
+		else if (part.Type == (int)PartType.SUB)
 		{
 			SkeletonGraphicTiny.gameObject.SetActive(value: true);
 			BaseController.SetSkeletionSkin(SkeletonGraphicTiny, part.NameSkin);

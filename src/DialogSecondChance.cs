@@ -50,7 +50,7 @@ public class DialogSecondChance : Popup
 		ButtonGem.onClick.AddListener(delegate
 		{
 			// Continues only if Purchase reports success.
-			if (BaseController.GameController.Purchase(isGem: false, 10))
+			if (BaseController.GameController.Purchase(byGold: false, 10))
 			{
 				GameController.ScreenManager.PlayController.SecondChance();
 				Hide();

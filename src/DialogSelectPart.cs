@@ -25,7 +25,7 @@ public class DialogSelectPart : SlideDialog
 		ButtonChange.onClick.AddListener(delegate
 		{
 			int num = 1000;
-			if (BaseController.GameController.Purchase(isGem: true, num))
+			if (BaseController.GameController.Purchase(byGold: false, num))
 			{
 				Change();
 			}

@@ -208,7 +208,7 @@ public class EndlessController : BaseController {
     private void ActiveWarning(int index, float posX) {
         // Warnings are not shown once play has ended or paused, though the strike coroutine keeps
         // cycling.
-        if (PlayController.GameStatus != GameStatus.Playing) {
+        if (PlayController.GameStatus != PlayController.Game_Status.PLAYING) {
             return;
         }
         PlayController.Warnings[index].gameObject.SetActive(true);
@@ -258,7 +258,7 @@ public class EndlessController : BaseController {
     }
 
     private void CreateBullet(Vector3 pos) {
-        if (PlayController.GameStatus != GameStatus.Playing) {
+        if (PlayController.GameStatus != PlayController.Game_Status.PLAYING) {
             return;
         }
         GameController.AudioController.PlayOneShot("Audios/Effect/rocket");

@@ -134,7 +134,7 @@ public class Enemy : Character
             PlayController.ListEnemy.Remove(this);
         }
         base.Destruction();
-        if (PlayController.GameStatus == GameStatus.PLAYING && PlayController.LastWave && PlayController.ListEnemy.Count == 0)
+        if (PlayController.GameStatus == PlayController.Game_Status.PLAYING && PlayController.LastWave && PlayController.ListEnemy.Count == 0)
         {
             PlayController.Victory();
         }

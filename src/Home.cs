@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameController;
 using Newtonsoft.Json;
 using Spine.Unity;
 using UnityEngine;

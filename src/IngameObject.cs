@@ -10,7 +10,8 @@ public enum IngameType
     ENEMY_BULLET,
     HOMING_MISSILE,
     METEORITE,
-    NONE
+    NONE,
+    MAIN_FIGHTER
 }
 
 public class IngameObject : MonoBehaviour

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using System.Collections;
-using Ults;
 using UnityEngine;
 
 public class ItemObject : BaseController
@@ -120,7 +119,7 @@ public class ItemObject : BaseController
 
         // Rewards other than coins apply only while the game is PLAYING; a coin is counted
         // whatever the status.
-        if (PlayController.GameStatus == GameStatus.PLAYING)
+        if (PlayController.GameStatus == PlayController.Game_Status.PLAYING)
         {
             switch (ItemType)
             {
@@ -137,7 +136,7 @@ public class ItemObject : BaseController
                     // The first-part tutorial plays once, after the first ship pickup and only if
                     // the player-said dialog is not showing; clearing FirstPart first stops it
                     // from playing again.
-                    if (!Preference.Instance.DataGame.IsFirstTimeOpen && Preference.Instance.DataGame.TutorialInfo.FirstPart && PlayController.GameStatus == GameStatus.PLAYING && !GameController.DialogManager.DialogPlayerSaid.gameObject.activeInHierarchy)
+                    if (!Preference.Instance.DataGame.IsFirstTimeOpen && Preference.Instance.DataGame.TutorialInfo.FirstPart && PlayController.GameStatus == PlayController.Game_Status.PLAYING && !GameController.DialogManager.DialogPlayerSaid.gameObject.activeInHierarchy)
                     {
                         Preference.Instance.DataGame.TutorialInfo.FirstPart = false;
                         PlayController.PlayTutorial(TextData.FIRS_PART);

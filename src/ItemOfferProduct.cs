@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using JsonFx.Json;
 
 /// <summary>
 /// A single shop offer. Id indexes the parts list for piece offers. IsPurchased switches the tile

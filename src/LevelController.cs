@@ -80,7 +80,7 @@ public class LevelController : BaseController {
     }
 
     private void ActiveWarning(int index, float posX) {
-        if (PlayController.GameStatus != GameStatus.Playing) {
+        if (PlayController.GameStatus != PlayController.Game_Status.PLAYING) {
             return;
         }
         PlayController.Warnings[index].gameObject.SetActive(true);
@@ -96,7 +96,7 @@ public class LevelController : BaseController {
     }
 
     private void CreateBullet(Vector3 pos) {
-        if (PlayController.GameStatus != GameStatus.Playing) {
+        if (PlayController.GameStatus != PlayController.Game_Status.PLAYING) {
             return;
         }
 

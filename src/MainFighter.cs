@@ -73,7 +73,7 @@ public class MainFighter : Character
         damage = damage - PowerCore.BlockDamage;
 
         if (!IsInsideCamera() || IsImmortal || (damage <= 0) ||
-            PlayController.GameStatus != GameStatus.PLAYING)
+            PlayController.GameStatus != PlayController.Game_Status.PLAYING)
             return;
 
         // With core 1 at level 10 or higher, there is a 20 percent chance the hit is negated and
@@ -141,7 +141,7 @@ public class MainFighter : Character
         // The first-damage tutorial shows once, only when no player dialog is already open.
         if (!Preference.Instance.DataGame.IsFirstTimeOpen
             && Preference.Instance.DataGame.TutorialInfo.FirstDamaged
-            && PlayController.GameStatus == GameStatus.PLAYING
+            && PlayController.GameStatus == PlayController.Game_Status.PLAYING
             && !GameController.DialogManager.DialogPlayerSaid.gameObject.activeInHierarchy)
         {
             Preference.Instance.DataGame.TutorialInfo.FirstDamaged = false;
@@ -178,7 +178,7 @@ public class MainFighter : Character
 
         GameController.AudioController.PlayOneShot("Audios/Effect/player_dead");
         
-        if (PlayController.GameStatus == GameStatus.PLAYING)
+        if (PlayController.GameStatus == PlayController.Game_Status.PLAYING)
         {
             PlayController.GameOver();
         }
@@ -232,7 +232,7 @@ public class MainFighter : Character
 
         if (!Preference.Instance.DataGame.IsFirstTimeOpen
             && Preference.Instance.DataGame.TutorialInfo.FirstPowerUp
-            && PlayController.GameStatus == GameStatus.PLAYING
+            && PlayController.GameStatus == PlayController.Game_Status.PLAYING
             && !GameController.DialogManager.DialogPlayerSaid.gameObject.activeInHierarchy)
         {
             Preference.Instance.DataGame.TutorialInfo.FirstPowerUp = false;

@@ -82,7 +82,7 @@ public class Meteorite : IngameObject
         base.OnHit(damage, isImpact);
         // Hits off screen, hits of zero or less, or hits when the game is not playing do not
         // reduce HP.
-        if (!IsInsideCamera() || damage <= 0 || PlayController.GameStatus != GameStatus.PLAYING)
+        if (!IsInsideCamera() || damage <= 0 || PlayController.GameStatus != PlayController.Game_Status.PLAYING)
         {
             return;
         }

@@ -28,7 +28,7 @@ public class MeteoriteGroup : IngameObject
             // The default is 5 to 9 meteorites; medium groups get 4 to 6 and small groups 9 to 13,
             // since the int Range excludes the upper bound.
             int numOfMeteorite = Random.Range(5, 10);
-            if (Type == MateoriteGroupType.MEDIUM)
+            if (Type == MateoriteGroupType.BROWN)
             {
                 numOfMeteorite = Random.Range(4, 7);
             }

@@ -18,7 +18,7 @@ public class MiniBoss1 : Boss
 
         yield return new WaitForSeconds(SkeletonAnimation.AnimationState.GetCurrent(0).Animation.Duration);
 
-        if (GameController.ScreenManager.PlayController.GameStatus == GameStatus.PLAYING)
+        if (GameController.ScreenManager.PlayController.GameStatus == PlayController.Game_Status.PLAYING)
         {
             SkeletonAnimation.AnimationState.SetAnimation(0, _normalName, true);
         }

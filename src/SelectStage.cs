@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameController;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -20,7 +20,7 @@ public class ShopPanel : GameState
 
     public ItemOfferProduct[] ItemOfferProducts;
     float _time = 0f;
-    void Start()
+    public override void Start()
     {
         ButtonVipInfo.onClick.AddListener(() =>
             {
@@ -188,7 +188,7 @@ public class ShopPanel : GameState
         base.Open();
         MainController.SwipeMenu.gameObject.SetActive(true);
         // The VIP info button is shown only to players below VIP1.
-        ButtonVipInfo.transform.parent.gameObject.SetActive(Preference.Instance.DataGame.PlayerProfile.VipRank < RankVipType.VIP1);
+        ButtonVipInfo.transform.parent.gameObject.SetActive(Preference.Instance.DataGame.PlayerProfile.VipRank < 1);
         // Applies a day rollover before drawing, so opening the panel never shows yesterday's gift
         // state.
         if (DataManager.Instance.NextDay())

@@ -33,7 +33,7 @@ public class SlideDialog : Popup
 		}
 	}
 
-	public virtual void Show()
+	public override void Show()
 	{
 		base.Show();
 		Group.transform.localScale = Vector3.one;

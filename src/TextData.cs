@@ -245,7 +245,7 @@ public class TextData
     /// </summary>
     public static string GetSkillDescription(Part part, int skillId)
     {
-        if (part.Type == (int) PART_TYPE.MAIN_PART)
+        if (part.Type == (int) PartType.MAIN)
         {
             if (skillId == 0)
             {
@@ -263,7 +263,7 @@ public class TextData
             }
         }
 
-        if (part.Type == (int) PART_TYPE.SUB_PART)
+        if (part.Type == (int) PartType.SUB)
         {
             if (skillId == 0)
             {
@@ -281,7 +281,7 @@ public class TextData
             }
         }
 
-        if (part.Type == (int) PART_TYPE.POWER_CORE)
+        if (part.Type == (int) PartType.COREPOWER)
         {
             if (skillId == 0)
             {

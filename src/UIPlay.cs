@@ -41,7 +41,7 @@ public class UIPlay : BaseController
     {
         ButtonPause.onClick.AddListener(delegate
         {
-            if (PlayController.GameStatus == PlayController.Game_Status.PLAY)
+            if (PlayController.GameStatus == PlayController.Game_Status.PLAYING)
             {
                 // Freezing timeScale stops gameplay; HUD tweens that must still run use
                 // SetUpdate(true).

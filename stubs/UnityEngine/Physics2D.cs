@@ -1,0 +1,466 @@
+// Stand-in for Unity's 2D physics (Collider2D and its shapes, Rigidbody2D, Physics2D, LayerMask):
+// no dynamics, only overlap tests. Each frame overlapping colliders, at least one a trigger, get
+// OnTriggerEnter2D/Stay2D/Exit2D; rays hit the colliders of the layers asked for; a press or
+// release of the pointer over a collider calls its OnMouseDown/OnMouseUp.
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        private static readonly List<string> _names = new List<string>
+        {
+            "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI"
+        };
+
+        public int value;
+
+        public static int NameToLayer(string layerName)
+        {
+            int index = _names.IndexOf(layerName);
+            if (index < 0)
+            {
+                _names.Add(layerName);
+                index = _names.Count - 1;
+            }
+            return index;
+        }
+
+        public static string LayerToName(int layer)
+        {
+            return layer >= 0 && layer < _names.Count ? _names[layer] : string.Empty;
+        }
+
+        public static int GetMask(params string[] layerNames)
+        {
+            return layerNames.Aggregate(0, (mask, n) => mask | 1 << NameToLayer(n));
+        }
+
+        public static implicit operator int(LayerMask mask) => mask.value;
+        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+
+        public Rigidbody2D attachedRigidbody
+        {
+            get { return GetComponentInParent<Rigidbody2D>(); }
+        }
+
+        public Bounds bounds
+        {
+            get
+            {
+                Rect r = WorldRect();
+                return new Bounds(new Vector3(r.center.x, r.center.y, transform.position.z), new Vector3(r.width, r.height, 0));
+            }
+        }
+
+        internal Vector2 WorldCenter()
+        {
+            return transform.TransformPoint(offset);
+        }
+
+        internal Vector2 Scale()
+        {
+            Vector3 s = transform.lossyScale;
+            return new Vector2(Math.Abs(s.x), Math.Abs(s.y));
+        }
+
+        /// <summary>The world-space box around the shape.</summary>
+        internal virtual Rect WorldRect()
+        {
+            Vector2 c = WorldCenter();
+            return new Rect(c.x, c.y, 0, 0);
+        }
+
+        internal virtual bool IsCircle => false;
+
+        internal virtual float WorldRadius => 0f;
+
+        public bool OverlapPoint(Vector2 point)
+        {
+            if (IsCircle)
+            {
+                return (point - WorldCenter()).sqrMagnitude <= WorldRadius * WorldRadius;
+            }
+            Rect r = WorldRect();
+            return point.x >= r.xMin && point.x <= r.xMax && point.y >= r.yMin && point.y <= r.yMax;
+        }
+
+        public bool IsTouching(Collider2D other)
+        {
+            return Physics2D.Overlaps(this, other);
+        }
+
+        public ColliderDistance2D Distance(Collider2D other)
+        {
+            float d = Vector2.Distance(WorldCenter(), other.WorldCenter());
+            return new ColliderDistance2D { distance = d, isOverlapped = Physics2D.Overlaps(this, other) };
+        }
+    }
+
+    public struct ColliderDistance2D
+    {
+        public float distance;
+        public bool isOverlapped;
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        public float edgeRadius;
+
+        internal override Rect WorldRect()
+        {
+            Vector2 s = Vector2.Scale(size, Scale());
+            // A rotated box counts as the box around its four corners.
+            Vector3 half = new Vector3(s.x / 2, s.y / 2);
+            Quaternion rot = transform.rotation;
+            Vector2 a = rot * half;
+            Vector2 b = rot * new Vector3(half.x, -half.y);
+            float ex = Math.Max(Math.Abs(a.x), Math.Abs(b.x));
+            float ey = Math.Max(Math.Abs(a.y), Math.Abs(b.y));
+            Vector2 c = WorldCenter();
+            return new Rect(c.x - ex, c.y - ey, ex * 2, ey * 2);
+        }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius = 0.5f;
+
+        internal override bool IsCircle => true;
+
+        internal override float WorldRadius
+        {
+            get
+            {
+                Vector2 s = Scale();
+                return radius * Math.Max(s.x, s.y);
+            }
+        }
+
+        internal override Rect WorldRect()
+        {
+            Vector2 c = WorldCenter();
+            float r = WorldRadius;
+            return new Rect(c.x - r, c.y - r, r * 2, r * 2);
+        }
+    }
+
+    public class CapsuleCollider2D : BoxCollider2D
+    {
+    }
+
+    public class PolygonCollider2D : Collider2D
+    {
+        public Vector2[] points = new Vector2[0];
+
+        public int pathCount => 1;
+
+        public Vector2[] GetPath(int index) => points;
+
+        public void SetPath(int index, Vector2[] path)
+        {
+            points = path;
+        }
+
+        internal override Rect WorldRect()
+        {
+            return PointsRect(this, points);
+        }
+
+        internal static Rect PointsRect(Collider2D collider, Vector2[] points)
+        {
+            if (points == null || points.Length == 0)
+            {
+                return new Rect(collider.WorldCenter(), Vector2.zero);
+            }
+            var world = points.Select(p => (Vector2)collider.transform.TransformPoint(p + collider.offset)).ToArray();
+            float minX = world.Min(p => p.x), maxX = world.Max(p => p.x);
+            float minY = world.Min(p => p.y), maxY = world.Max(p => p.y);
+            return new Rect(minX, minY, maxX - minX, maxY - minY);
+        }
+    }
+
+    public class EdgeCollider2D : Collider2D
+    {
+        public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
+        public float edgeRadius;
+
+        public int pointCount => points.Length;
+
+        internal override Rect WorldRect()
+        {
+            Rect r = PolygonCollider2D.PointsRect(this, points);
+            return new Rect(r.x - edgeRadius, r.y - edgeRadius, r.width + edgeRadius * 2, r.height + edgeRadius * 2);
+        }
+    }
+
+    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+
+    public enum ForceMode2D { Force, Impulse }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity;
+        public float gravityScale = 1f;
+        public bool isKinematic;
+        public RigidbodyType2D bodyType;
+        public bool simulated = true;
+        public float mass = 1f;
+
+        public Vector2 position
+        {
+            get { return transform.position; }
+            set { transform.position = value; }
+        }
+
+        public void MovePosition(Vector2 position)
+        {
+            transform.position = position;
+        }
+
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.deltaTime;
+        }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider;
+        public Vector2 point;
+        public float distance;
+        public Vector2 normal;
+
+        public Transform transform => collider != null ? collider.transform : null;
+        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
+
+        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
+    }
+
+    public static class Physics2D
+    {
+        public const int DefaultRaycastLayers = ~(1 << 2);
+        public static bool queriesStartInColliders = true;
+        public static bool queriesHitTriggers = true;
+
+        private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
+        private static GameObject _mouseTarget;
+
+        private static List<Collider2D> LiveColliders()
+        {
+            var result = new List<Collider2D>();
+            foreach (var root in Engine.Roots.ToArray())
+            {
+                foreach (var c in root.Walk(false))
+                {
+                    if (c is Collider2D collider && collider.enabled)
+                    {
+                        result.Add(collider);
+                    }
+                }
+            }
+            return result;
+        }
+
+        internal static bool Overlaps(Collider2D a, Collider2D b)
+        {
+            if (a.IsCircle && b.IsCircle)
+            {
+                float r = a.WorldRadius + b.WorldRadius;
+                return (a.WorldCenter() - b.WorldCenter()).sqrMagnitude <= r * r;
+            }
+            if (a.IsCircle || b.IsCircle)
+            {
+                var circle = a.IsCircle ? a : b;
+                var box = a.IsCircle ? b : a;
+                Rect r = box.WorldRect();
+                Vector2 c = circle.WorldCenter();
+                float nx = Mathf.Clamp(c.x, r.xMin, r.xMax), ny = Mathf.Clamp(c.y, r.yMin, r.yMax);
+                float dx = c.x - nx, dy = c.y - ny;
+                return dx * dx + dy * dy <= circle.WorldRadius * circle.WorldRadius;
+            }
+            Rect ra = a.WorldRect(), rb = b.WorldRect();
+            return ra.xMin <= rb.xMax && rb.xMin <= ra.xMax && ra.yMin <= rb.yMax && rb.yMin <= ra.yMax;
+        }
+
+        /// <summary>One physics step: trigger calls, then the pointer's mouse calls.</summary>
+        internal static void Step()
+        {
+            if (Time.deltaTime > 0f)
+            {
+                StepTriggers();
+            }
+            StepMouse();
+        }
+
+        private static void StepTriggers()
+        {
+            var colliders = LiveColliders();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                var a = colliders[i];
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    var b = colliders[j];
+                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlaps(a, b))
+                    {
+                        now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
+                    }
+                }
+            }
+            var previous = _touching;
+            _touching = now;
+            foreach (var pair in now)
+            {
+                string message = previous.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+                Send(pair, message);
+            }
+            foreach (var pair in previous)
+            {
+                if (!now.Contains(pair) && pair.Item1 && pair.Item2 && pair.Item1.enabled && pair.Item2.enabled
+                    && pair.Item1.gameObject.activeInHierarchy && pair.Item2.gameObject.activeInHierarchy)
+                {
+                    Send(pair, "OnTriggerExit2D");
+                }
+            }
+        }
+
+        private static void Send((Collider2D a, Collider2D b) pair, string message)
+        {
+            if (pair.a && pair.b)
+            {
+                Engine.SendTo(pair.a.gameObject, message, pair.b);
+            }
+            if (pair.a && pair.b)
+            {
+                Engine.SendTo(pair.b.gameObject, message, pair.a);
+            }
+        }
+
+        private static void StepMouse()
+        {
+            if (Input.PressedThisFrame && Camera.main != null)
+            {
+                Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                var hit = LiveColliders().Where(c => c.OverlapPoint(point)).OrderBy(c => c.transform.position.z).FirstOrDefault();
+                _mouseTarget = hit != null ? hit.gameObject : null;
+                if (_mouseTarget != null)
+                {
+                    Engine.SendTo(_mouseTarget, "OnMouseDown");
+                }
+            }
+            else if (_mouseTarget != null && Input.GetMouseButton(0))
+            {
+                Engine.SendTo(_mouseTarget, "OnMouseDrag");
+            }
+            if (Input.ReleasedThisFrame && _mouseTarget != null)
+            {
+                var target = _mouseTarget;
+                _mouseTarget = null;
+                Engine.SendTo(target, "OnMouseUp");
+            }
+        }
+
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            var dir = direction.normalized;
+            var hits = new List<RaycastHit2D>();
+            foreach (var collider in LiveColliders())
+            {
+                if ((layerMask & (1 << collider.gameObject.layer)) == 0 || (!queriesHitTriggers && collider.isTrigger))
+                {
+                    continue;
+                }
+                float? t = RayEnter(collider, origin, dir);
+                if (t.HasValue && t.Value <= distance)
+                {
+                    hits.Add(new RaycastHit2D { collider = collider, distance = t.Value, point = origin + dir * t.Value, normal = -dir });
+                }
+            }
+            return hits.OrderBy(h => h.distance).ToArray();
+        }
+
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            return RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
+        }
+
+        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
+        {
+            return LiveColliders().FirstOrDefault(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(point));
+        }
+
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
+        {
+            return LiveColliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0)
+                .Where(c =>
+                {
+                    Rect r = c.WorldRect();
+                    float nx = Mathf.Clamp(point.x, r.xMin, r.xMax), ny = Mathf.Clamp(point.y, r.yMin, r.yMax);
+                    return (new Vector2(nx, ny) - point).sqrMagnitude <= radius * radius;
+                }).ToArray();
+        }
+
+        /// <summary>Distance along the ray at which it enters the shape, or null.</summary>
+        private static float? RayEnter(Collider2D collider, Vector2 origin, Vector2 dir)
+        {
+            if (collider.IsCircle)
+            {
+                Vector2 m = origin - collider.WorldCenter();
+                float r = collider.WorldRadius;
+                float c = m.sqrMagnitude - r * r;
+                if (c <= 0f)
+                {
+                    return queriesStartInColliders ? 0f : (float?)null;
+                }
+                float b = Vector2.Dot(m, dir);
+                float disc = b * b - c;
+                if (b > 0f || disc < 0f)
+                {
+                    return null;
+                }
+                return -b - (float)Math.Sqrt(disc);
+            }
+            Rect rect = collider.WorldRect();
+            if (rect.xMin <= origin.x && origin.x <= rect.xMax && rect.yMin <= origin.y && origin.y <= rect.yMax)
+            {
+                return queriesStartInColliders ? 0f : (float?)null;
+            }
+            float tMin = 0f, tMax = float.PositiveInfinity;
+            for (int axis = 0; axis < 2; axis++)
+            {
+                float o = axis == 0 ? origin.x : origin.y;
+                float d = axis == 0 ? dir.x : dir.y;
+                float min = axis == 0 ? rect.xMin : rect.yMin;
+                float max = axis == 0 ? rect.xMax : rect.yMax;
+                if (Math.Abs(d) < 1e-8f)
+                {
+                    if (o < min || o > max)
+                    {
+                        return null;
+                    }
+                    continue;
+                }
+                float t1 = (min - o) / d, t2 = (max - o) / d;
+                if (t1 > t2)
+                {
+                    (t1, t2) = (t2, t1);
+                }
+                tMin = Math.Max(tMin, t1);
+                tMax = Math.Min(tMax, t2);
+                if (tMin > tMax)
+                {
+                    return null;
+                }
+            }
+            return tMin;
+        }
+    }
+}
