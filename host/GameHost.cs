@@ -1,0 +1,195 @@
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Unity's part: builds the scene, runs the frames and takes the player's commands (screen, tap,
+/// wait, touch, drag, release, quit), printing the log as it goes.
+/// </summary>
+public sealed class GameHost
+{
+    private readonly TextWriter _out;
+    private Vector2 _pointer;
+
+    public GameHost(TextWriter output)
+    {
+        _out = output;
+    }
+
+    public void Start()
+    {
+        Debug.Sink = (type, line) => _out.WriteLine(line);
+        new Content().BuildScene();
+    }
+
+    public void RunFrames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Engine.Frame();
+        }
+    }
+
+    /// <summary>Runs one command; false once the player has quit.</summary>
+    public bool Execute(string line)
+    {
+        var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+        {
+            return true;
+        }
+        _out.WriteLine("> " + line.Trim());
+        switch (words[0])
+        {
+            case "screen":
+                _out.Write(ScreenText());
+                break;
+            case "tap" when words.Length == 2:
+                Tap(words[1]);
+                break;
+            case "wait" when words.Length == 2:
+                RunFrames((int)Math.Round(Number(words[1]) / Engine.FrameStep));
+                break;
+            case "touch" when words.Length == 3:
+            case "drag" when words.Length == 3:
+                _pointer = new Vector2(Number(words[1]), Number(words[2]));
+                Input.HostPointer(_pointer, true);
+                RunFrames(1);
+                break;
+            case "release":
+                Input.HostPointer(_pointer, false);
+                RunFrames(1);
+                break;
+            case "quit":
+                Engine.Broadcast("OnApplicationQuit");
+                return false;
+            default:
+                _out.WriteLine("commands: screen | tap NAME | wait SECONDS | touch X Y | drag X Y | release | quit");
+                break;
+        }
+        return true;
+    }
+
+    private static float Number(string word)
+    {
+        return float.Parse(word, CultureInfo.InvariantCulture);
+    }
+
+    // ---- What is on screen ----
+
+    private static Transform DialogLayer => GameController.DialogManager.ParentDialog;
+
+    /// <summary>The open stage, then the open dialogs from the back to the front.</summary>
+    private static IEnumerable<Transform> Layers()
+    {
+        foreach (Transform stage in GameController.ScreenManager.transform)
+        {
+            if (stage.gameObject.activeInHierarchy)
+            {
+                yield return stage;
+            }
+        }
+        foreach (Transform dialog in DialogLayer)
+        {
+            if (dialog.gameObject.activeInHierarchy)
+            {
+                yield return dialog;
+            }
+        }
+    }
+
+    /// <summary>The front dialog that covers what lies behind it (its blur takes the taps).</summary>
+    private static Transform Cover()
+    {
+        return Layers().LastOrDefault(layer => layer.GetComponent<Popup>() is Popup popup && popup.BackgroundBlur
+            && popup.BackgroundBlur.gameObject.activeInHierarchy);
+    }
+
+    /// <summary>Visible objects of a layer, depth first, with their paths; of the swipe menu's
+    /// pages only the one it shows.</summary>
+    private static IEnumerable<(Transform item, string path)> Visible(Transform node, string path)
+    {
+        yield return (node, path);
+        var swipe = node.GetComponent<SwipeMenu>();
+        int index = 0;
+        foreach (Transform child in node)
+        {
+            if (child.gameObject.activeSelf && (swipe == null || index == swipe.MinTabIndex))
+            {
+                foreach (var entry in Visible(child, path.Length == 0 ? child.name : path + "/" + child.name))
+                {
+                    yield return entry;
+                }
+            }
+            index++;
+        }
+    }
+
+    public string ScreenText()
+    {
+        var text = new System.Text.StringBuilder();
+        var cover = Cover();
+        foreach (var layer in Layers())
+        {
+            text.AppendLine("[" + layer.name + "]" + (cover != null && layer != cover && layer.GetSiblingIndex() < int.MaxValue && IsBehind(layer, cover) ? " (behind " + cover.name + ")" : string.Empty));
+            foreach (var (item, path) in Visible(layer, string.Empty))
+            {
+                var label = item.GetComponent<Text>();
+                if (label != null && label.enabled && label.text.Length > 0)
+                {
+                    text.AppendLine("  " + (path.Length == 0 ? layer.name : path) + ": " + label.text.Replace("\n", " / "));
+                }
+                if (IsTappable(item))
+                {
+                    text.AppendLine("  (" + (path.Length == 0 ? layer.name : path) + ")");
+                }
+            }
+        }
+        return text.ToString();
+    }
+
+    private static bool IsBehind(Transform layer, Transform cover)
+    {
+        var layers = Layers().ToList();
+        return layers.IndexOf(layer) < layers.IndexOf(cover);
+    }
+
+    private static bool IsTappable(Transform item)
+    {
+        var button = item.GetComponent<Button>();
+        if (button != null)
+        {
+            return button.enabled && button.IsInteractable();
+        }
+        var trigger = item.GetComponent<EventTrigger>();
+        return trigger != null && trigger.enabled;
+    }
+
+    // ---- Taps ----
+
+    private void Tap(string name)
+    {
+        var cover = Cover();
+        var layers = Layers().ToList();
+        var reachable = cover == null ? layers : layers.Skip(layers.IndexOf(cover));
+        var matches = reachable.SelectMany(layer => Visible(layer, layer.name))
+            .Where(entry => IsTappable(entry.item) && (entry.path == name || entry.path.EndsWith("/" + name)))
+            .ToList();
+        if (matches.Count != 1)
+        {
+            _out.WriteLine(matches.Count == 0
+                ? "no button " + name + " on screen"
+                : name + " is more than one button: " + string.Join(", ", matches.Select(m => m.path)));
+            return;
+        }
+        var target = matches[0].item.gameObject;
+        var data = new PointerEventData(EventSystem.current) { position = _pointer };
+        EventSystem.PointerOverUI = true;
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
+        EventSystem.PointerOverUI = false;
+        RunFrames(1);
+    }
+}
