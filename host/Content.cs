@@ -16,9 +16,7 @@ public sealed partial class Content
     {
         ["TabOption.Buttons"] = 5,
         ["UpgradeTab.Buttons"] = 3,
-        ["UpgradeTab.GameObjects"] = 0,
         ["AchievTab.Buttons"] = 2,
-        ["AchievTab.GameObjects"] = 2,
         ["Home.SkeletonGraphics"] = 6,
         ["AchievPanel.ButtonBonusQuests"] = 3,
         ["AchievItem.ImageStars"] = 3,
@@ -31,8 +29,9 @@ public sealed partial class Content
         ["ShopPanel.ItemOfferProducts"] = 3,
         ["DialogOpenChest.Cards"] = 3,
         ["DialogOpenBox.BoxItems"] = 3,
-        ["DialogVip.RewardItems"] = 7,
-        ["DialogVip.TextBenefit"] = 7,
+        ["DialogVip.RewardItems"] = 3,
+        ["DialogVip.TextBenefit"] = 2,
+        ["AchievPanel.AchieveItems"] = 8,
         ["DialogPause.TextGolds"] = 3,
         ["DialogEvolution.ImageMoreStars"] = 3,
         ["DialogDrone.DroneItems"] = 5,
@@ -68,6 +67,82 @@ public sealed partial class Content
         [typeof(EffectButton)] = new[] { typeof(Image) },
     };
 
+    /// <summary>Objects that sit in a group of their own, because the code shows or moves their
+    /// parent: by "Type.object", the group's name.</summary>
+    private static readonly Dictionary<string, string> Groups = new Dictionary<string, string>
+    {
+        ["CardsPanel.TextRequireStar"] = "RequireStar",
+        ["CardsPanel.TextRequireVip"] = "RequireVip",
+        ["CardsPanel.ImageRequireVip"] = "RequireVip",
+        ["DialogEvolution.ImageMoreStars2"] = "MoreStar",
+        ["SelectStage.EndlessEnable"] = "Endless",
+        ["SelectStage.EndlessDisable"] = "Endless",
+        ["SelectStage.ButtonEndless"] = "Endless",
+        ["ShopPanel.ButtonVipInfo"] = "VipInfo",
+        ["UIPlay.TextEnermyKill"] = "EnemyKill",
+        ["UIPlay.TextCountDown"] = "CountDown",
+        ["Home.TextRemainPremium"] = "PremiumGroup",
+        ["AchievPanel.QuestContent"] = "Quests",
+        ["AchievPanel.ButtonBonusQuests"] = "Quests",
+        ["AchievPanel.ImageProcessQuest"] = "Quests",
+        ["AchievPanel.ImageBackgroundProcess"] = "Quests",
+        ["AchievPanel.AchieveItems"] = "Achievements",
+    };
+
+    /// <summary>Names of array elements that the player taps, by "object.field".</summary>
+    private static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
+    {
+        ["TabOption.Buttons"] = new[] { "TabCards", "TabUpgrade", "TabHome", "TabQuests", "TabShop" },
+    };
+
+    /// <summary>What the scene sets on each element of an array the rule makes, by "Type.field".</summary>
+    private static readonly Dictionary<string, Action<Component, int>> Elements = new Dictionary<string, Action<Component, int>>
+    {
+        ["CardsPanel.CardItems"] = (c, i) => ((CardItem)c).Level = i,
+        ["StartGame.ButtonBoosters"] = (c, i) => ((BoosterItem)c).Id = i,
+        ["StartGameEndless.ButtonBoosters"] = (c, i) => ((BoosterItem)c).Id = i,
+        ["DialogDrone.DroneItems"] = (c, i) => ((DroneItem)c).DroneId = i,
+    };
+
+    /// <summary>Children that no field names, which the code finds by type under their owner.</summary>
+    private static readonly Dictionary<Type, Action<Content, Component>> Children = new Dictionary<Type, Action<Content, Component>>
+    {
+        // Each part picker lists the parts of its kind, found by the kind of its upgrade item or dialog slot.
+        [typeof(SelectPart)] = (content, owner) =>
+        {
+            string kind = owner.transform.parent.name + "/" + owner.name;
+            var type = kind.Contains("Tiny") ? PartType.SUB : kind.Contains("PowerCore") ? PartType.COREPOWER : PartType.MAIN;
+            for (int i = 0; i < (type == PartType.COREPOWER ? 4 : 6); i++)
+            {
+                var item = content.Place<PartItem>(owner, "Part" + (i + 1));
+                item.PartId = i;
+                item.PartType = type;
+            }
+        },
+        // The daily bonus deals its prize cards face down.
+        [typeof(DialogDailyBonus)] = (content, owner) =>
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                content.Place<DailyBonusItem>(owner, "Card" + (i + 1)).Id = i;
+            }
+        },
+        // The shop's gem packs, one per store product.
+        [typeof(ShopPanel)] = (content, owner) =>
+        {
+            ((ShopPanel)owner).ProductPremium.ProductId = PurchaseController.ProductPremium;
+            var packs = new[]
+            {
+                PurchaseController.PackageGem1, PurchaseController.PackageGem2, PurchaseController.PackageGem3,
+                PurchaseController.PackageGem4, PurchaseController.PackageGem5, PurchaseController.PackageGem6,
+            };
+            for (int i = 0; i < packs.Length; i++)
+            {
+                content.Place<ProductItem>(owner, "GemPack" + (i + 1)).ProductId = packs[i];
+            }
+        },
+    };
+
     private readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
 
     public SceneFiller Filler { get; }
@@ -87,6 +162,51 @@ public sealed partial class Content
             }
         }
         return Enumerable.Empty<Type>();
+    }
+
+    /// <summary>A child with a component of the game, filled by the rule.</summary>
+    public T Place<T>(Component owner, string name) where T : Component
+    {
+        var component = Filler.Add<T>(SceneFiller.NewObject(name, owner.transform, owner.transform is RectTransform));
+        Filler.Fill(component.gameObject);
+        return component;
+    }
+
+    public void SetElement(Component owner, FieldInfo field, Component element, int index)
+    {
+        if (Elements.TryGetValue(owner.GetType().Name + "." + field.Name, out var setup))
+        {
+            setup(element, index);
+        }
+    }
+
+    public void PlaceChildren(Component owner)
+    {
+        if (Children.TryGetValue(owner.GetType(), out var place))
+        {
+            place(this, owner);
+        }
+    }
+
+    /// <summary>Where the object made for a field goes: under the owner, or in its group there.</summary>
+    public Transform ParentFor(Component owner, string name)
+    {
+        string key = owner.GetType().Name + "." + name;
+        if (Groups.TryGetValue(key, out var group) || Groups.TryGetValue(key.TrimEnd("0123456789".ToCharArray()), out group))
+        {
+            return Group(owner, group);
+        }
+        return owner.transform;
+    }
+
+    private static Transform Group(Component owner, string name)
+    {
+        return owner.transform.Find(name) ?? SceneFiller.NewObject(name, owner.transform, owner.transform is RectTransform).transform;
+    }
+
+    public string ElementName(Component owner, FieldInfo field, int index)
+    {
+        return Names.TryGetValue(owner.name + "." + field.Name, out var names) ? names[index] : field.Name + index;
     }
 
     public int SizeOf(Component owner, FieldInfo field)

@@ -14,10 +14,24 @@ public sealed partial class Content
 
     private void SceneValues()
     {
-        // The tab bar's panels are the swipe menu's five pages, in tab order.
-        Values["Tab.GameObjects"] = owner => owner.name == "TabOption"
-            ? owner.GetComponentInParent<MainController>().SwipeMenu.transform.Cast<Transform>().Select(t => t.gameObject).ToArray()
-            : null;
+        // Each tab bar's pages: the main menu's are the swipe menu's five pages in tab order, the
+        // upgrade tabs' its three part kinds, the quest tabs' the quests and the achievements.
+        Values["Tab.GameObjects"] = owner =>
+        {
+            switch (owner.name)
+            {
+                case "TabOption":
+                    return owner.GetComponentInParent<MainController>().SwipeMenu.transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
+                case "UpgradeTab":
+                    var upgrade = owner.GetComponentInParent<UpgradePanel>();
+                    return new[] { upgrade.ShipItems.gameObject, upgrade.TinyShipItems.gameObject, upgrade.PowerCoreItems.gameObject };
+                case "AchievTab":
+                    var quests = owner.GetComponentInParent<AchievPanel>();
+                    return new[] { Group(quests, "Quests").gameObject, Group(quests, "Achievements").gameObject };
+                default:
+                    return null;
+            }
+        };
         Values["ScreenManager.LoadingPrefab"] = owner => Asset("LoadingStage", () => Stage<LoadController>("LoadingStage", true));
         Values["ScreenManager.MainPrefab"] = owner => Asset("MainStage", MainStage);
         Values["ScreenManager.PlayPrefab"] = owner => Asset("PlayStage", PlayStage);
@@ -81,6 +95,11 @@ public sealed partial class Content
 
         Filler.Fill(stage);
         main.TabOption.Value = 2;
+        // The screens over the menu (stage map, pre-match, results) start closed.
+        foreach (var state in stage.GetComponentsInChildren<GameState>(true).Where(s => !s.transform.IsChildOf(pages)))
+        {
+            state.gameObject.SetActive(false);
+        }
 
         var map = main.SelectStage.ScrollRect.content;
         for (int i = 0; i < 50; i++)

@@ -16,6 +16,7 @@ public sealed class SceneFiller
     private const int MaxDepth = 14;
 
     private readonly Content _content;
+    private readonly HashSet<Component> _filled = new HashSet<Component>();
 
     public SceneFiller(Content content)
     {
@@ -78,7 +79,11 @@ public sealed class SceneFiller
         }
         foreach (var component in go.GetComponents<MonoBehaviour>())
         {
-            FillFields(component, depth);
+            if (_filled.Add(component))
+            {
+                FillFields(component, depth);
+                _content.PlaceChildren(component);
+            }
         }
         foreach (Transform child in go.transform)
         {
@@ -182,7 +187,12 @@ public sealed class SceneFiller
             var items = new List<object>();
             for (int i = 0; i < size; i++)
             {
-                items.Add(ProvideOne(owner, element, field.Name + i, depth));
+                var item = ProvideOne(owner, element, _content.ElementName(owner, field, i), depth);
+                if (item is Component component)
+                {
+                    _content.SetElement(owner, field, component, i);
+                }
+                items.Add(item);
             }
             if (type.IsArray)
             {
@@ -218,10 +228,10 @@ public sealed class SceneFiller
     private object ProvideOne(MonoBehaviour owner, Type type, string name, int depth)
     {
         bool ui = owner.transform is RectTransform;
+        var parent = _content.ParentFor(owner, name);
         if (type == typeof(GameObject))
         {
-            var go = NewObject(name, owner.transform, ui);
-            return go;
+            return NewObject(name, parent, ui);
         }
         if (typeof(Component).IsAssignableFrom(type))
         {
@@ -236,7 +246,7 @@ public sealed class SceneFiller
                     }
                 }
             }
-            var child = NewObject(name, owner.transform, ui || IsUiType(type));
+            var child = NewObject(name, parent, ui || IsUiType(type));
             if (type == typeof(Transform) || type == typeof(RectTransform))
             {
                 return child.transform;

@@ -570,7 +570,14 @@ namespace UnityEngine.EventSystems
                 {
                     continue;
                 }
-                functor(handler, eventData);
+                try
+                {
+                    functor(handler, eventData);
+                }
+                catch (Exception e)
+                {
+                    Engine.LogException(e);
+                }
                 handled = true;
             }
             return handled;
