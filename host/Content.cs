@@ -89,10 +89,20 @@ public sealed partial class Content
         ["AchievPanel.AchieveItems"] = "Achievements",
     };
 
+    /// <summary>Fixed labels that a prefab's texts carry, by "Type.field".</summary>
+    private static readonly Dictionary<string, string> Labels = new Dictionary<string, string>
+    {
+        ["MyToggle.TextOn"] = "ON",
+        ["MyToggle.TextOff"] = "OFF",
+    };
+
     /// <summary>Names of array elements that the player taps, by "object.field".</summary>
     private static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
     {
         ["TabOption.Buttons"] = new[] { "TabCards", "TabUpgrade", "TabHome", "TabQuests", "TabShop" },
+        ["UpgradeTab.Buttons"] = new[] { "TabShip", "TabTinyShip", "TabPowerCore" },
+        ["AchievTab.Buttons"] = new[] { "TabDailyQuests", "TabAchievements" },
+        ["AchievPanel.AchieveItems"] = Enum.GetNames(typeof(AchieveType)),
     };
 
     /// <summary>What the scene sets on each element of an array the rule makes, by "Type.field".</summary>
@@ -102,6 +112,7 @@ public sealed partial class Content
         ["StartGame.ButtonBoosters"] = (c, i) => ((BoosterItem)c).Id = i,
         ["StartGameEndless.ButtonBoosters"] = (c, i) => ((BoosterItem)c).Id = i,
         ["DialogDrone.DroneItems"] = (c, i) => ((DroneItem)c).DroneId = i,
+        ["AchievPanel.AchieveItems"] = (c, i) => ((AchievItem)c).AchieveType = (AchieveType)i,
     };
 
     /// <summary>Children that no field names, which the code finds by type under their owner.</summary>
@@ -249,6 +260,12 @@ public sealed partial class Content
         if (Values.TryGetValue(key, out var make))
         {
             return make(owner);
+        }
+        if (Labels.TryGetValue(key, out var label))
+        {
+            var text = Filler.Add<Text>(SceneFiller.NewObject(field.Name, owner.transform, true));
+            text.text = label;
+            return text;
         }
         bool isObjects = field.FieldType == typeof(GameObject) || field.FieldType == typeof(GameObject[]);
         if (isObjects && (field.Name.Contains("Prefab") || field.DeclaringType == typeof(DialogManager)))

@@ -117,7 +117,7 @@ public sealed class GameHost
         {
             if (child.gameObject.activeSelf && (swipe == null || index == swipe.MinTabIndex))
             {
-                foreach (var entry in Visible(child, path.Length == 0 ? child.name : path + "/" + child.name))
+                foreach (var entry in Visible(child, path.Length == 0 ? Name(child) : path + "/" + Name(child)))
                 {
                     yield return entry;
                 }
@@ -126,23 +126,29 @@ public sealed class GameHost
         }
     }
 
+    /// <summary>An object's name as the player reads it: a copy is named as its prefab.</summary>
+    private static string Name(Transform item)
+    {
+        return item.name.Replace("(Clone)", string.Empty);
+    }
+
     public string ScreenText()
     {
         var text = new System.Text.StringBuilder();
         var cover = Cover();
         foreach (var layer in Layers())
         {
-            text.AppendLine("[" + layer.name + "]" + (cover != null && layer != cover && layer.GetSiblingIndex() < int.MaxValue && IsBehind(layer, cover) ? " (behind " + cover.name + ")" : string.Empty));
+            text.AppendLine("[" + Name(layer) + "]" + (cover != null && IsBehind(layer, cover) ? " (behind " + Name(cover) + ")" : string.Empty));
             foreach (var (item, path) in Visible(layer, string.Empty))
             {
                 var label = item.GetComponent<Text>();
                 if (label != null && label.enabled && label.text.Length > 0)
                 {
-                    text.AppendLine("  " + (path.Length == 0 ? layer.name : path) + ": " + label.text.Replace("\n", " / "));
+                    text.AppendLine("  " + (path.Length == 0 ? Name(layer) : path) + ": " + label.text.Replace("\n", " / "));
                 }
                 if (IsTappable(item))
                 {
-                    text.AppendLine("  (" + (path.Length == 0 ? layer.name : path) + ")");
+                    text.AppendLine("  (" + (path.Length == 0 ? Name(layer) : path) + ")");
                 }
             }
         }
@@ -173,7 +179,7 @@ public sealed class GameHost
         var cover = Cover();
         var layers = Layers().ToList();
         var reachable = cover == null ? layers : layers.Skip(layers.IndexOf(cover));
-        var matches = reachable.SelectMany(layer => Visible(layer, layer.name))
+        var matches = reachable.SelectMany(layer => Visible(layer, Name(layer)))
             .Where(entry => IsTappable(entry.item) && (entry.path == name || entry.path.EndsWith("/" + name)))
             .ToList();
         if (matches.Count != 1)

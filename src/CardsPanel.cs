@@ -137,8 +137,8 @@ public class CardsPanel : GameState
         _currentPriceCoin = _currentCard.PriceGold[level];
         // The gem price is always derived from the coin price, so the two cannot drift apart.
         _currentPriceGem = DataManager.Instance.ConvertGoldToGem(_currentPriceCoin);
-        ButtonCoin.GetComponentInChildren<Text>().text = _currentPriceCoin + string.Empty;
-        ButtonGem.GetComponentInChildren<Text>().text = _currentPriceGem + string.Empty;
+        ButtonCoin.GetComponentInChildren<Text>(true).text = _currentPriceCoin + string.Empty;
+        ButtonGem.GetComponentInChildren<Text>(true).text = _currentPriceGem + string.Empty;
 
         TextRequireStar.transform.parent.gameObject.SetActive(false);
         TextRequireVip.transform.parent.gameObject.SetActive(false);

@@ -305,6 +305,7 @@ namespace DG.Tweening
         static DOTween()
         {
             Engine.Updated += Update;
+            Engine.Resetting += _active.Clear;
         }
 
         internal static void Add(Tween tween)

@@ -25,6 +25,9 @@ namespace UnityEngine
         /// <summary>Called once a frame before the Update calls (physics, pointer input).</summary>
         public static event Action BeforeUpdate;
 
+        /// <summary>Raised by Reset, for stand-ins that keep state of their own.</summary>
+        public static event Action Resetting;
+
         /// <summary>Exceptions raised by game scripts, logged as Unity would, and counted.</summary>
         public static int ErrorCount;
 
@@ -86,6 +89,9 @@ namespace UnityEngine
             _destroyQueue.Clear();
             _delayedDestroys.Clear();
             Time.Reset();
+            Physics2D.Reset();
+            Input.Reset();
+            Resetting?.Invoke();
             ErrorCount = 0;
         }
 
@@ -93,6 +99,10 @@ namespace UnityEngine
         {
             foreach (var root in _roots.ToArray())
             {
+                if (!includeInactive && !root.activeInHierarchy)
+                {
+                    continue;
+                }
                 foreach (var c in root.Walk(includeInactive))
                 {
                     if (type == typeof(GameObject))

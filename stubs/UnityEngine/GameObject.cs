@@ -213,16 +213,20 @@ namespace UnityEngine
             get { return _transform.root.gameObject._isAsset; }
         }
 
-        /// <summary>Components of this object and its descendants, depth first; inactive
-        /// objects are skipped unless asked for (an asset's tree counts as active here).</summary>
+        /// <summary>Components of this object and its descendants, depth first. The object itself
+        /// is always searched; its descendants only while active, unless asked for (an asset's
+        /// tree counts as active here).</summary>
         internal IEnumerable<Component> Walk(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy && !(_isAssetTree && _activeSelf))
-            {
-                return Enumerable.Empty<Component>();
-            }
             var result = new List<Component>();
-            Collect(result, includeInactive);
+            if (includeInactive || activeInHierarchy || (_isAssetTree && _activeSelf))
+            {
+                Collect(result, includeInactive);
+            }
+            else
+            {
+                result.AddRange(_components.Where(c => !c._destroyed));
+            }
             return result;
         }
 

@@ -252,6 +252,12 @@ namespace UnityEngine
         private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
         private static GameObject _mouseTarget;
 
+        internal static void Reset()
+        {
+            _touching.Clear();
+            _mouseTarget = null;
+        }
+
         private static List<Collider2D> LiveColliders()
         {
             var result = new List<Collider2D>();
@@ -259,7 +265,7 @@ namespace UnityEngine
             {
                 foreach (var c in root.Walk(false))
                 {
-                    if (c is Collider2D collider && collider.enabled)
+                    if (c is Collider2D collider && collider.enabled && collider.gameObject.activeInHierarchy)
                     {
                         result.Add(collider);
                     }

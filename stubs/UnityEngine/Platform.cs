@@ -319,6 +319,12 @@ namespace UnityEngine
             _down = down;
         }
 
+        internal static void Reset()
+        {
+            _down = _pressedThisFrame = _releasedThisFrame = _pendingPress = _pendingRelease = false;
+            _position = _delta = Vector2.zero;
+        }
+
         internal static void BeginFrame()
         {
             _pressedThisFrame = _pendingPress;
