@@ -8,8 +8,11 @@ using UnityEngine.Networking;
 
 public class APIHelper : BaseController
 {
-     public static string FlagAPI = "https://www.countryflags.io/{0}/flat/64.png";
-     public static string IpLookup = @"http://ip-api.com/json/";
+     public static string GameServer = System.Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:5380";
+     public static string FlagAPI = GameServer + "/flags/{0}.png";
+     public static string IpLookup = GameServer + "/json/";
+     public static string RankTableAPI = GameServer + "/getRankTable.php";
+     public static string UpdateInfoAPI = GameServer + "/updateInfo.php";
     
     private static readonly Dictionary<SystemLanguage, string> COUTRY_CODES = new Dictionary<SystemLanguage, string>
     {
@@ -93,7 +96,7 @@ public class APIHelper : BaseController
             form.AddField("data[country]", country);
         }
         
-        UnityWebRequest download =   UnityWebRequest.Post("http://api.game-server.example/galaxy-pirate-server/getRankTable.php", form);
+        UnityWebRequest download =   UnityWebRequest.Post(RankTableAPI, form);
         
         
         yield return download.SendWebRequest();
@@ -130,7 +133,7 @@ public class APIHelper : BaseController
         
         AddFieldObject(form, info);
         
-        UnityWebRequest download =   UnityWebRequest.Post("http://api.game-server.example/galaxy-pirate-server/updateInfo.php", form);
+        UnityWebRequest download =   UnityWebRequest.Post(UpdateInfoAPI, form);
         
         
         yield return download.SendWebRequest();

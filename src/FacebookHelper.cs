@@ -11,7 +11,7 @@ public class FacebookHelper : BaseController
     /// <summary>
     /// Format string that receives a Facebook user id.
     /// </summary>
-    public static string AvatarAPI = "https://graph.facebook.com/{0}/picture?type=square";
+    public static string AvatarAPI = APIHelper.GameServer + "/avatars/{0}.png";
 
     private const int RankTableLimit = 50;
 
