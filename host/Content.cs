@@ -28,7 +28,7 @@ public sealed partial class Content
         ["SelectStage.BoxsReward"] = 5,
         ["ShopPanel.ItemOfferProducts"] = 3,
         ["DialogOpenChest.Cards"] = 3,
-        ["DialogOpenBox.BoxItems"] = 3,
+        ["DialogOpenBox.BoxItems"] = 5,
         ["DialogVip.RewardItems"] = 3,
         ["DialogVip.TextBenefit"] = 2,
         ["AchievPanel.AchieveItems"] = 8,
@@ -40,7 +40,7 @@ public sealed partial class Content
         ["GameDefeat.QuestInPopups"] = 3,
         ["UIPlay.QuestInGames"] = 3,
         ["UIHPBar.ImagePower"] = 6,
-        ["UpgradeItem.ImageStars"] = 3,
+        ["UpgradeItem.ImageStars"] = 6,
         ["UpgradeItem.ImageLevel"] = 10,
         ["UpgradeItem.Skills"] = 3,
         ["ShipItems/SelectPart.PartItems"] = 6,
@@ -65,6 +65,8 @@ public sealed partial class Content
         [typeof(StarChest)] = new[] { typeof(Button) },
         [typeof(TextTalk)] = new[] { typeof(Text) },
         [typeof(EffectButton)] = new[] { typeof(Image) },
+        [typeof(UnityEngine.EventSystems.EventTrigger)] = new[] { typeof(Image) },
+        [typeof(UnityEngine.UI.Extensions.HorizontalScrollSnap)] = new[] { typeof(ScrollRect) },
     };
 
     /// <summary>Objects that sit in a group of their own, because the code shows or moves their
@@ -86,7 +88,6 @@ public sealed partial class Content
         ["AchievPanel.ButtonBonusQuests"] = "Quests",
         ["AchievPanel.ImageProcessQuest"] = "Quests",
         ["AchievPanel.ImageBackgroundProcess"] = "Quests",
-        ["AchievPanel.AchieveItems"] = "Achievements",
     };
 
     /// <summary>Fixed labels that a prefab's texts carry, by "Type.field".</summary>
@@ -94,6 +95,21 @@ public sealed partial class Content
     {
         ["MyToggle.TextOn"] = "ON",
         ["MyToggle.TextOff"] = "OFF",
+        ["UpgradeItem.TextSelected"] = "SELECTED",
+        ["UpgradeItem.TextMaxRank"] = "MAX RANK",
+        ["UpgradeItem.TextDiscount"] = "-15%",
+        ["DialogNewDevice.TextSuccess"] = "SUCCESS!",
+        ["DialogEvolution.TextNeedMorePieces"] = "NEED MORE PIECES",
+        ["DialogOpenBox.TextYouGot"] = "YOU GOT",
+        ["DialogOpenBox.GoPayFree"] = "FREE",
+        ["DialogOpenBox.GoPayNormal"] = "10000",
+        ["DialogOpenBox.GoPaySuper"] = "200",
+        ["DialogOpenBox.GoPayMega"] = "20 KEYS",
+        ["ShopPanel.GoClaimedGift"] = "CLAIMED",
+        ["ItemOfferProduct.GoPurchased"] = "PURCHASED",
+        ["ProductItemSale.GoPurchased"] = "PURCHASED",
+        ["CardsPanel.GoPurchased"] = "PURCHASED",
+        ["QuestItem.GameObjectDone"] = "DONE",
     };
 
     /// <summary>Names of array elements that the player taps, by "object.field".</summary>
@@ -112,7 +128,13 @@ public sealed partial class Content
         ["StartGame.ButtonBoosters"] = (c, i) => ((BoosterItem)c).Id = i,
         ["StartGameEndless.ButtonBoosters"] = (c, i) => ((BoosterItem)c).Id = i,
         ["DialogDrone.DroneItems"] = (c, i) => ((DroneItem)c).DroneId = i,
-        ["AchievPanel.AchieveItems"] = (c, i) => ((AchievItem)c).AchieveType = (AchieveType)i,
+        ["AchievPanel.AchieveItems"] = (c, i) =>
+        {
+            ((AchievItem)c).AchieveType = (AchieveType)i;
+            c.transform.SetParent(Group(c.transform.parent.GetComponent<AchievPanel>(), "Achievements"), false);
+        },
+        // Each skill icon shows its tooltip while pressed.
+        ["UpgradeItem.Skills"] = (c, i) => TriggerCall.Wire(c, c.transform.parent.GetComponent<UpgradeItem>(), "OnSkillDown" + (i > 0 ? i + 1 + "" : ""), "OnSkillUp"),
     };
 
     /// <summary>Children that no field names, which the code finds by type under their owner.</summary>
@@ -135,7 +157,20 @@ public sealed partial class Content
         {
             for (int i = 0; i < 3; i++)
             {
-                content.Place<DailyBonusItem>(owner, "Card" + (i + 1)).Id = i;
+                var card = content.Place<DailyBonusItem>(owner, "Card" + (i + 1));
+                card.Id = i;
+                foreach (var face in new Component[] { card.ImageFront, card.ImageFocus, card.ImageIcon, card.ImageBlur, card.TextValue })
+                {
+                    face.gameObject.SetActive(false);
+                }
+            }
+        },
+        // The VIP dialog's pages, one per tier (the seven of DataManager.VipPointRequire), each with its badge.
+        [typeof(DialogVip)] = (content, owner) =>
+        {
+            for (int i = 0; i < 7; i++)
+            {
+                SceneFiller.NewObject("Page" + (i + 1), ((DialogVip)owner).HorizontalScrollSnap._scroll_rect.content, true).AddComponent<Image>();
             }
         },
         // The shop's gem packs, one per store product.
@@ -265,7 +300,7 @@ public sealed partial class Content
         {
             var text = Filler.Add<Text>(SceneFiller.NewObject(field.Name, owner.transform, true));
             text.text = label;
-            return text;
+            return field.FieldType == typeof(GameObject) ? text.gameObject : (object)text;
         }
         bool isObjects = field.FieldType == typeof(GameObject) || field.FieldType == typeof(GameObject[]);
         if (isObjects && (field.Name.Contains("Prefab") || field.DeclaringType == typeof(DialogManager)))

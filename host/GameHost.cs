@@ -92,7 +92,7 @@ public sealed class GameHost
         }
         foreach (Transform dialog in DialogLayer)
         {
-            if (dialog.gameObject.activeInHierarchy)
+            if (dialog.gameObject.activeInHierarchy && dialog.GetComponent<Popup>() != null)
             {
                 yield return dialog;
             }
@@ -112,17 +112,24 @@ public sealed class GameHost
     {
         yield return (node, path);
         var swipe = node.GetComponent<SwipeMenu>();
-        int index = 0;
-        foreach (Transform child in node)
+        var children = node.Cast<Transform>().ToList();
+        for (int index = 0; index < children.Count; index++)
         {
+            var child = children[index];
             if (child.gameObject.activeSelf && (swipe == null || index == swipe.MinTabIndex))
             {
-                foreach (var entry in Visible(child, path.Length == 0 ? Name(child) : path + "/" + Name(child)))
+                // Of several objects named alike (list rows), each is told by its place: Row#2.
+                string name = Name(child);
+                var twins = children.Where(c => c.gameObject.activeSelf && Name(c) == name).ToList();
+                if (twins.Count > 1)
+                {
+                    name += "#" + (twins.IndexOf(child) + 1);
+                }
+                foreach (var entry in Visible(child, path.Length == 0 ? name : path + "/" + name))
                 {
                     yield return entry;
                 }
             }
-            index++;
         }
     }
 

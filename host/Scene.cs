@@ -32,6 +32,7 @@ public sealed partial class Content
                     return null;
             }
         };
+        Values["PrefabController.PowerUpEffect"] = owner => UiPrefab(typeof(PowerUpEffect));
         Values["ScreenManager.LoadingPrefab"] = owner => Asset("LoadingStage", () => Stage<LoadController>("LoadingStage", true));
         Values["ScreenManager.MainPrefab"] = owner => Asset("MainStage", MainStage);
         Values["ScreenManager.PlayPrefab"] = owner => Asset("PlayStage", PlayStage);
@@ -95,6 +96,14 @@ public sealed partial class Content
 
         Filler.Fill(stage);
         main.TabOption.Value = 2;
+        // Of each tab bar's plain pages only the focused one is shown, as the scene was saved.
+        foreach (var tab in stage.GetComponentsInChildren<Tab>(true))
+        {
+            foreach (var page in tab.GameObjects.Where((page, i) => i != tab.Value && !page.GetComponent<GameState>()))
+            {
+                page.SetActive(false);
+            }
+        }
         // The screens over the menu (stage map, pre-match, results) start closed.
         foreach (var state in stage.GetComponentsInChildren<GameState>(true).Where(s => !s.transform.IsChildOf(pages)))
         {
@@ -112,15 +121,47 @@ public sealed partial class Content
         return stage;
     }
 
-    /// <summary>The play stage: the player, the screen's boundary and the in-play UI.</summary>
+    /// <summary>The play stage: the player (the ship's start in the lower screen), the screen's
+    /// boundary (in front, so that a press lands on it) and the in-play UI.</summary>
     private GameObject PlayStage()
     {
         var stage = Stage<PlayController>("PlayStage", false);
-        Filler.Add<Player>(SceneFiller.NewObject("Player", stage.transform, false));
+        var player = SceneFiller.NewObject("Player", stage.transform, false);
+        player.transform.localPosition = new Vector3(0, -4, 0);
+        Filler.Add<Player>(player);
         var boundary = SceneFiller.NewObject("Boundary", stage.transform, false);
+        boundary.transform.localPosition = new Vector3(0, 0, -1);
         boundary.AddComponent<BoxCollider2D>().isTrigger = true;
         boundary.AddComponent<Boundary>();
         Filler.Fill(stage);
+        PowercoreFlash(stage.GetComponent<PlayController>().UIPlay.ButtonActivePowercore);
         return stage;
+    }
+}
+
+/// <summary>
+/// A call that the scene wires to an event trigger, as Unity keeps it: the target is a reference
+/// that Instantiate points at the copy, and the listener is added when the trigger wakes.
+/// </summary>
+public sealed class TriggerCall : MonoBehaviour
+{
+    public EventTriggerType EventId;
+    public UnityEngine.Object Target;
+    public string Method;
+
+    public static void Wire(Component trigger, UnityEngine.Object target, string onDown, string onUp)
+    {
+        foreach (var (id, method) in new[] { (EventTriggerType.PointerDown, onDown), (EventTriggerType.PointerUp, onUp) })
+        {
+            var call = trigger.gameObject.AddComponent<TriggerCall>();
+            (call.EventId, call.Target, call.Method) = (id, target, method);
+        }
+    }
+
+    private void Awake()
+    {
+        var entry = new EventTrigger.Entry { eventID = EventId };
+        entry.callback.AddListener(data => Target.GetType().GetMethod(Method).Invoke(Target, null));
+        GetComponent<EventTrigger>().triggers.Add(entry);
     }
 }

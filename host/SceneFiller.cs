@@ -8,8 +8,8 @@ using Object = UnityEngine.Object;
 /// The one rule that fills what a Unity scene or prefab would hold in the fields of the game's
 /// scripts: every serialized field left empty gets, by its type, a child object carrying that
 /// component (a button with its image and label), a blank placeholder asset, a prefab from the
-/// content, or, for a component an ancestor holds, that ancestor's. Lists, arrays, strings and
-/// [Serializable] classes are never null, as after Unity's deserialization.
+/// content, or, for a script of the game that an ancestor holds, that ancestor's. Lists, arrays,
+/// strings and [Serializable] classes are never null, as after Unity's deserialization.
 /// </summary>
 public sealed class SceneFiller
 {
@@ -235,7 +235,8 @@ public sealed class SceneFiller
         }
         if (typeof(Component).IsAssignableFrom(type))
         {
-            if (type != typeof(Transform) && type != typeof(RectTransform))
+            // A script of the game that an ancestor holds is that one; a widget is always its own.
+            if (IsGameType(type))
             {
                 for (var t = owner.transform; t != null; t = t.parent)
                 {

@@ -186,13 +186,13 @@ public class IngameObject : MonoBehaviour
         }
         else if (ran <= rate[5] && !PlayController.HaveItemOnScreen(ItemType.DRONE))
         {
+            item = GameController.PrefabController.CreateDroneItem(transform.position, DataManager.Instance.RandomAvailableDrone());
         }
         else
         {
             item = GameController.PrefabController.CreatePowerUp(transform.position, true);
         }
 
-        // The drop is null when the drone branch runs, so nothing is recorded in that case.
         if (item)
         {
             PlayController.ListItem.Add(item);

@@ -22,6 +22,7 @@ public class ScreenManager : BaseController
 
     private GameObject _stage;
     private StageController _stageController;
+    private List<GameObject> _sceneRoots;
 
     /// <summary>
     /// The open main menu stage, or null.
@@ -41,6 +42,8 @@ public class ScreenManager : BaseController
 
     private void Start()
     {
+        // What stands at the top level before any stage opens stays from stage to stage.
+        _sceneRoots = FindObjectsOfType<Transform>(true).Where(t => t.parent == null).Select(t => t.gameObject).ToList();
         OpenStage(GAME_SCENE.LOADING);
     }
 
@@ -59,7 +62,14 @@ public class ScreenManager : BaseController
         if (_stage)
         {
             _stageController.OnStageClose();
+            // As a scene unloads: the stage stops at once and takes along what it spawned at the
+            // top level (enemies, shots, items).
+            _stage.SetActive(false);
             Destroy(_stage);
+            foreach (var loose in FindObjectsOfType<Transform>(true).Where(t => t.parent == null && !_sceneRoots.Contains(t.gameObject)))
+            {
+                Destroy(loose.gameObject);
+            }
         }
         GameObject prefab = scene == GAME_SCENE.LOADING ? LoadingPrefab : scene == GAME_SCENE.MAIN ? MainPrefab : PlayPrefab;
         _stage = Instantiate(prefab, transform);

@@ -495,8 +495,8 @@ public class UpgradeItem : BaseController
             _priceUpgradeGem -= _priceUpgradeGem * 15 / 100;
         }
 
-        ButtonUpgradeCoin.GetComponentInChildren<Text>().text = FormatUtil.FormatMoneyDetail(_priceUpgradeCoin);
-        ButtonUpgradeGem.GetComponentInChildren<Text>().text = FormatUtil.FormatMoneyDetail(_priceUpgradeGem);
+        ButtonUpgradeCoin.GetComponentInChildren<Text>(true).text = FormatUtil.FormatMoneyDetail(_priceUpgradeCoin);
+        ButtonUpgradeGem.GetComponentInChildren<Text>(true).text = FormatUtil.FormatMoneyDetail(_priceUpgradeGem);
 
         for (var i = 0; i < Skills.Length; i++)
         {

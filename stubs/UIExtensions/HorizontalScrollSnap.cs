@@ -1,6 +1,6 @@
 // Stand-in for Unity UI Extensions' HorizontalScrollSnap (UnityEngine.UI.Extensions): the pages are
-// the scroll rect content's children, laid side by side one view wide; GoToScreen snaps straight
-// to a page (no glide) and raises the change events.
+// the scroll rect content's children, laid side by side one view wide; GoToScreen and a horizontal
+// drag of the pointer snap straight to a page (no glide) and raise the change events.
 
 namespace UnityEngine.UI.Extensions
 {
@@ -74,6 +74,26 @@ namespace UnityEngine.UI.Extensions
                 ChildObjects[i].transform.localPosition = new Vector3(i * _childSize, 0f, 0f);
             }
             MoveContentTo(_currentPage);
+        }
+
+        [NonSerialized]
+        private Vector3 _pressPosition;
+
+        /// <summary>A drag of at least a sixth of the screen's width turns one page.</summary>
+        private void Update()
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                _pressPosition = Input.mousePosition;
+            }
+            if (Input.GetMouseButtonUp(0))
+            {
+                float move = Input.mousePosition.x - _pressPosition.x;
+                if (Mathf.Abs(move) >= Screen.width / 6f)
+                {
+                    GoToScreen(_currentPage + (move < 0 ? 1 : -1));
+                }
+            }
         }
 
         public Transform CurrentPageObject()

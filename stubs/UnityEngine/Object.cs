@@ -357,6 +357,11 @@ namespace UnityEngine
             return Engine.FindObjects(typeof(T), false).Cast<T>().ToArray();
         }
 
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        {
+            return Engine.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
+        }
+
         public static Object[] FindObjectsOfType(Type type)
         {
             return Engine.FindObjects(type, false).ToArray();
