@@ -2,6 +2,7 @@ using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Unity's part: builds the scene, runs the frames and takes the player's commands (screen, tap,
@@ -146,6 +147,10 @@ public sealed class GameHost
         foreach (var layer in Layers())
         {
             text.AppendLine("[" + Name(layer) + "]" + (cover != null && IsBehind(layer, cover) ? " (behind " + Name(cover) + ")" : string.Empty));
+            if (layer.GetComponent<PlayController>() != null)
+            {
+                text.Append(World());
+            }
             foreach (var (item, path) in Visible(layer, string.Empty))
             {
                 var label = item.GetComponent<Text>();
@@ -159,6 +164,25 @@ public sealed class GameHost
                 }
             }
         }
+        return text.ToString();
+    }
+
+    /// <summary>The play field as a player sees it: the fighter with its place and health, and
+    /// how many of each other thing (enemies, shots, items) are on the screen.</summary>
+    private static string World()
+    {
+        var text = new System.Text.StringBuilder();
+        var view = new Rect(-3.6f, -6.4f, 7.2f, 12.8f);
+        var shown = Object.FindObjectsOfType<MonoBehaviour>()
+            .Where(m => (m is IngameObject || m is ItemObject || m is Bullet) && view.Contains(m.transform.position) && !(m is CharacterPart))
+            .ToList();
+        foreach (var fighter in shown.OfType<MainFighter>())
+        {
+            var p = fighter.transform.position;
+            text.AppendLine(string.Format(CultureInfo.InvariantCulture, "  fighter at ({0:F1}, {1:F1}), hp {2:F0}%", p.x, p.y, fighter.GetCurrentHpPercentage()));
+        }
+        var counts = shown.Where(m => !(m is MainFighter)).GroupBy(m => m.GetType().Name).Select(g => g.Count() + " " + g.Key);
+        text.AppendLine("  on screen: " + string.Join(", ", counts.DefaultIfEmpty("nothing")));
         return text.ToString();
     }
 
