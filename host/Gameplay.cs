@@ -90,7 +90,6 @@ public sealed partial class Content
             case "PowerUpPrefab": return ItemAsset(ItemType.POWER_UP);
             case "ShipItemPrefab": return ItemAsset(ItemType.SHIP);
             case "TinyItemPrefab": return ItemAsset(ItemType.TINY_SHIP);
-            case "DroneItemPrefab": return ItemAsset(ItemType.DRONE);
             case "AuraItemPrefab": return ItemAsset(ItemType.AURA);
             case "RegenItemPrefab": return ItemAsset(ItemType.REGEN);
             case "BombRocketPrefab": return RocketAsset();
@@ -132,20 +131,25 @@ public sealed partial class Content
         var prefab = Asset(key, build);
         if (isNew)
         {
-            foreach (var enemy in prefab.GetComponentsInChildren<Enemy>(true))
-            {
-                enemy.Shield = Unblank(enemy.Shield, "Shield");
-            }
-            foreach (var part in prefab.GetComponentsInChildren<MainPart>(true))
-            {
-                part.ShieldPart = Unblank(part.ShieldPart, "ShieldPart");
-            }
-            foreach (var drone in prefab.GetComponentsInChildren<Drone>(true))
-            {
-                drone.PlayerShield = Unblank(drone.PlayerShield, "PlayerShield");
-            }
+            ClearBlanks(prefab);
         }
         return prefab;
+    }
+
+    private static void ClearBlanks(GameObject go)
+    {
+        foreach (var enemy in go.GetComponentsInChildren<Enemy>(true))
+        {
+            enemy.Shield = Unblank(enemy.Shield, "Shield");
+        }
+        foreach (var part in go.GetComponentsInChildren<MainPart>(true))
+        {
+            part.ShieldPart = Unblank(part.ShieldPart, "ShieldPart");
+        }
+        foreach (var drone in go.GetComponentsInChildren<Drone>(true))
+        {
+            drone.PlayerShield = Unblank(drone.PlayerShield, "PlayerShield");
+        }
     }
 
     private static GameObject Unblank(GameObject go, string name)
@@ -338,8 +342,7 @@ public sealed partial class Content
             fighter.DestructionVFX = Effect("BigExplosion");
 
             var magnet = Child(root, "Magnet");
-            Trigger(magnet, "Magnet", 0.7f);
-            magnet.AddComponent<Magnet>();
+            magnet.AddComponent<Magnet>().MagnetCollider = (CircleCollider2D)Trigger(magnet, "Magnet", 0.7f);
 
             var aura = Child(root, "Aura", active: false);
             Art(aura, 1.6f, 1.6f);
@@ -461,8 +464,7 @@ public sealed partial class Content
     private FollowTheObject MagnetPower(GameObject player)
     {
         var go = Child(player, "MagnetPower", active: false);
-        Trigger(go, "Magnet", 2.2f);
-        go.AddComponent<Magnet>();
+        go.AddComponent<Magnet>().MagnetCollider = (CircleCollider2D)Trigger(go, "Magnet", 2.2f);
         var effect = Child(go, "MagnetEffect").AddComponent<MagnetEffect>();
         effect.SpriteRenderer1 = Art(Child(effect.gameObject, "Ring1"), 4.4f, 4.4f);
         effect.SpriteRenderer2 = Art(Child(effect.gameObject, "Ring2"), 4.4f, 4.4f);
@@ -499,9 +501,12 @@ public sealed partial class Content
         return go;
     }
 
-    /// <summary>The shine that sweeps over the power core's skill button.</summary>
-    private static void PowercoreFlash(Button button)
+    /// <summary>What the play stage adds after the rule: its Player's parts keep no blank
+    /// shields, and a shine sweeps over the power core's skill button.</summary>
+    private static void FinishPlayStage(GameObject stage)
     {
+        ClearBlanks(stage);
+        var button = stage.GetComponent<PlayController>().UIPlay.ButtonActivePowercore;
         var go = SceneFiller.NewObject("Flash", button.transform, true);
         var flash = go.AddComponent<FlashEfffect>();
         flash.Image = button.GetComponent<Image>();

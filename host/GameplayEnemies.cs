@@ -36,7 +36,7 @@ public sealed partial class Content
     /// <summary>Boss parts' weapons in turn: bullet, bullets a shot, interval.</summary>
     private static readonly (string Bullet, int Bullets, float Interval)[] BossGuns =
     {
-        ("EnemyBullet", 3, 1.4f), ("EnemyHoming", 1, 2.2f), ("EnemyBig", 1, 2.6f), ("EnemySin", 2, 1.8f),
+        ("EnemyBullet", 3, 1.8f), ("EnemyHoming", 1, 2.8f), ("EnemyBig", 1, 3.2f), ("EnemySin", 2, 2.4f),
     };
 
     /// <summary>Meteorites (brown, small, purple, in MateoriteGroupType order): HP, speed,
@@ -279,7 +279,7 @@ public sealed partial class Content
             var boss = (Boss)root.AddComponent(spec.Class);
             boss.CharacterInfo = new CharacterInfo
             {
-                Id = 100 + index, Name = name, Hp = tutorial ? 60000 : 2000, IncreaseHp = 200, GoldEarn = 30, Speed = 1,
+                Id = 100 + index, Name = name, Hp = tutorial ? 60000 : 2500, IncreaseHp = 250, GoldEarn = 30, Speed = 1,
                 DeadDropRate = 100, DamagedDropRate = 1, CharacterType = CharacterType.ENEMY_MEDIUM, IsShakeCamDead = true,
             };
             boss.ImpactDamage = 40;
@@ -309,8 +309,8 @@ public sealed partial class Content
                 {
                     (x, y) = (side * 0.6f, 0);
                 }
-                var part = EnemyPart(parent, "Part" + i, x, y, 12 * scale, i == 0 ? 1.2f : gun.Interval, i == 0 ? 5 : gun.Bullets,
-                    i == 0 ? "EnemyBullet" : gun.Bullet, i == 0 ? 180 : 180 - side * 12 * (row % 3), true, 150);
+                var part = EnemyPart(parent, "Part" + i, x, y, 10 * scale, i == 0 ? 1.6f : gun.Interval, i == 0 ? 3 : gun.Bullets,
+                    i == 0 ? "EnemyBullet" : gun.Bullet, i == 0 ? 180 : 180 - side * 12 * (row % 3), true, i == 0 ? 450 : 150);
                 boss.MainParts.Add(part);
             }
             BossExtras(boss);

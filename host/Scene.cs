@@ -134,7 +134,7 @@ public sealed partial class Content
         boundary.AddComponent<BoxCollider2D>().isTrigger = true;
         boundary.AddComponent<Boundary>();
         Filler.Fill(stage);
-        PowercoreFlash(stage.GetComponent<PlayController>().UIPlay.ButtonActivePowercore);
+        FinishPlayStage(stage);
         return stage;
     }
 }
