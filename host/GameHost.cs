@@ -29,7 +29,25 @@ public sealed class GameHost
         for (int i = 0; i < count; i++)
         {
             Engine.Frame();
+            ReportLayers();
         }
+    }
+
+    private List<Transform> _shownLayers = new List<Transform>();
+
+    /// <summary>Says on the log when a stage or a dialog comes up, with what it says.</summary>
+    private void ReportLayers()
+    {
+        var layers = Layers().ToList();
+        foreach (var layer in layers.Except(_shownLayers))
+        {
+            var texts = layer.GetComponent<Popup>() == null ? Enumerable.Empty<string>() : Visible(layer, string.Empty)
+                .Select(entry => entry.item.GetComponent<Text>())
+                .Where(text => text != null && text.enabled && text.text.Length > 0)
+                .Select(text => text.text.Replace("\n", " / "));
+            _out.WriteLine("[shown] " + Name(layer) + (texts.Any() ? ": " + string.Join(" | ", texts) : string.Empty));
+        }
+        _shownLayers = layers;
     }
 
     /// <summary>Runs one command; false once the player has quit.</summary>
