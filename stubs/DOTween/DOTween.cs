@@ -228,7 +228,6 @@ namespace DG.Tweening
     public sealed class Sequence : Tween
     {
         private readonly List<(float At, Tween Tween, TweenCallback Callback)> _items = new List<(float, Tween, TweenCallback)>();
-        internal float _lastTweenAt;
         private float _previous = -1f;
 
         internal Sequence() : base(Ease.Linear)
@@ -239,7 +238,6 @@ namespace DG.Tweening
         {
             if (tween != null)
             {
-                _lastTweenAt = at;
                 tween._nested = true;
                 at += tween._delay;
                 tween._delay = 0f;
@@ -316,15 +314,6 @@ namespace DG.Tweening
         public static Sequence Sequence()
         {
             return new Sequence();
-        }
-
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return new Tweener(null, duration, () =>
-            {
-                float from = getter();
-                return t => setter(Mathf.LerpUnclamped(from, endValue, t));
-            });
         }
 
         public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
@@ -441,16 +430,6 @@ namespace DG.Tweening
         public static Sequence Append(this Sequence s, Tween t)
         {
             return s.Add(s._duration, t, null);
-        }
-
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            return s.Add(s._lastTweenAt, t, null);
-        }
-
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-        {
-            return s.Add(atPosition, t, null);
         }
 
         public static Sequence AppendInterval(this Sequence s, float interval)

@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime for Unity (Spine, Spine.Unity): no art is drawn; each skeleton
-// keeps its skin and the animation of each track, and an animation lasts the data asset's
+// keeps the animation of each track, and an animation lasts the data asset's
 // placeholder length, advanced by the component's Update on scaled game time.
 using UnityEngine;
 using UnityEngine.UI;
@@ -100,20 +100,8 @@ namespace Spine
         }
     }
 
-    public class Skin
-    {
-        internal Skin(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
-    }
-
     public class Skeleton
     {
-        public Skin Skin { get; private set; }
-
         /// <summary>With no art here, every skin name is found.</summary>
         public void SetSkin(string skinName)
         {
@@ -121,7 +109,6 @@ namespace Spine
             {
                 throw new ArgumentNullException(nameof(skinName));
             }
-            Skin = new Skin(skinName);
         }
 
         /// <summary>There are no slots to reset without the art.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (no such class in Unity): the scene's root objects, the
-// life-cycle calls found by name, coroutines, Invoke, deferred Destroy and one frame of the loop,
+// life-cycle calls found by name, coroutines, deferred Destroy and one frame of the loop,
 // which the host calls with Engine.Frame().
 using System.Collections;
 using System.Reflection;
@@ -14,7 +14,6 @@ namespace UnityEngine
         private static readonly List<GameObject> _roots = new List<GameObject>();
         private static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
-        private static readonly List<Invocation> _invocations = new List<Invocation>();
         private static readonly List<Object> _destroyQueue = new List<Object>();
         private static readonly List<(Object obj, float time)> _delayedDestroys = new List<(Object, float)>();
         private static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
@@ -51,11 +50,6 @@ namespace UnityEngine
             _roots.Remove(go);
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            return _roots.IndexOf(go);
-        }
-
         internal static void Register(MonoBehaviour behaviour)
         {
             _behaviours.Add(behaviour);
@@ -85,7 +79,6 @@ namespace UnityEngine
             _roots.Clear();
             _behaviours.Clear();
             _coroutines.Clear();
-            _invocations.Clear();
             _destroyQueue.Clear();
             _delayedDestroys.Clear();
             Time.Reset();
@@ -375,7 +368,7 @@ namespace UnityEngine
 
         // ---- Coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -386,7 +379,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(owner, routine, methodName);
+            var co = new Coroutine(owner, routine);
             _coroutines.Add(co);
             Step(co);
             return co;
@@ -497,56 +490,6 @@ namespace UnityEngine
             }
         }
 
-        // ---- Invoke ----
-
-        private sealed class Invocation
-        {
-            public MonoBehaviour Target;
-            public string Method;
-            public float Time;
-            public float Repeat;
-        }
-
-        internal static void Invoke(MonoBehaviour target, string method, float delay, float repeat)
-        {
-            _invocations.Add(new Invocation { Target = target, Method = method, Time = UnityEngine.Time.time + delay, Repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            _invocations.RemoveAll(i => i.Target == target && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return _invocations.Any(i => i.Target == target && i.Method == method);
-        }
-
-        private static void RunInvocations()
-        {
-            foreach (var invocation in _invocations.ToArray())
-            {
-                if (!invocation.Target)
-                {
-                    _invocations.Remove(invocation);
-                    continue;
-                }
-                if (UnityEngine.Time.time < invocation.Time || !invocation.Target.gameObject.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (invocation.Repeat > 0f)
-                {
-                    invocation.Time += invocation.Repeat;
-                }
-                else
-                {
-                    _invocations.Remove(invocation);
-                }
-                Call(invocation.Target, invocation.Method, null);
-            }
-        }
-
         // ---- The frame ----
 
         private static bool Runs(MonoBehaviour mb)
@@ -572,7 +515,7 @@ namespace UnityEngine
                     var routine = Call(mb, "Start", null) as IEnumerator;
                     if (routine != null)
                     {
-                        StartCoroutine(mb, routine, "Start");
+                        StartCoroutine(mb, routine);
                     }
                 }
             }
@@ -583,7 +526,6 @@ namespace UnityEngine
                     Call(mb, "Update", null);
                 }
             }
-            RunInvocations();
             RunCoroutines(false);
             RunSafely(Updated);
             foreach (var mb in behaviours)
@@ -679,19 +621,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour Owner;
-        internal readonly IEnumerator Root;
-        internal readonly string MethodName;
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal object Wait;
         internal float ResumeTime;
         internal int LastFrame;
         internal bool Done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             Owner = owner;
-            Root = root;
-            MethodName = methodName;
             Stack.Push(root);
         }
     }
@@ -707,10 +645,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
 
@@ -748,43 +682,9 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return _predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; internal set; }
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
         public event Action<AsyncOperation> completed;
 
         internal void Complete()
@@ -802,19 +702,7 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad
-        {
-            get { return time; }
-        }
         public static float fixedDeltaTime = 0.02f;
-        public static float fixedUnscaledDeltaTime
-        {
-            get { return fixedDeltaTime; }
-        }
-        public static float smoothDeltaTime
-        {
-            get { return deltaTime; }
-        }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float step)

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.GameObject, Component, Behaviour and MonoBehaviour (Unity engine):
-// the object tree, component lookup, the active flag with its Awake/OnEnable/OnDisable calls,
-// coroutines and Invoke.
+// the object tree, component lookup, the active flag with its Awake/OnEnable/OnDisable calls
+// and coroutines.
 using System.Collections;
 
 namespace UnityEngine
@@ -83,8 +83,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic { get; set; }
-
         public void SetActive(bool value)
         {
             if (_activeSelf == value)
@@ -139,12 +137,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             return _components.Where(c => !c._destroyed && c is T).Cast<T>().ToArray();
@@ -170,11 +162,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -247,34 +234,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (var c in _components.OfType<MonoBehaviour>().ToArray())
-            {
-                Engine.Call(c, methodName, value == null ? null : new[] { value });
-            }
-        }
-
-        public static GameObject Find(string name)
-        {
-            return Engine.FindObjects(typeof(GameObject), false).Cast<GameObject>().FirstOrDefault(g => g.name == name);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.FindObjects(typeof(GameObject), false).Cast<GameObject>().FirstOrDefault(g => g.CompareTag(tag));
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.FindObjects(typeof(GameObject), false).Cast<GameObject>().Where(g => g.CompareTag(tag)).ToArray();
-        }
     }
 
     public class Component : Object
@@ -304,12 +263,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return _gameObject.CompareTag(tag);
@@ -323,16 +276,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return _gameObject.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return _gameObject.TryGetComponent(out component);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return _gameObject.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
@@ -363,11 +306,6 @@ namespace UnityEngine
         public T[] GetComponentsInParent<T>(bool includeInactive = false)
         {
             return _gameObject.GetComponentsInParent<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            _gameObject.SendMessage(methodName, value);
         }
     }
 
@@ -405,11 +343,9 @@ namespace UnityEngine
         [NonSerialized]
         internal bool _onEnableCalled;
 
-        public bool useGUILayout;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Engine.StartCoroutine(this, routine, null);
+            return Engine.StartCoroutine(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -420,12 +356,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var routine = Engine.Call(this, methodName, value == null ? null : new[] { value }) as IEnumerator;
-            return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => c.Root == routine);
+            return routine == null ? null : Engine.StartCoroutine(this, routine);
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -433,39 +364,9 @@ namespace UnityEngine
             Engine.StopCoroutines(this, c => c == routine);
         }
 
-        public void StopCoroutine(string methodName)
-        {
-            Engine.StopCoroutines(this, c => c.MethodName == methodName);
-        }
-
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this, c => true);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            Engine.Invoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.Invoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
         }
 
         public static void print(object message)

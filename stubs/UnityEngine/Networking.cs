@@ -42,17 +42,9 @@ namespace UnityEngine
             _request.SendWebRequest();
         }
 
-        public WWW(string url, WWWForm form)
-        {
-            _request = UnityWebRequest.Post(url, form);
-            _request.SendWebRequest();
-        }
-
         public override bool keepWaiting => !isDone;
         public bool isDone => _request.isDone;
         public string url => _request.url;
-        public string error => _request.error;
-        public string text => _request.downloadHandler.text;
         public byte[] bytes => _request.downloadHandler.data;
 
         public Texture2D texture
@@ -101,15 +93,13 @@ namespace UnityEngine.Networking
 
     public sealed class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
 
         private static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
-        private readonly Dictionary<string, string> _headers = new Dictionary<string, string>();
         private string _contentType = "application/x-www-form-urlencoded";
 
         public string url { get; set; }
@@ -117,10 +107,8 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandlerBuffer();
         public UploadHandler uploadHandler { get; set; }
         public long responseCode { get; private set; }
-        public string error { get; private set; }
         public bool isDone { get; private set; }
         public Result result { get; private set; }
-        public int timeout { get; set; }
 
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
@@ -143,35 +131,12 @@ namespace UnityEngine.Networking
             return request;
         }
 
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var request = new UnityWebRequest(uri, "POST");
-            request.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData ?? string.Empty));
-            return request;
-        }
-
-        public void SetRequestHeader(string name, string value)
-        {
-            if (name.Equals("Content-Type", StringComparison.OrdinalIgnoreCase))
-            {
-                _contentType = value;
-            }
-            else
-            {
-                _headers[name] = value;
-            }
-        }
-
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            var operation = new UnityWebRequestAsyncOperation();
             try
             {
                 var message = new HttpRequestMessage(new HttpMethod(method), url);
-                foreach (var header in _headers)
-                {
-                    message.Headers.TryAddWithoutValidation(header.Key, header.Value);
-                }
                 if (uploadHandler?._data != null)
                 {
                     message.Content = new ByteArrayContent(uploadHandler._data);
@@ -184,7 +149,6 @@ namespace UnityEngine.Networking
                     if (responseCode >= 400)
                     {
                         result = Result.ProtocolError;
-                        error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
                     }
                     else
                     {
@@ -195,16 +159,10 @@ namespace UnityEngine.Networking
             catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is InvalidOperationException || e is UriFormatException)
             {
                 result = Result.ConnectionError;
-                error = e.Message;
             }
             isDone = true;
             operation.Complete();
             return operation;
-        }
-
-        public UnityWebRequestAsyncOperation Send()
-        {
-            return SendWebRequest();
         }
 
         public void Dispose()

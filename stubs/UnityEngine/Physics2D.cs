@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics (Collider2D and its shapes, Rigidbody2D, Physics2D, LayerMask):
+// Stand-in for Unity's 2D physics (Collider2D and its shapes, Physics2D, LayerMask):
 // no dynamics, only overlap tests. Each frame overlapping colliders, at least one a trigger, get
 // OnTriggerEnter2D/Stay2D/Exit2D; rays hit the colliders of the layers asked for; a press or
 // release of the pointer over a collider calls its OnMouseDown/OnMouseUp.
@@ -11,8 +11,6 @@ namespace UnityEngine
             "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI"
         };
 
-        public int value;
-
         public static int NameToLayer(string layerName)
         {
             int index = _names.IndexOf(layerName);
@@ -23,39 +21,12 @@ namespace UnityEngine
             }
             return index;
         }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < _names.Count ? _names[layer] : string.Empty;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            return layerNames.Aggregate(0, (mask, n) => mask | 1 << NameToLayer(n));
-        }
-
-        public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody2D>(); }
-        }
-
-        public Bounds bounds
-        {
-            get
-            {
-                Rect r = WorldRect();
-                return new Bounds(new Vector3(r.center.x, r.center.y, transform.position.z), new Vector3(r.width, r.height, 0));
-            }
-        }
 
         internal Vector2 WorldCenter()
         {
@@ -88,29 +59,11 @@ namespace UnityEngine
             Rect r = WorldRect();
             return point.x >= r.xMin && point.x <= r.xMax && point.y >= r.yMin && point.y <= r.yMax;
         }
-
-        public bool IsTouching(Collider2D other)
-        {
-            return Physics2D.Overlaps(this, other);
-        }
-
-        public ColliderDistance2D Distance(Collider2D other)
-        {
-            float d = Vector2.Distance(WorldCenter(), other.WorldCenter());
-            return new ColliderDistance2D { distance = d, isOverlapped = Physics2D.Overlaps(this, other) };
-        }
-    }
-
-    public struct ColliderDistance2D
-    {
-        public float distance;
-        public bool isOverlapped;
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        public float edgeRadius;
 
         internal override Rect WorldRect()
         {
@@ -150,22 +103,9 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider2D : BoxCollider2D
-    {
-    }
-
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
-
-        public int pathCount => 1;
-
-        public Vector2[] GetPath(int index) => points;
-
-        public void SetPath(int index, Vector2[] path)
-        {
-            points = path;
-        }
 
         internal override Rect WorldRect()
         {
@@ -190,43 +130,10 @@ namespace UnityEngine
         public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
         public float edgeRadius;
 
-        public int pointCount => points.Length;
-
         internal override Rect WorldRect()
         {
             Rect r = PolygonCollider2D.PointsRect(this, points);
             return new Rect(r.x - edgeRadius, r.y - edgeRadius, r.width + edgeRadius * 2, r.height + edgeRadius * 2);
-        }
-    }
-
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
-    public enum ForceMode2D { Force, Impulse }
-
-    public class Rigidbody2D : Component
-    {
-        public Vector2 velocity;
-        public float angularVelocity;
-        public float gravityScale = 1f;
-        public bool isKinematic;
-        public RigidbodyType2D bodyType;
-        public bool simulated = true;
-        public float mass = 1f;
-
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        public void MovePosition(Vector2 position)
-        {
-            transform.position = position;
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.deltaTime;
         }
     }
 
@@ -235,10 +142,8 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 point;
         public float distance;
-        public Vector2 normal;
 
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -387,7 +292,7 @@ namespace UnityEngine
                 float? t = RayEnter(collider, origin, dir);
                 if (t.HasValue && t.Value <= distance)
                 {
-                    hits.Add(new RaycastHit2D { collider = collider, distance = t.Value, point = origin + dir * t.Value, normal = -dir });
+                    hits.Add(new RaycastHit2D { collider = collider, distance = t.Value, point = origin + dir * t.Value });
                 }
             }
             return hits.OrderBy(h => h.distance).ToArray();
@@ -396,22 +301,6 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
-        {
-            return LiveColliders().FirstOrDefault(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(point));
-        }
-
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-        {
-            return LiveColliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0)
-                .Where(c =>
-                {
-                    Rect r = c.WorldRect();
-                    float nx = Mathf.Clamp(point.x, r.xMin, r.xMax), ny = Mathf.Clamp(point.y, r.yMin, r.yMax);
-                    return (new Vector2(nx, ny) - point).sqrMagnitude <= radius * radius;
-                }).ToArray();
         }
 
         /// <summary>Distance along the ray at which it enters the shape, or null.</summary>

@@ -1,29 +1,9 @@
-// Stand-in for UnityEngine.SceneManagement and UnityEngine.PlayerLoop: the game keeps one scene,
-// so loading a scene only says so on the log.
+// Stand-in for the namespaces UnityEngine.SceneManagement and UnityEngine.PlayerLoop: game files
+// import them but call nothing in them, so each holds one empty type for its using line to compile.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-        public int buildIndex;
-    }
-
     public static class SceneManager
     {
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = "Main", buildIndex = 0 };
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            Debug.Log("[scene] load " + sceneName);
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Debug.Log("[scene] load " + sceneBuildIndex);
-        }
     }
 }
 

@@ -35,12 +35,6 @@ namespace UnityEngine
             set { _localPosition = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return _localRotation; }
-            set { _localRotation = value; }
-        }
-
         public Vector3 localScale
         {
             get { return _localScale; }
@@ -82,18 +76,6 @@ namespace UnityEngine
             set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
-        }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = _localRotation * Vector3.Scale(_localScale, point) + _localPosition;
@@ -112,11 +94,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         private static float Divide(float a, float b)
         {
             return b == 0f ? 0f : a / b;
@@ -130,11 +107,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
         }
 
         public void Rotate(Vector3 eulers)
@@ -158,28 +130,6 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z)
         {
             Rotate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
-        }
-
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
         }
 
         public Transform parent
@@ -215,11 +165,6 @@ namespace UnityEngine
                 }
             }
             return current;
-        }
-
-        public Transform FindChild(string path)
-        {
-            return Find(path);
         }
 
         public bool IsChildOf(Transform parent)
@@ -282,19 +227,6 @@ namespace UnityEngine
             }
         }
 
-        public void DetachChildren()
-        {
-            foreach (var child in _children.ToArray())
-            {
-                child.SetParent(null, true);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return _parent == null ? Engine.RootIndex(gameObject) : _parent._children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (_parent == null)
@@ -328,18 +260,10 @@ namespace UnityEngine
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 
-        public enum Axis { Horizontal, Vertical }
-
         public Vector2 anchoredPosition
         {
             get { return new Vector2(_localPosition.x, _localPosition.y); }
             set { _localPosition = new Vector3(value.x, value.y, _localPosition.z); }
-        }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { return _localPosition; }
-            set { _localPosition = value; }
         }
 
         public Rect rect
@@ -367,21 +291,6 @@ namespace UnityEngine
                 sizeDelta = value - min;
                 anchoredPosition = min + Vector2.Scale(sizeDelta, pivot);
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y);
-            else sizeDelta = new Vector2(sizeDelta.x, size);
-        }
-
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
         }
     }
 }

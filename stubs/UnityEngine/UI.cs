@@ -1,5 +1,5 @@
-// Stand-in for Unity UI (UnityEngine.UI: Graphic, Image, RawImage, Text, Button, Toggle,
-// ScrollRect; UnityEngine: Canvas, CanvasGroup), UnityEngine.Events (UnityEvent, UnityAction)
+// Stand-in for Unity UI (UnityEngine.UI: Graphic, Image, Text, Button, ScrollRect;
+// UnityEngine: CanvasGroup), UnityEngine.Events (UnityEvent, UnityAction)
 // and UnityEngine.EventSystems (EventSystem, EventTrigger): values are held, nothing is drawn;
 // the host clicks buttons and fires triggers by name.
 using UnityEngine.Events;
@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public class UnityEventBase
@@ -23,9 +22,6 @@ namespace UnityEngine.Events
         private List<UnityAction> _listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => _listeners.Add(call);
-        public void RemoveListener(UnityAction call) => _listeners.Remove(call);
-        public void RemoveAllListeners() => _listeners.Clear();
-        public int ListenerCount => _listeners.Count;
 
         public void Invoke()
         {
@@ -43,8 +39,6 @@ namespace UnityEngine.Events
         private List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
-        public void RemoveAllListeners() => _listeners.Clear();
 
         public void Invoke(T0 arg0)
         {
@@ -58,42 +52,11 @@ namespace UnityEngine.Events
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public int sortingOrder;
-        public bool overrideSorting;
-        public float scaleFactor = 1f;
-        public string sortingLayerName = "Default";
-
-        public static void ForceUpdateCanvases()
-        {
-        }
-    }
-
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
         public bool ignoreParentGroups;
-    }
-
-    public static class RectTransformUtility
-    {
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            localPoint = rect.InverseTransformPoint(screenPoint);
-            return true;
-        }
-
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
-        {
-            return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
-        }
     }
 }
 
@@ -102,7 +65,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public Material material;
 
         public RectTransform rectTransform
@@ -110,55 +72,20 @@ namespace UnityEngine.UI
             get { return transform as RectTransform; }
         }
 
-        public Canvas canvas
-        {
-            get { return GetComponentInParent<Canvas>(); }
-        }
-
         public virtual void SetNativeSize()
         {
-        }
-
-        public void SetAllDirty()
-        {
-        }
-
-        public void SetVerticesDirty()
-        {
-        }
-
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            color = new Color(color.r, color.g, color.b, alpha);
-        }
-
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            color = targetColor;
         }
     }
 
     public class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-        public enum OriginHorizontal { Left, Right }
-        public enum OriginVertical { Bottom, Top }
-        public enum Origin360 { Bottom, Right, Top, Left }
-
         public Sprite sprite;
         public Sprite overrideSprite;
-        public Type type;
-        public FillMethod fillMethod;
         public float fillAmount = 1f;
-        public bool fillClockwise = true;
-        public int fillOrigin;
-        public bool preserveAspect;
 
         public override void SetNativeSize()
         {
@@ -169,57 +96,15 @@ namespace UnityEngine.UI
         }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-        public Rect uvRect = new Rect(0, 0, 1, 1);
-    }
-
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
-
-    public class Font : Object
-    {
-    }
-
     public class Text : MaskableGraphic
     {
         public string text = string.Empty;
-        public int fontSize = 14;
-        public Font font;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
-        public bool supportRichText = true;
-        public bool resizeTextForBestFit;
-        public float lineSpacing = 1f;
-        public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
-
-        public float preferredWidth => text.Length * fontSize * 0.5f;
-        public float preferredHeight => fontSize * 1.2f * (1 + text.Count(c => c == '\n'));
-    }
-
-    public class Outline : MonoBehaviour
-    {
-        public Color effectColor = Color.black;
-        public Vector2 effectDistance = new Vector2(1, -1);
-    }
-
-    public class Shadow : Outline
-    {
     }
 
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-
-        public Image image
-        {
-            get { return targetGraphic as Image ?? GetComponent<Image>(); }
-            set { targetGraphic = value; }
-        }
 
         public bool IsInteractable()
         {
@@ -239,10 +124,6 @@ namespace UnityEngine.UI
                 }
             }
             return true;
-        }
-
-        public virtual void Select()
-        {
         }
     }
 
@@ -264,66 +145,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
-    {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        public Graphic graphic;
-        private bool _isOn;
-
-        public bool isOn
-        {
-            get { return _isOn; }
-            set
-            {
-                if (_isOn != value)
-                {
-                    _isOn = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
-        }
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && IsInteractable())
-            {
-                isOn = !isOn;
-            }
-        }
-    }
-
-    public class Slider : Selectable
-    {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
-        public float minValue;
-        public float maxValue = 1f;
-        public SliderEvent onValueChanged = new SliderEvent();
-        private float _value;
-
-        public float value
-        {
-            get { return _value; }
-            set
-            {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (v != _value)
-                {
-                    _value = v;
-                    onValueChanged.Invoke(v);
-                }
-            }
-        }
-    }
-
     public class ScrollRect : MonoBehaviour
     {
         [Serializable]
@@ -332,12 +153,6 @@ namespace UnityEngine.UI
         }
 
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
-        public bool inertia = true;
-        public float decelerationRate = 0.135f;
-        public Vector2 velocity;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         private Vector2 _normalizedPosition = new Vector2(0, 1);
 
@@ -356,58 +171,6 @@ namespace UnityEngine.UI
             get { return _normalizedPosition.x; }
             set { normalizedPosition = new Vector2(value, _normalizedPosition.y); }
         }
-
-        public float verticalNormalizedPosition
-        {
-            get { return _normalizedPosition.y; }
-            set { normalizedPosition = new Vector2(_normalizedPosition.x, value); }
-        }
-
-        public void StopMovement()
-        {
-            velocity = Vector2.zero;
-        }
-    }
-
-    public class LayoutGroup : MonoBehaviour
-    {
-        public int padding;
-    }
-
-    public class HorizontalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-    }
-
-    public class VerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-    }
-
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public Vector2 cellSize = new Vector2(100, 100);
-        public Vector2 spacing;
-    }
-
-    public class ContentSizeFitter : MonoBehaviour
-    {
-    }
-
-    public class Mask : MonoBehaviour
-    {
-        public bool showMaskGraphic = true;
-    }
-
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
-        {
-        }
-
-        public static void MarkLayoutForRebuild(RectTransform rect)
-        {
-        }
     }
 }
 
@@ -415,28 +178,16 @@ namespace UnityEngine.EventSystems
 {
     public enum EventTriggerType
     {
-        PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4, Drag = 5, Drop = 6,
-        Scroll = 7, UpdateSelected = 8, Select = 9, Deselect = 10, Move = 11, InitializePotentialDrag = 12,
-        BeginDrag = 13, EndDrag = 14, Submit = 15, Cancel = 16
+        PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4
     }
 
     public class BaseEventData
     {
-        public GameObject selectedObject;
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
-
         public Vector2 position;
-        public Vector2 delta;
-        public Vector2 pressPosition;
-        public int pointerId;
-        public int clickCount = 1;
-        public InputButton button;
-        public GameObject pointerPress;
-        public GameObject pointerEnter;
 
         public PointerEventData(EventSystem eventSystem)
         {
@@ -472,21 +223,6 @@ namespace UnityEngine.EventSystems
         void OnPointerExit(PointerEventData eventData);
     }
 
-    public interface IBeginDragHandler : IEventSystemHandler
-    {
-        void OnBeginDrag(PointerEventData eventData);
-    }
-
-    public interface IDragHandler : IEventSystemHandler
-    {
-        void OnDrag(PointerEventData eventData);
-    }
-
-    public interface IEndDragHandler : IEventSystemHandler
-    {
-        void OnEndDrag(PointerEventData eventData);
-    }
-
     public class EventSystem : MonoBehaviour
     {
         private static EventSystem _current;
@@ -500,8 +236,6 @@ namespace UnityEngine.EventSystems
             set { _current = value; }
         }
 
-        public GameObject currentSelectedGameObject { get; private set; }
-
         public bool IsPointerOverGameObject()
         {
             return PointerOverUI;
@@ -510,11 +244,6 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject(int pointerId)
         {
             return PointerOverUI;
-        }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            currentSelectedGameObject = selected;
         }
     }
 
@@ -533,12 +262,6 @@ namespace UnityEngine.EventSystems
         }
 
         public List<Entry> triggers = new List<Entry>();
-
-        public List<Entry> delegates
-        {
-            get { return triggers; }
-            set { triggers = value; }
-        }
 
         private void Execute(EventTriggerType id, BaseEventData eventData)
         {
