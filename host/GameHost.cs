@@ -122,7 +122,7 @@ public sealed class GameHost
     private static Transform Cover()
     {
         return Layers().LastOrDefault(layer => layer.GetComponent<Popup>() is Popup popup && popup.BackgroundBlur
-            && popup.BackgroundBlur.gameObject.activeInHierarchy);
+            && popup.BackgroundBlur.raycastTarget && popup.BackgroundBlur.gameObject.activeInHierarchy);
     }
 
     /// <summary>Visible objects of a layer, depth first, with their paths; of the swipe menu's
@@ -225,6 +225,8 @@ public sealed class GameHost
 
     private void Tap(string name)
     {
+        // A tap lands in a frame of its own, after what came up in the last one has started.
+        RunFrames(1);
         var cover = Cover();
         var layers = Layers().ToList();
         var reachable = cover == null ? layers : layers.Skip(layers.IndexOf(cover));

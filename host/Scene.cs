@@ -33,6 +33,13 @@ public sealed partial class Content
             }
         };
         Values["PrefabController.PowerUpEffect"] = owner => UiPrefab(typeof(PowerUpEffect));
+        // A toast's backdrop lets the taps through.
+        Values["Toast.BackgroundBlur"] = owner =>
+        {
+            var blur = Filler.Add<Image>(SceneFiller.NewObject("BackgroundBlur", owner.transform, true));
+            blur.raycastTarget = false;
+            return blur;
+        };
         Values["ScreenManager.LoadingPrefab"] = owner => Asset("LoadingStage", () => Stage<LoadController>("LoadingStage", true));
         Values["ScreenManager.MainPrefab"] = owner => Asset("MainStage", MainStage);
         Values["ScreenManager.PlayPrefab"] = owner => Asset("PlayStage", PlayStage);

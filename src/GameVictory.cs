@@ -30,10 +30,10 @@ public class GameVictory : GameState {
         });
         ButtonUpgrade.onClick.AddListener(delegate
         {
-            // Needs the player's total stars to reach the StarRequire of the current stage entry;
+            // Needs the player's total stars to reach the StarRequire of the next stage entry;
             // otherwise a toast is shown and the screen stays open.
-            if (DataManager.Instance.CountStars < Preference.Instance.DataGame.ListStages[Preference.Instance.DataGame.CurrentStage].StarRequire) {
-                GameController.DialogManager.Toast.Show(string.Format(TextData.STAR_REQUIRE, Preference.Instance.DataGame.ListStages[Preference.Instance.DataGame.CurrentStage].StarRequire));
+            if (DataManager.Instance.CountStars < Preference.Instance.DataGame.ListStages[Mathf.Min(Preference.Instance.DataGame.MaxStage - 1, Preference.Instance.DataGame.CurrentStage + 1)].StarRequire) {
+                GameController.DialogManager.Toast.Show(string.Format(TextData.STAR_REQUIRE, Preference.Instance.DataGame.ListStages[Mathf.Min(Preference.Instance.DataGame.MaxStage - 1, Preference.Instance.DataGame.CurrentStage + 1)].StarRequire));
                 return;
             }
             this.Close();

@@ -65,6 +65,7 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
+        public bool raycastTarget = true;
         public Material material;
 
         public RectTransform rectTransform
