@@ -43,12 +43,6 @@ public sealed partial class Content
         ["UpgradeItem.ImageStars"] = 6,
         ["UpgradeItem.ImageLevel"] = 10,
         ["UpgradeItem.Skills"] = 3,
-        ["ShipItems/SelectPart.PartItems"] = 6,
-        ["TinyShipItems/SelectPart.PartItems"] = 6,
-        ["PowerCoreItems/SelectPart.PartItems"] = 4,
-        ["SelectPartMainShip.PartItems"] = 6,
-        ["SelectPartTinyShip.PartItems"] = 6,
-        ["SelectPartPowerCore.PartItems"] = 4,
         ["NineStars.Stars"] = 9,
         ["PlayController.Warnings"] = 3,
         ["RoundImageEffect.ListPoints"] = 4,
@@ -102,9 +96,9 @@ public sealed partial class Content
         ["DialogEvolution.TextNeedMorePieces"] = "NEED MORE PIECES",
         ["DialogOpenBox.TextYouGot"] = "YOU GOT",
         ["DialogOpenBox.GoPayFree"] = "FREE",
-        ["DialogOpenBox.GoPayNormal"] = "10000",
-        ["DialogOpenBox.GoPaySuper"] = "200",
-        ["DialogOpenBox.GoPayMega"] = "20 KEYS",
+        ["DialogOpenBox.GoPayNormal"] = "COINS",
+        ["DialogOpenBox.GoPaySuper"] = "GEMS",
+        ["DialogOpenBox.GoPayMega"] = "KEYS",
         ["ShopPanel.GoClaimedGift"] = "CLAIMED",
         ["ItemOfferProduct.GoPurchased"] = "PURCHASED",
         ["ProductItemSale.GoPurchased"] = "PURCHASED",
@@ -140,12 +134,15 @@ public sealed partial class Content
     /// <summary>Children that no field names, which the code finds by type under their owner.</summary>
     private static readonly Dictionary<Type, Action<Content, Component>> Children = new Dictionary<Type, Action<Content, Component>>
     {
-        // Each part picker lists the parts of its kind, found by the kind of its upgrade item or dialog slot.
+        // Each part picker lists the parts of its kind (the kind read from its upgrade item's or
+        // dialog slot's name), as many as the profile holds.
         [typeof(SelectPart)] = (content, owner) =>
         {
             string kind = owner.transform.parent.name + "/" + owner.name;
             var type = kind.Contains("Tiny") ? PartType.SUB : kind.Contains("PowerCore") ? PartType.COREPOWER : PartType.MAIN;
-            for (int i = 0; i < (type == PartType.COREPOWER ? 4 : 6); i++)
+            var profile = new Profile();
+            int count = (type == PartType.MAIN ? profile.ShipParts : type == PartType.SUB ? profile.TinyParts : profile.PowerCoreParts).Length;
+            for (int i = 0; i < count; i++)
             {
                 var item = content.Place<PartItem>(owner, "Part" + (i + 1));
                 item.PartId = i;
@@ -257,10 +254,8 @@ public sealed partial class Content
 
     public int SizeOf(Component owner, FieldInfo field)
     {
-        var parent = owner.transform.parent;
         foreach (var key in new[]
         {
-            (parent != null ? parent.name + "/" : string.Empty) + owner.name + "." + field.Name,
             owner.name + "." + field.Name,
             owner.GetType().Name + "." + field.Name,
             field.DeclaringType.Name + "." + field.Name,
