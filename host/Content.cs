@@ -84,6 +84,19 @@ public sealed partial class Content
         ["AchievPanel.ImageBackgroundProcess"] = "Quests",
     };
 
+    /// <summary>Decorations that sit on an object the rule makes, by "Type.field": the ad button's
+    /// loader, the sparkles, the highlight, the wings and the running glow.</summary>
+    private static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
+    {
+        ["DialogOpenBox.ButtonWatchAd"] = new[] { typeof(AdButton) },
+        ["DialogSecondChance.ButtonYes"] = new[] { typeof(AdButton) },
+        ["Home.ButtonPlay"] = new[] { typeof(EffectButton) },
+        ["Home.ButtonDailyBonus"] = new[] { typeof(HighLightButton) },
+        ["ShopPanel.ProductItemSale"] = new[] { typeof(SparkleEffect) },
+        ["DialogLoad.Logo"] = new[] { typeof(WingEffect) },
+        ["DialogStarterPackage.ButtonBuy"] = new[] { typeof(RoundImageEffect) },
+    };
+
     /// <summary>Fixed labels that a prefab's texts carry, by "Type.field".</summary>
     private static readonly Dictionary<string, string> Labels = new Dictionary<string, string>
     {
@@ -193,6 +206,11 @@ public sealed partial class Content
     public Content()
     {
         Filler = new SceneFiller(this);
+    }
+
+    public IEnumerable<Type> ExtrasOf(Component owner, string name)
+    {
+        return Extras.TryGetValue(owner.GetType().Name + "." + name, out var extras) ? extras : Enumerable.Empty<Type>();
     }
 
     public IEnumerable<Type> CompanionsOf(Type type)

@@ -45,11 +45,14 @@ public sealed partial class Content
         (20, 0.3f, 30), (0, 0, 25), (3, 0.05f, 30), (2, 0.1f, 30),
     };
 
-    /// <summary>Drones: joined to the ship by a line, keeping a bulletproof shield on it, hunting
-    /// enemies; Value1 is the shield, Value2 the lifetime in seconds.</summary>
-    private static readonly (bool Connect, bool Shield, bool Hunt)[] Drones =
+    /// <summary>Drones, as their skills read: joined to the ship by a line, keeping a bulletproof
+    /// shield on it, hunting enemies, their speed and weapon (drone 2's guns sway); Value1 is the
+    /// shield, Value2 the lifetime in seconds.</summary>
+    private static readonly (bool Connect, bool Shield, bool Hunt, float Speed, string Shot, string Bullet)[] Drones =
     {
-        (false, false, false), (true, false, false), (false, true, false), (false, false, true), (true, true, true),
+        (true, true, false, 2, "Straight", "PlayerBullet"), (false, false, true, 2, "Straight", "PlayerStun"),
+        (false, true, false, 4, "Straight", "PlayerBullet"), (true, false, true, 4, "Laser", null),
+        (false, false, true, 4, "Straight", "PlayerBullet"),
     };
 
     private void GameplayValues()
@@ -67,9 +70,16 @@ public sealed partial class Content
         Values["Player.PowerCore"] = owner => Copy(CoreAsset(0), owner, 0, -3.6f).GetComponent<PowerCore>();
         Values["Player.MagnetPower"] = owner => MagnetPower(owner.gameObject);
         Values["Player.Shield"] = owner => PlayerShield(owner.gameObject);
+        Values["Player.ClearEnemyPrefab"] = owner => ClearEnemyAsset();
         Values["PlayController.Stage0"] = owner => StageAsset(-1);
         Values["PlayController.Warnings"] = owner => Enumerable.Range(0, 3).Select(i => Warning(owner.gameObject, i)).ToArray();
         Values["PrefabController.StunEffect"] = owner => Effect("Stun");
+        Values["BossIncoming.TextIncoming"] = owner =>
+        {
+            var text = Filler.Add<Text>(SceneFiller.NewObject("TextIncoming", owner.transform, true));
+            text.text = "WARNING! BOSS INCOMING";
+            return text;
+        };
         // Not the drone dialog's list item of the same name.
         Values["PrefabController.DroneItemPrefab"] = owner => ItemAsset(ItemType.DRONE);
     }
@@ -84,7 +94,6 @@ public sealed partial class Content
         }
         switch (fieldName)
         {
-            case "ClearEnemyPrefab": return ClearEnemyAsset();
             case "EndlessPrefabs": return EndlessAsset();
             case "CoinPrefab": return ItemAsset(ItemType.COIN);
             case "PowerUpPrefab": return ItemAsset(ItemType.POWER_UP);
@@ -431,14 +440,20 @@ public sealed partial class Content
             Art(root, 0.6f, 0.6f);
             Trigger(root, "Drone", 0.4f);
             var drone = root.AddComponent<Drone>();
-            (drone.IsConnectPlayer, drone.IsAutoFindEnemy, drone.Speed) = (spec.Connect, spec.Hunt, 3);
+            (drone.IsConnectPlayer, drone.IsAutoFindEnemy, drone.Speed) = (spec.Connect, spec.Hunt, spec.Speed);
             drone.MainParts = Enumerable.Range(0, 2).Select(i =>
             {
                 var go = Child(root, "Gun" + i, i == 0 ? -0.3f : 0.3f);
                 var part = go.AddComponent<MainPart>();
                 part.PartInfo = Weapon(10 + id, PartType.SUB, true, 4 + id, 0.4f, 1, 12, 0);
-                (part.PartInfo.Value1, part.PartInfo.IncreaseValue1, part.PartInfo.Value2, part.PartInfo.IncreaseValue2) = (200, 20, 12, 1);
-                Shooter(go, "Straight", id == 3 ? "PlayerHoming" : "PlayerBullet");
+                // Value3: how long drone 1's shots stun.
+                (part.PartInfo.Value1, part.PartInfo.IncreaseValue1, part.PartInfo.Value2, part.PartInfo.IncreaseValue2, part.PartInfo.Value3) = (200, 20, 12, 1, 0.5f);
+                Shooter(go, spec.Shot, spec.Bullet);
+                if (id == 2)
+                {
+                    var sway = go.AddComponent<RandomRotate>();
+                    (sway.From, sway.To, sway.Speed) = (-35, 35, 0.3f);
+                }
                 return part;
             }).ToArray();
             if (spec.Connect)
@@ -502,10 +517,12 @@ public sealed partial class Content
     }
 
     /// <summary>What the play stage adds after the rule: its Player's parts keep no blank
-    /// shields, and a shine sweeps over the power core's skill button.</summary>
+    /// shields, the boss warning waits hidden for its boss, and a shine sweeps over the power
+    /// core's skill button.</summary>
     private static void FinishPlayStage(GameObject stage)
     {
         ClearBlanks(stage);
+        stage.GetComponent<PlayController>().UIPlay.BossIncoming.gameObject.SetActive(false);
         var button = stage.GetComponent<PlayController>().UIPlay.ButtonActivePowercore;
         var go = SceneFiller.NewObject("Flash", button.transform, true);
         var flash = go.AddComponent<FlashEfffect>();

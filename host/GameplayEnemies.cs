@@ -118,7 +118,8 @@ public sealed partial class Content
             bullet.SpriteRenderer = Art(root, size * 2, size * 3);
             bullet.BoxCollider2D = player ? Trigger(root, "Projectile", size, size * 3) : Trigger(root, "Projectile", size);
             bullet.BulletExplo = Effect("Hit");
-            bullet.TimeAlive = key == "PlayerBomb" ? 0.6f : key == "PlayerKunai" ? 2 : player ? 1 : 5;
+            // A bomb bursts after 0.6 s into shards that reach a few units.
+            bullet.TimeAlive = key == "PlayerBomb" ? 0.6f : key == "PlayerShard" ? 0.3f : key == "PlayerKunai" ? 2 : player ? 1 : 5;
             return root;
         });
     }

@@ -102,7 +102,9 @@ public sealed partial class Content
     /// <summary>Stage n: 4 waves plus one every 5 stages, small waves and (from stage 5) heavier
     /// ones in turn, of the kinds come in so far, a kind's first stage showing it in wave 1;
     /// small waves grow with n; a meteor shower mid-stage every third stage; a mini boss at the
-    /// end of stages 5, 15, 25..., a boss at the end of stages 10, 20...</summary>
+    /// end of stages 5, 15, 25..., a boss at the end of stages 10, 20... The last wave is small and
+    /// of five or more: the stage counts its last wave as come a second after it starts, and only a
+    /// kill after that can win it.</summary>
     private EnemyWaves[] StageWaves(int n)
     {
         var kinds = Enumerable.Range(0, EnemyKinds.Length).Where(k => KindFrom[k] <= n).ToList();
@@ -121,10 +123,10 @@ public sealed partial class Content
                 continue;
             }
             int kind = i == 1 && KindFrom.Contains(n) ? Array.IndexOf(KindFrom, n)
-                : i % 2 == 1 && heavy.Count > 0 ? heavy[(n + i / 2) % heavy.Count] : small[(n + i / 2) % small.Count];
+                : i % 2 == 1 && heavy.Count > 0 && i < count - 1 ? heavy[(n + i / 2) % heavy.Count] : small[(n + i / 2) % small.Count];
             var type = EnemyKinds[kind].Type;
             // A carrier comes alone: the stage's enemy count adds its summons once a wave.
-            int number = type == CharacterType.ENEMY_SMALL ? 4 + Math.Min(n / 8, 4) : type == CharacterType.ENEMY_TOWER || kind == Carrier ? 1 : 1 + n / 25;
+            int number = type == CharacterType.ENEMY_SMALL ? (i == count - 1 ? 5 : 4) + Math.Min(n / 8, 4) : type == CharacterType.ENEMY_TOWER || kind == Carrier ? 1 : 1 + n / 25;
             waves.Add(Wave(wait, EnemyAsset(kind), LineFor(kind, i + n), number, type == CharacterType.ENEMY_SMALL ? 0.3f : 1.5f, flip, i == count - 2));
         }
         if ((n + 1) % 10 == 0)
@@ -244,14 +246,15 @@ public sealed partial class Content
         });
     }
 
-    /// <summary>The clear booster's wave, growing from the ship over the screen.</summary>
+    /// <summary>The clear booster's wave, growing from the ship to twelve times its size: over
+    /// the whole screen, up to its top corners.</summary>
     private GameObject ClearEnemyAsset()
     {
         return Play("ClearEnemy", () =>
         {
             var root = NewAsset("ClearEnemy");
-            Trigger(root, null, 0.5f);
-            root.AddComponent<ClearEnemy>().SpriteRenderer = Art(root);
+            Trigger(root, null, 1);
+            root.AddComponent<ClearEnemy>().SpriteRenderer = Art(root, 2, 2);
             return root;
         });
     }

@@ -33,6 +33,8 @@ public sealed partial class Content
             }
         };
         Values["PrefabController.PowerUpEffect"] = owner => UiPrefab(typeof(PowerUpEffect));
+        // An ad button's loader turns the button itself on and off.
+        Values["AdButton.Button"] = owner => owner.GetComponent<Button>();
         // A toast's backdrop lets the taps through.
         Values["Toast.BackgroundBlur"] = owner =>
         {

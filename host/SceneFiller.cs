@@ -253,6 +253,10 @@ public sealed class SceneFiller
                 return child.transform;
             }
             var component = Add(child, type);
+            foreach (var extra in _content.ExtrasOf(owner, name))
+            {
+                Add(child, extra);
+            }
             Fill(child, depth + 1);
             return component;
         }

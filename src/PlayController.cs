@@ -86,11 +86,11 @@ public class PlayController : StageController
 				// The current stage index selects a prefab from StagePrefabs, so it must lie
 				// within that array.
 				this.LevelController = StagePrefabs[Preference.Instance.DataGame.CurrentStage].GetComponent<LevelController>();
-				Instantiate(this.LevelController, GoLevel);
+				this.LevelController = Instantiate(this.LevelController, GoLevel);
             }else
             {
                 this.LevelController = Stage0.GetComponent<LevelController>();
-                Instantiate(this.LevelController, GoLevel);
+                this.LevelController = Instantiate(this.LevelController, GoLevel);
 			}
 		}else
         {

@@ -102,6 +102,8 @@ public class StartGameEndless : GameState
 
             Preference.Instance.DataGame.BestKillEnemy = Math.Max(DataManager.Instance.MatchData.EnemyDestroy,
                 Preference.Instance.DataGame.BestKillEnemy);
+            // Counted once: a run left from the pause menu stays unreset until the next play.
+            DataManager.Instance.MatchData.EnemyDestroy = 0;
         }
 
         SetInfo();
