@@ -24,10 +24,10 @@ public class ContentTests
     {
         var run = GameRun.AtMainMenu(data =>
         {
-            data.TutorialInfo.FirstDamaged = data.TutorialInfo.FirstPowerUp = data.TutorialInfo.FirstPart = false;
+            GameRun.NoHints(data);
             setUp?.Invoke(data);
         });
-        run.Do("tap ButtonPlay\nwait 1\ntap Stage1/Button\nwait 1\ntap StartGame/ButtonPlay\nwait 1");
+        run.StartStage(1);
         Object.FindObjectOfType<LevelController>().StopAllCoroutines();
         Fighter.IsShoot = false;
         Assert.Empty(Play.ListEnemy);

@@ -24,20 +24,10 @@ public class EndlessTests
             {
                 data.ListStages[i].IsOpen = true;
             }
-            data.TutorialInfo.FirstDamaged = data.TutorialInfo.FirstPowerUp = data.TutorialInfo.FirstPart = false;
+            GameRun.NoHints(data);
             data.TutorialInfo.FirstUpgrade = false;
             setUp?.Invoke(data);
         });
-    }
-
-    /// <summary>Runs the game half a second at a time until done, at most the given seconds.</summary>
-    private static void WaitFor(GameRun run, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f)
-        {
-            run.Do("wait 0.5");
-        }
-        Assert.True(done(), "not done after " + seconds + " s");
     }
 
     [Fact]
@@ -89,7 +79,7 @@ public class EndlessTests
         Assert.Contains("UIPlay/EnemyKill/TextEnermyKill: 0", run.Screen());
 
         // A run left from the pause menu counts its kills to the mission once.
-        WaitFor(run, () => Match.EnemyDestroy >= 2, 30);
+        run.WaitFor(() => Match.EnemyDestroy >= 2, 30);
         run.Do("tap UIPlay/ButtonPause\nwait 1\ntap ButtonHome\nwait 2");
         int kills = Match.EnemyDestroy;
         run.Do("tap ButtonPlay\nwait 1\ntap Endless/ButtonEndless\nwait 1\ntap StartGameEndless/ButtonBack\nwait 1\ntap Endless/ButtonEndless\nwait 1");
@@ -100,13 +90,7 @@ public class EndlessTests
     [Fact]
     public void TheRunBringsEveryKindOnItsLinesRaisesTheLevelEveryTenSmallWavesAndStrikesWithRockets()
     {
-        var run = Menu(data =>
-        {
-            foreach (var part in data.PlayerProfile.ShipParts.Concat(data.PlayerProfile.TinyParts).Concat(data.PlayerProfile.PowerCoreParts))
-            {
-                (part.Level, part.Rank) = (10, 2);
-            }
-        });
+        var run = Menu(data => GameRun.PartsAt(data, 10, 2));
         string log = run.Do("tap ButtonPlay\nwait 1\ntap Endless/ButtonEndless\nwait 1\ntap StartGameEndless/ButtonPlay\nwait 1");
         var kinds = new HashSet<CharacterType>();
         var levels = new HashSet<int>();
@@ -149,7 +133,7 @@ public class EndlessTests
     {
         var run = Menu(data => (data.PlayerProfile.Coin, data.PlayerProfile.NumBoosters[2]) = (500, 1));
         run.Do("tap ButtonPlay\nwait 1\ntap Endless/ButtonEndless\nwait 1\ntap StartGameEndless/ButtonBoosters2/Button\ntap StartGameEndless/ButtonPlay\nwait 1");
-        WaitFor(run, () => Match.EnemyDestroy >= 3, 30);
+        run.WaitFor(() => Match.EnemyDestroy >= 3, 30);
 
         // The first death offers the second chance; the ad brings the ship back with a shield.
         Fighter.OnHit(Fighter.CurrentHearth);

@@ -22,20 +22,6 @@ public class MenuTests
         }
     }
 
-    /// <summary>Today's quests, already dealt, with their statuses.</summary>
-    private static void TodaysQuests(DataGame data, params (QuestType type, int status)[] quests)
-    {
-        data.DailyRewardLastTime = DateTime.Now.Ticks;
-        foreach (var (type, status) in quests)
-        {
-            var quest = new QuestInfo();
-            quest.Init(type, 0, 4);
-            quest.Status = status;
-            quest.CurrentValue = status > 0 ? quest.Value : 0;
-            data.QuestInfos.Add(quest);
-        }
-    }
-
     private static int Price(int ship, int level) => DataManager.Instance.GetUpgradePriceShip(ship, level);
 
     [Fact]
@@ -43,7 +29,7 @@ public class MenuTests
     {
         var run = GameRun.AtMainMenu(data =>
         {
-            TodaysQuests(data, (QuestType.UPGRADE_SHIP, 0));
+            GameRun.TodaysQuests(data, (QuestType.UPGRADE_SHIP, 0));
             data.PlayerProfile.Coin = 100000;
             data.PlayerProfile.Gem = 10;
             data.TutorialInfo.FirstUpgrade = false;
@@ -143,7 +129,7 @@ public class MenuTests
     [Fact]
     public void QuestsAreClaimedTheirCombosPayOnceGoButtonsLeadOnAndMidnightDealsAfresh()
     {
-        var run = GameRun.AtMainMenu(data => TodaysQuests(data, (QuestType.DAILY_WATCH_VIDEO, 0), (QuestType.UPGRADE_SHIP, 2),
+        var run = GameRun.AtMainMenu(data => GameRun.TodaysQuests(data, (QuestType.DAILY_WATCH_VIDEO, 0), (QuestType.UPGRADE_SHIP, 2),
             (QuestType.WIN_GAME, 1), (QuestType.KILL_ENEMY, 2), (QuestType.DESTROY_BOSS, 2)));
         var quests = GameRun.Data.QuestInfos;
         run.Do("tap TabQuests\nwait 1\ntap ButtonClaim\nwait 1");

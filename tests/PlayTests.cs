@@ -14,48 +14,11 @@ public class PlayTests
     /// <summary>Parts at high levels and ranks: the stage ends before the ship does.</summary>
     private static void Strong(DataGame data)
     {
-        foreach (var part in data.PlayerProfile.ShipParts.Concat(data.PlayerProfile.TinyParts).Concat(data.PlayerProfile.PowerCoreParts))
-        {
-            (part.Level, part.Rank) = (40, 2);
-        }
-        NoHints(data);
-    }
-
-    /// <summary>The hints of the first hit, power-up and ship were seen: none stops the play.</summary>
-    private static void NoHints(DataGame data)
-    {
-        data.TutorialInfo.FirstDamaged = data.TutorialInfo.FirstPowerUp = data.TutorialInfo.FirstPart = false;
-    }
-
-    /// <summary>Today's three quests, already dealt, for stages 1 to 5.</summary>
-    private static void Quests(DataGame data, params QuestType[] types)
-    {
-        data.DailyRewardLastTime = DateTime.Now.Ticks;
-        foreach (var type in types)
-        {
-            var quest = new QuestInfo();
-            quest.Init(type, 0, 4);
-            data.QuestInfos.Add(quest);
-        }
+        GameRun.PartsAt(data, 40, 2);
+        GameRun.NoHints(data);
     }
 
     private static int Quest(QuestType type) => DataManager.Instance.GetQuestInfo(type).CurrentValue;
-
-    /// <summary>From the main menu through the stage map and the pre-match to the play stage.</summary>
-    private static void StartStage(GameRun run, int stage, string preMatch = "")
-    {
-        run.Do("tap ButtonPlay\nwait 1\ntap Stage" + stage + "/Button\nwait 1\n" + preMatch + "\ntap StartGame/ButtonPlay\nwait 1");
-    }
-
-    /// <summary>Runs the game half a second at a time until done, at most the given seconds.</summary>
-    private static void WaitFor(GameRun run, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f)
-        {
-            run.Do("wait 0.5");
-        }
-        Assert.True(done(), "not done after " + seconds + " s");
-    }
 
     /// <summary>Leaves the ship one hit point and flies it into the nearest enemy or enemy shot on
     /// screen, the finger one unit below the ship (control mode 0), until it blows up.</summary>
@@ -168,7 +131,7 @@ public class PlayTests
         // With no energy, Play offers to buy some.
         run.Do("tap ButtonPause\nwait 1\ntap ButtonHome\nwait 2");
         Player.Energy = 0;
-        run.Do("tap ButtonPlay\nwait 1\ntap Stage1/Button\nwait 1\ntap StartGame/ButtonPlay\nwait 1");
+        run.StartStage(1);
         Assert.Contains("[DialogBuyEnergy]", run.Screen());
         Assert.StartsWith("[MainStage]", run.Screen());
         Assert.Equal(0, Engine.ErrorCount);
@@ -181,9 +144,9 @@ public class PlayTests
         {
             data.ModeControl = 0;
             data.PlayerProfile.NumBoosters[0] = data.PlayerProfile.NumBoosters[1] = 1;
-            NoHints(data);
+            GameRun.NoHints(data);
         });
-        StartStage(run, 1, "tap ButtonBoosters0/Button\ntap ButtonBoosters1/Button");
+        run.StartStage(1, "tap ButtonBoosters0/Button\ntap ButtonBoosters1/Button");
         var shots = new int[2];
         Fighter.MainParts[0].CharacterShooting.ShootCallBack += () => shots[0]++;
         global::Player.Instance.TinyL.CharacterShooting.ShootCallBack += () => shots[1]++;
@@ -232,12 +195,12 @@ public class PlayTests
         var run = GameRun.AtMainMenu(data =>
         {
             Strong(data);
-            Quests(data, QuestType.WIN_GAME, QuestType.PLAY_NORMAL, QuestType.KILL_ENEMY);
+            GameRun.TodaysQuests(data, (QuestType.WIN_GAME, 0), (QuestType.PLAY_NORMAL, 0), (QuestType.KILL_ENEMY, 0));
         });
-        StartStage(run, 1);
+        run.StartStage(1);
         // The finger stays down, so no slow motion.
         run.Do("touch 360 150");
-        WaitFor(run, () => Shown("DialogVictory"), 40);
+        run.WaitFor(() => Shown("DialogVictory"), 40);
         // Coins on their way to the magnet still count, though after the bonuses.
         run.Do("wait 2");
         int coins = Player.Coin;
@@ -270,17 +233,17 @@ public class PlayTests
             }
             data.PlayerProfile.NumBoosters[2] = 1;
             data.PlayerProfile.CardsInfo[(int)CardType.GOLD_POWER].IsUnlock[0] = true;
-            NoHints(data);
-            Quests(data, QuestType.WIN_GAME, QuestType.PLAY_NORMAL, QuestType.KILL_ENEMY);
+            GameRun.NoHints(data);
+            GameRun.TodaysQuests(data, (QuestType.WIN_GAME, 0), (QuestType.PLAY_NORMAL, 0), (QuestType.KILL_ENEMY, 0));
         });
         int coins = Player.Coin;
-        StartStage(run, 3, "tap ButtonBoosters2/Button");
+        run.StartStage(3, "tap ButtonBoosters2/Button");
         Crash(run);
         Assert.False(Shown("DialogSecondChance"));
 
         // 100 coins on stage 3 gain 2 x 5 %, then the gold card's 10 %, then double: 242.
         DataManager.Instance.MatchData.CoinColect = 100;
-        WaitFor(run, () => Main && Main.GameDefeat.gameObject.activeSelf, 5);
+        run.WaitFor(() => Main && Main.GameDefeat.gameObject.activeSelf, 5);
         Assert.Equal(coins + 242, Player.Coin);
         Assert.Equal((0, 1), (Quest(QuestType.WIN_GAME), Quest(QuestType.PLAY_NORMAL)));
         Assert.False(GameRun.Data.ListStages[2].MissionsStatus[0].IsComplete);
@@ -358,11 +321,11 @@ public class PlayTests
             data.TutorialInfo.FirstUpgrade = false;
             data.PlayerProfile.VipRank = 2;
             data.PlayerProfile.Gem = 15;
-            NoHints(data);
+            GameRun.NoHints(data);
         });
-        StartStage(run, 1);
+        run.StartStage(1);
         Crash(run);
-        WaitFor(run, () => Shown("DialogSecondChance"), 3);
+        run.WaitFor(() => Shown("DialogSecondChance"), 3);
         Assert.Equal(0f, Time.timeScale);
         run.Do("wait 0.5");
 
@@ -375,14 +338,14 @@ public class PlayTests
         Assert.Equal(PlayController.Game_Status.PLAYING, Play.GameStatus);
 
         Crash(run);
-        WaitFor(run, () => Shown("DialogSecondChance"), 3);
+        run.WaitFor(() => Shown("DialogSecondChance"), 3);
         run.Do("wait 0.5\ntap DialogSecondChance/ButtonGem\nwait 3.5");
         Assert.Equal(5, Player.Gem);
         Assert.False(Fighter.IsDead);
 
         // Two chances at VIP 2: the third death is the defeat.
         Crash(run);
-        WaitFor(run, () => Main && Main.GameDefeat.gameObject.activeSelf, 5);
+        run.WaitFor(() => Main && Main.GameDefeat.gameObject.activeSelf, 5);
         Assert.Equal(0, Engine.ErrorCount);
     }
 
@@ -430,7 +393,7 @@ public class PlayTests
         Crash(run);
         run.Do("wait 2");
         Assert.Contains("TextTalk: You don't look", run.Screen());
-        WaitFor(run, () => !GameRun.Data.IsFirstTimeOpen, 6);
+        run.WaitFor(() => !GameRun.Data.IsFirstTimeOpen, 6);
         Assert.Contains("[analytics] finish_stage_tutorial", run.Log);
         run.Do("wait 1");
         Assert.StartsWith("[MainStage]", run.Screen());
