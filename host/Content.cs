@@ -323,13 +323,18 @@ public sealed partial class Content
         return null;
     }
 
-    /// <summary>A prefab asset: built once, filled by the rule, out of the scene.</summary>
+    /// <summary>A new object out of the scene, to be a prefab: its scripts never run.</summary>
+    private static GameObject NewAsset(string name, bool ui = false)
+    {
+        return Engine.MakeAsset(SceneFiller.NewObject(name, null, ui));
+    }
+
+    /// <summary>A prefab asset: built once (on a NewAsset), filled by the rule.</summary>
     public GameObject Asset(string key, Func<GameObject> build)
     {
         if (!_prefabs.TryGetValue(key, out var prefab))
         {
             prefab = build();
-            Engine.MakeAsset(prefab);
             _prefabs[key] = prefab;
             Filler.Fill(prefab);
         }
@@ -341,8 +346,7 @@ public sealed partial class Content
     {
         return Asset(type.Name, () =>
         {
-            var go = SceneFiller.NewObject(type.Name, null, true);
-            Engine.MakeAsset(go);
+            var go = NewAsset(type.Name, true);
             Filler.Add(go, type);
             return go;
         });

@@ -132,12 +132,18 @@ public sealed partial class Content
 
     // ---- Building blocks ----
 
-    /// <summary>A play prefab: built once, filled by the rule; the optional objects the rule gave
-    /// a blank stand-in for (an enemy's or part's shield, a drone's shield) stay empty.</summary>
-    private GameObject Play(string key, Func<GameObject> build)
+    /// <summary>A play prefab: built once on a new asset of that name, filled by the rule; the
+    /// optional objects the rule gave a blank stand-in for (an enemy's or part's shield, a drone's
+    /// shield) stay empty.</summary>
+    private GameObject Play(string name, Action<GameObject> build)
     {
-        bool isNew = !_prefabs.ContainsKey(key);
-        var prefab = Asset(key, build);
+        bool isNew = !_prefabs.ContainsKey(name);
+        var prefab = Asset(name, () =>
+        {
+            var root = NewAsset(name);
+            build(root);
+            return root;
+        });
         if (isNew)
         {
             ClearBlanks(prefab);
@@ -168,13 +174,6 @@ public sealed partial class Content
             Object.DestroyImmediate(go);
             return null;
         }
-        return go;
-    }
-
-    private static GameObject NewAsset(string name)
-    {
-        var go = SceneFiller.NewObject(name, null, false);
-        Engine.MakeAsset(go);
         return go;
     }
 
@@ -318,10 +317,9 @@ public sealed partial class Content
     /// wing guns that open at level 10.</summary>
     private GameObject ShipAsset(int id)
     {
-        return Play("Ship" + id, () =>
+        return Play("Ship" + id, root =>
         {
             var spec = Ships[id];
-            var root = NewAsset("Ship" + id);
             Trigger(root, "Player", 0.6f, 0.8f);
             var fighter = root.AddComponent<MainFighter>();
             var moving = root.AddComponent<PlayerMoving>();
@@ -359,16 +357,14 @@ public sealed partial class Content
             var sparkles = Child(aura, "Sparkles").AddComponent<MagicArsenal.MagicLoopScript>();
             (sparkles.chosenEffect, sparkles.loopTimeLimit) = (Effect("Sparkle"), 1);
             fighter.AuraEffect = aura;
-            return root;
         });
     }
 
     private GameObject TinyAsset(int id)
     {
-        return Play("Tiny" + id, () =>
+        return Play("Tiny" + id, root =>
         {
             var spec = Tinies[id];
-            var root = NewAsset("Tiny" + id);
             var part = root.AddComponent<MainPart>();
             part.PartInfo = Weapon(id, PartType.SUB, true, spec.Damage, spec.Interval, 1, 12, 50);
             if (id == 3)
@@ -395,16 +391,14 @@ public sealed partial class Content
                 skill.WeaponParent = part;
                 skill.NormalWidth = 0.25f;
             }
-            return root;
         });
     }
 
     private GameObject CoreAsset(int id)
     {
-        return Play("Core" + id, () =>
+        return Play("Core" + id, root =>
         {
             var spec = Cores[id];
-            var root = NewAsset("Core" + id);
             Art(root, 0.5f, 0.5f);
             var core = root.AddComponent<PowerCore>();
             core.Id = id;
@@ -427,16 +421,14 @@ public sealed partial class Content
                 // Core 1's skill: a volley of missiles that clear small enemies and shots.
                 Shooter(root, "Straight", "PlayerMissile", 4, 0, 0.4f);
             }
-            return root;
         });
     }
 
     private GameObject DroneAsset(int id)
     {
-        return Play("Drone" + id, () =>
+        return Play("Drone" + id, root =>
         {
             var spec = Drones[id];
-            var root = NewAsset("Drone" + id);
             Art(root, 0.6f, 0.6f);
             Trigger(root, "Drone", 0.4f);
             var drone = root.AddComponent<Drone>();
@@ -471,7 +463,6 @@ public sealed partial class Content
                 shieldGo.AddComponent<BulletproofShield>().Parent = drone;
                 drone.PlayerShield = shieldGo;
             }
-            return root;
         });
     }
 

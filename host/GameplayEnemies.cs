@@ -50,9 +50,8 @@ public sealed partial class Content
 
     private GameObject BulletAsset(string key)
     {
-        return Play(key, () =>
+        return Play(key, root =>
         {
-            var root = NewAsset(key);
             bool player = key.StartsWith("Player");
             Bullet bullet;
             float size = 0.15f;
@@ -120,16 +119,14 @@ public sealed partial class Content
             bullet.BulletExplo = Effect("Hit");
             // A bomb bursts after 0.6 s into shards that reach a few units.
             bullet.TimeAlive = key == "PlayerBomb" ? 0.6f : key == "PlayerShard" ? 0.3f : key == "PlayerKunai" ? 2 : player ? 1 : 5;
-            return root;
         });
     }
 
     /// <summary>The rocket of a strike: it falls from above the screen onto the player.</summary>
     private GameObject RocketAsset()
     {
-        return Play("Rocket", () =>
+        return Play("Rocket", root =>
         {
-            var root = NewAsset("Rocket");
             Art(root, 0.3f, 0.8f);
             Trigger(root, "Projectile", 0.3f, 0.8f);
             root.AddComponent<Projectile>();
@@ -145,7 +142,6 @@ public sealed partial class Content
             Art(flame, 0.3f, 0.5f);
             var fade = flame.AddComponent<FadeObject>();
             (fade.Speed, fade.FadeTo) = (0.1f, 0.4f);
-            return root;
         });
     }
 
@@ -154,9 +150,8 @@ public sealed partial class Content
     private GameObject EnemyAsset(int kind)
     {
         var spec = EnemyKinds[kind];
-        return Play(spec.Name, () =>
+        return Play(spec.Name, root =>
         {
-            var root = NewAsset(spec.Name);
             Art(root, spec.Size, spec.Size);
             Trigger(root, "Enemy", spec.Size * 0.8f, spec.Size * 0.8f, true);
             var enemy = (Enemy)root.AddComponent(spec.Class);
@@ -230,7 +225,6 @@ public sealed partial class Content
                     lightning.Enemy = enemy;
                     break;
             }
-            return root;
         });
     }
 
@@ -271,9 +265,8 @@ public sealed partial class Content
     {
         var spec = BossKinds[index];
         string name = spec.Class.Name + (tutorial ? "Tutorial" : string.Empty);
-        return Play(name, () =>
+        return Play(name, root =>
         {
-            var root = NewAsset(name);
             Art(root, 2.4f, 1.6f);
             // The body sits behind its parts, which take the player's shots first.
             ((BoxCollider2D)Trigger(root, "Enemy", 1.6f, 0.8f, true)).offset = new Vector2(0, 0.7f);
@@ -315,7 +308,6 @@ public sealed partial class Content
                 boss.MainParts.Add(part);
             }
             BossExtras(boss);
-            return root;
         });
     }
 
@@ -390,10 +382,9 @@ public sealed partial class Content
 
     private GameObject MeteorAsset(int kind)
     {
-        return Play("Meteor" + kind, () =>
+        return Play("Meteor" + kind, root =>
         {
             var spec = Meteors[kind];
-            var root = NewAsset("Meteor" + kind);
             Trigger(root, "Meteorite", spec.Radius);
             var meteor = root.AddComponent<Meteorite>();
             meteor.MeteoriteInfo = new MeteoriteInfo
@@ -406,16 +397,14 @@ public sealed partial class Content
             meteor.Body = Child(root, "Body");
             Art(meteor.Body, spec.Radius * 2, spec.Radius * 2);
             meteor.Body.AddComponent<RotateObject>().Speed = 30;
-            return root;
         });
     }
 
     /// <summary>A meteor shower: rows across the screen, or (the second kind) a slanting band.</summary>
     private GameObject MeteorGroupAsset(bool slanting)
     {
-        return Play(slanting ? "MeteorShower2" : "MeteorShower", () =>
+        return Play(slanting ? "MeteorShower2" : "MeteorShower", root =>
         {
-            var root = NewAsset(slanting ? "MeteorShower2" : "MeteorShower");
             var meteors = Enumerable.Range(0, Meteors.Length).Select(MeteorAsset).ToArray();
             if (slanting)
             {
@@ -425,7 +414,6 @@ public sealed partial class Content
             {
                 root.AddComponent<MeteoriteGroup>().MeteoriteOjs = meteors;
             }
-            return root;
         });
     }
 }

@@ -25,16 +25,14 @@ public sealed partial class Content
 
     private GameObject LineAsset(string name, float[] points, bool rotate = false, bool loop = false, bool boss = false)
     {
-        return Play(name, () =>
+        return Play(name, root =>
         {
-            var root = NewAsset(name);
             var line = root.AddComponent<WaveLine>();
             (line.RotationByPath, line.Loop, line.IsBoss) = (rotate, loop, boss);
             for (int i = 0; i < points.Length / 2; i++)
             {
                 Child(root, "P" + i, points[2 * i], points[2 * i + 1]);
             }
-            return root;
         });
     }
 
@@ -78,15 +76,13 @@ public sealed partial class Content
     /// <summary>A campaign stage (n from 0), or the tutorial (n = -1).</summary>
     private GameObject StageAsset(int n)
     {
-        return Play("Stage" + (n + 1), () =>
+        return Play("Stage" + (n + 1), root =>
         {
-            var root = NewAsset("Stage" + (n + 1));
             var level = root.AddComponent<LevelController>();
             level.Level = Math.Max(n, 0);
             level.BackgroundPrefab = BackgroundAsset(Math.Max(n, 0) % BorderColors.Length);
             level.BombRocketPrefab = RocketAsset();
             level.enemyWaves = n < 0 ? TutorialWaves() : StageWaves(n);
-            return root;
         });
     }
 
@@ -157,9 +153,8 @@ public sealed partial class Content
     /// changes between, the cloud that covers a change.</summary>
     private GameObject EndlessAsset()
     {
-        return Play("Endless", () =>
+        return Play("Endless", root =>
         {
-            var root = NewAsset("Endless");
             var endless = root.AddComponent<EndlessController>();
             endless.Cloud = Effect("Cloud");
             endless.BackgroundPrefab = Enumerable.Range(0, BorderColors.Length).Select(BackgroundAsset).ToArray();
@@ -174,7 +169,6 @@ public sealed partial class Content
             endless.EnemyFighterMediumLine = Enumerable.Range(0, 3).Select(MediumLine).ToArray();
             endless.Enemy2TowerLine = new[] { TwinLine() };
             endless.EnemyPlanMediumLine = Enumerable.Range(0, 3).Select(PlaneLine).ToArray();
-            return root;
         });
     }
 
@@ -182,16 +176,14 @@ public sealed partial class Content
     /// down, shifted against the ship's x.</summary>
     private GameObject BackgroundAsset(int i)
     {
-        return Play("Background" + i, () =>
+        return Play("Background" + i, root =>
         {
-            var root = NewAsset("Background" + i);
             var parallax = root.AddComponent<ParallaxBackground>();
             parallax.BorderColor = BorderColors[i];
             root.AddComponent<UnityEngine.Rendering.SortingGroup>();
             parallax.Land = Layer(root, "Land", -1);
             parallax.Cloud1 = Layer(root, "Cloud1", -2);
             parallax.Cloud2 = Layer(root, "Cloud2", -3);
-            return root;
         });
     }
 
@@ -213,9 +205,8 @@ public sealed partial class Content
     /// <summary>An item drifting slowly down: coins spin, power-ups pulse, the aura turns.</summary>
     private GameObject ItemAsset(ItemType type)
     {
-        return Play("Item" + type, () =>
+        return Play("Item" + type, root =>
         {
-            var root = NewAsset("Item" + type);
             Trigger(root, null, 0.35f);
             var item = type == ItemType.REGEN ? root.AddComponent<RegenItem>() : root.AddComponent<ItemObject>();
             item.ItemType = type;
@@ -226,7 +217,7 @@ public sealed partial class Content
                 var spin = coin.AddComponent<SpriteSheetEff>();
                 spin.SpriteRenderer = item.SpriteRenderer = Art(coin, 0.3f, 0.3f);
                 spin.Speed = 0.08f;
-                return root;
+                return;
             }
             item.SpriteRenderer = Art(root, 0.6f, 0.6f);
             if (type == ItemType.POWER_UP)
@@ -242,7 +233,6 @@ public sealed partial class Content
                 Art(ring, 0.9f, 0.9f);
                 ring.AddComponent<RotateObject>().Speed = 180;
             }
-            return root;
         });
     }
 
@@ -250,12 +240,10 @@ public sealed partial class Content
     /// the whole screen, up to its top corners.</summary>
     private GameObject ClearEnemyAsset()
     {
-        return Play("ClearEnemy", () =>
+        return Play("ClearEnemy", root =>
         {
-            var root = NewAsset("ClearEnemy");
             Trigger(root, null, 1);
             root.AddComponent<ClearEnemy>().SpriteRenderer = Art(root, 2, 2);
-            return root;
         });
     }
 
@@ -263,9 +251,8 @@ public sealed partial class Content
     /// turns over a stunned enemy; the cloud covers the endless mode's change of background.</summary>
     private GameObject Effect(string kind)
     {
-        return Play("Fx" + kind, () =>
+        return Play("Fx" + kind, root =>
         {
-            var root = NewAsset("Fx" + kind);
             var art = Art(root);
             switch (kind)
             {
@@ -310,7 +297,6 @@ public sealed partial class Content
                     root.AddComponent<AutoDestroy>().DestructionTime = 8;
                     break;
             }
-            return root;
         });
     }
 }

@@ -81,8 +81,7 @@ public sealed partial class Content
 
     private GameObject Stage<T>(string name, bool ui) where T : StageController
     {
-        var stage = SceneFiller.NewObject(name, null, ui);
-        Engine.MakeAsset(stage);
+        var stage = NewAsset(name, ui);
         Filler.Add<T>(stage);
         return stage;
     }
