@@ -117,6 +117,7 @@ public sealed partial class Content
         ["ProductItemSale.GoPurchased"] = "PURCHASED",
         ["CardsPanel.GoPurchased"] = "PURCHASED",
         ["QuestItem.GameObjectDone"] = "DONE",
+        ["BossIncoming.TextIncoming"] = "WARNING! BOSS INCOMING",
     };
 
     /// <summary>Names of array elements that the player taps, by "object.field".</summary>
@@ -318,7 +319,7 @@ public sealed partial class Content
         bool isObjects = field.FieldType == typeof(GameObject) || field.FieldType == typeof(GameObject[]);
         if (isObjects && (field.Name.Contains("Prefab") || field.DeclaringType == typeof(DialogManager)))
         {
-            return field.FieldType.IsArray ? (object)PrefabArray(owner, field) : Prefab(owner, field.Name);
+            return field.FieldType.IsArray ? (object)PlayPrefabs(owner, field.Name) : Prefab(owner, field.Name);
         }
         return null;
     }
@@ -365,11 +366,6 @@ public sealed partial class Content
             return UiPrefab(type);
         }
         return PlayPrefab(owner, fieldName);
-    }
-
-    private GameObject[] PrefabArray(Component owner, FieldInfo field)
-    {
-        return PlayPrefabs(owner, field.Name);
     }
 
     private static Type GameType(string name)

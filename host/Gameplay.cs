@@ -74,12 +74,6 @@ public sealed partial class Content
         Values["PlayController.Stage0"] = owner => StageAsset(-1);
         Values["PlayController.Warnings"] = owner => Enumerable.Range(0, 3).Select(i => Warning(owner.gameObject, i)).ToArray();
         Values["PrefabController.StunEffect"] = owner => Effect("Stun");
-        Values["BossIncoming.TextIncoming"] = owner =>
-        {
-            var text = Filler.Add<Text>(SceneFiller.NewObject("TextIncoming", owner.transform, true));
-            text.text = "WARNING! BOSS INCOMING";
-            return text;
-        };
         // Not the drone dialog's list item of the same name.
         Values["PrefabController.DroneItemPrefab"] = owner => ItemAsset(ItemType.DRONE);
     }
