@@ -21,16 +21,12 @@ namespace DG.Tweening
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
+            return FloatTween(target, () => target.position.y, v =>
             {
-                float from = target.position.y;
-                return t =>
-                {
-                    var p = target.position;
-                    p.y = Mathf.LerpUnclamped(from, endValue, t);
-                    target.position = p;
-                };
-            });
+                var p = target.position;
+                p.y = v;
+                target.position = p;
+            }, endValue, duration);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
@@ -44,30 +40,22 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
+            return FloatTween(target, () => target.localPosition.x, v =>
             {
-                float from = target.localPosition.x;
-                return t =>
-                {
-                    var p = target.localPosition;
-                    p.x = Mathf.LerpUnclamped(from, endValue, t);
-                    target.localPosition = p;
-                };
-            });
+                var p = target.localPosition;
+                p.x = v;
+                target.localPosition = p;
+            }, endValue, duration);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
+            return FloatTween(target, () => target.localPosition.y, v =>
             {
-                float from = target.localPosition.y;
-                return t =>
-                {
-                    var p = target.localPosition;
-                    p.y = Mathf.LerpUnclamped(from, endValue, t);
-                    target.localPosition = p;
-                };
-            });
+                var p = target.localPosition;
+                p.y = v;
+                target.localPosition = p;
+            }, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -86,16 +74,12 @@ namespace DG.Tweening
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
+            return FloatTween(target, () => target.localScale.x, v =>
             {
-                float from = target.localScale.x;
-                return t =>
-                {
-                    var s = target.localScale;
-                    s.x = Mathf.LerpUnclamped(from, endValue, t);
-                    target.localScale = s;
-                };
-            });
+                var s = target.localScale;
+                s.x = v;
+                target.localScale = s;
+            }, endValue, duration);
         }
 
         /// <summary>Fast takes the shortest way to the end angles; FastBeyond360 turns by the full
@@ -137,20 +121,12 @@ namespace DG.Tweening
 
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                float from = target.anchoredPosition.x;
-                return t => target.anchoredPosition = new Vector2(Mathf.LerpUnclamped(from, endValue, t), target.anchoredPosition.y);
-            });
+            return FloatTween(target, () => target.anchoredPosition.x, x => target.anchoredPosition = new Vector2(x, target.anchoredPosition.y), endValue, duration);
         }
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                float from = target.anchoredPosition.y;
-                return t => target.anchoredPosition = new Vector2(target.anchoredPosition.x, Mathf.LerpUnclamped(from, endValue, t));
-            });
+            return FloatTween(target, () => target.anchoredPosition.y, y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue, duration);
         }
 
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)

@@ -238,11 +238,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     StopCoroutines(mb, co => true);
-                    if (mb._onEnableCalled)
-                    {
-                        mb._onEnableCalled = false;
-                        Call(mb, "OnDisable", null);
-                    }
+                    CallOnDisable(mb);
                 }
             }
             foreach (var child in go.transform._children.ToArray())
@@ -272,7 +268,16 @@ namespace UnityEngine
             {
                 ActivateComponent(mb);
             }
-            else if (!mb._enabled && mb._onEnableCalled)
+            else if (!mb._enabled)
+            {
+                CallOnDisable(mb);
+            }
+        }
+
+        /// <summary>OnDisable, once, for a script whose OnEnable ran.</summary>
+        private static void CallOnDisable(MonoBehaviour mb)
+        {
+            if (mb._onEnableCalled)
             {
                 mb._onEnableCalled = false;
                 Call(mb, "OnDisable", null);
@@ -324,11 +329,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     StopCoroutines(mb, co => true);
-                    if (mb._onEnableCalled)
-                    {
-                        mb._onEnableCalled = false;
-                        Call(mb, "OnDisable", null);
-                    }
+                    CallOnDisable(mb);
                     if (mb._awoken)
                     {
                         Call(mb, "OnDestroy", null);
