@@ -549,7 +549,6 @@ namespace UnityEngine
                     }
                 }
             }
-            Input.EndFrame();
             while (_destroyQueue.Count > 0)
             {
                 var batch = _destroyQueue.ToArray();
@@ -701,7 +700,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
@@ -712,14 +710,13 @@ namespace UnityEngine
             unscaledDeltaTime = step;
             deltaTime = step * timeScale;
             time += deltaTime;
-            unscaledTime += step;
             realtimeSinceStartup += step;
         }
 
         internal static void Reset()
         {
             timeScale = 1f;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+            deltaTime = unscaledDeltaTime = time = 0f;
             frameCount = 0;
         }
     }

@@ -106,25 +106,25 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Clone(original, null, false, null, null);
+            return (T)Clone(original, null, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Clone(original, parent, false, null, null);
+            return (T)Clone(original, parent, null, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Clone(original, null, false, position, rotation);
+            return (T)Clone(original, null, position, rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            return (T)Clone(original, parent, false, position, rotation);
+            return (T)Clone(original, parent, position, rotation);
         }
 
-        private static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        private static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (IsNull(original))
             {
@@ -154,7 +154,7 @@ namespace UnityEngine
             Transform t = clone.transform;
             if (parent != null)
             {
-                t.SetParentSilently(parent, worldPositionStays);
+                t.SetParentSilently(parent, false);
             }
             if (position.HasValue)
             {

@@ -103,37 +103,21 @@ namespace UnityEngine
         }
     }
 
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points = new Vector2[0];
-
-        internal override Rect WorldRect()
-        {
-            return PointsRect(this, points);
-        }
-
-        internal static Rect PointsRect(Collider2D collider, Vector2[] points)
-        {
-            if (points == null || points.Length == 0)
-            {
-                return new Rect(collider.WorldCenter(), Vector2.zero);
-            }
-            var world = points.Select(p => (Vector2)collider.transform.TransformPoint(p + collider.offset)).ToArray();
-            float minX = world.Min(p => p.x), maxX = world.Max(p => p.x);
-            float minY = world.Min(p => p.y), maxY = world.Max(p => p.y);
-            return new Rect(minX, minY, maxX - minX, maxY - minY);
-        }
-    }
-
     public class EdgeCollider2D : Collider2D
     {
         public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
-        public float edgeRadius;
 
+        /// <summary>The box around the points.</summary>
         internal override Rect WorldRect()
         {
-            Rect r = PolygonCollider2D.PointsRect(this, points);
-            return new Rect(r.x - edgeRadius, r.y - edgeRadius, r.width + edgeRadius * 2, r.height + edgeRadius * 2);
+            if (points == null || points.Length == 0)
+            {
+                return new Rect(WorldCenter(), Vector2.zero);
+            }
+            var world = points.Select(p => (Vector2)transform.TransformPoint(p + offset)).ToArray();
+            float minX = world.Min(p => p.x), maxX = world.Max(p => p.x);
+            float minY = world.Min(p => p.y), maxY = world.Max(p => p.y);
+            return new Rect(minX, minY, maxX - minX, maxY - minY);
         }
     }
 
@@ -151,8 +135,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public static bool queriesStartInColliders = true;
-        public static bool queriesHitTriggers = true;
 
         private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
         private static GameObject _mouseTarget;
@@ -285,7 +267,7 @@ namespace UnityEngine
             var hits = new List<RaycastHit2D>();
             foreach (var collider in LiveColliders())
             {
-                if ((layerMask & (1 << collider.gameObject.layer)) == 0 || (!queriesHitTriggers && collider.isTrigger))
+                if ((layerMask & (1 << collider.gameObject.layer)) == 0)
                 {
                     continue;
                 }
@@ -313,7 +295,7 @@ namespace UnityEngine
                 float c = m.sqrMagnitude - r * r;
                 if (c <= 0f)
                 {
-                    return queriesStartInColliders ? 0f : (float?)null;
+                    return 0f;
                 }
                 float b = Vector2.Dot(m, dir);
                 float disc = b * b - c;
@@ -326,7 +308,7 @@ namespace UnityEngine
             Rect rect = collider.WorldRect();
             if (rect.xMin <= origin.x && origin.x <= rect.xMax && rect.yMin <= origin.y && origin.y <= rect.yMax)
             {
-                return queriesStartInColliders ? 0f : (float?)null;
+                return 0f;
             }
             float tMin = 0f, tMax = float.PositiveInfinity;
             for (int axis = 0; axis < 2; axis++)

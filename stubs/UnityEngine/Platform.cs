@@ -182,14 +182,12 @@ namespace UnityEngine
         private static bool _pressedThisFrame;
         private static bool _releasedThisFrame;
         private static Vector2 _position;
-        private static Vector2 _delta;
         private static bool _pendingPress;
         private static bool _pendingRelease;
 
         /// <summary>The host's pointer: down or moved at a screen pixel.</summary>
         public static void HostPointer(Vector2 position, bool down)
         {
-            _delta += position - _position;
             _position = position;
             if (down && !_down)
             {
@@ -205,7 +203,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             _down = _pressedThisFrame = _releasedThisFrame = _pendingPress = _pendingRelease = false;
-            _position = _delta = Vector2.zero;
+            _position = Vector2.zero;
         }
 
         internal static void BeginFrame()
@@ -213,11 +211,6 @@ namespace UnityEngine
             _pressedThisFrame = _pendingPress;
             _releasedThisFrame = _pendingRelease;
             _pendingPress = _pendingRelease = false;
-        }
-
-        internal static void EndFrame()
-        {
-            _delta = Vector2.zero;
         }
 
         internal static bool PressedThisFrame => _pressedThisFrame;
