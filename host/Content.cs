@@ -82,6 +82,12 @@ public sealed partial class Content
         ["AchievPanel.ButtonBonusQuests"] = "Quests",
         ["AchievPanel.ImageProcessQuest"] = "Quests",
         ["AchievPanel.ImageBackgroundProcess"] = "Quests",
+        ["UpgradeItem.ButtonUpgradeStar"] = "ProgressBarPiece",
+        ["DialogVip.RewardItems"] = "GoBenefit",
+        ["DialogVip.TextBenefit"] = "GoBenefit",
+        ["DialogVip.ProgressBar"] = "GoBenefit",
+        ["DialogVip.ButtonClaim"] = "GoBenefit",
+        ["DialogVip.ClaimDisable"] = "GoBenefit",
     };
 
     /// <summary>Decorations that sit on an object the rule makes, by "Type.field": the ad button's
@@ -118,6 +124,10 @@ public sealed partial class Content
         ["CardsPanel.GoPurchased"] = "PURCHASED",
         ["QuestItem.GameObjectDone"] = "DONE",
         ["BossIncoming.TextIncoming"] = "WARNING! BOSS INCOMING",
+        ["DialogGameOver.TextX2"] = "x2",
+        ["GameVictory.TextX2Coin"] = "x2",
+        ["GameDefeat.TextX2Coin"] = "x2",
+        ["UIHPBar.TextX2HP"] = "x2",
     };
 
     /// <summary>Names of array elements that the player taps, by "object.field".</summary>

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Unity's part: builds the scene, runs the frames and takes the player's commands (screen, tap,
-/// wait, touch, drag, release, quit), printing the log as it goes.
+/// wait, touch, drag, release, pause, resume, quit), printing the log as it goes.
 /// </summary>
 public sealed class GameHost
 {
@@ -80,11 +80,15 @@ public sealed class GameHost
                 Input.HostPointer(_pointer, false);
                 RunFrames(1);
                 break;
+            case "pause":
+            case "resume":
+                Engine.Broadcast("OnApplicationPause", words[0] == "pause");
+                break;
             case "quit":
                 Engine.Broadcast("OnApplicationQuit");
                 return false;
             default:
-                _out.WriteLine("commands: screen | tap NAME | wait SECONDS | touch X Y | drag X Y | release | quit");
+                _out.WriteLine("commands: screen | tap NAME | wait SECONDS | touch X Y | drag X Y | release | pause | resume | quit");
                 break;
         }
         return true;

@@ -42,6 +42,8 @@ public sealed partial class Content
             blur.raycastTarget = false;
             return blur;
         };
+        // The VIP dialog's benefits group holds what it shows only with the benefits.
+        Values["DialogVip.GoBenefit"] = owner => Group(owner, "GoBenefit").gameObject;
         Values["ScreenManager.LoadingPrefab"] = owner => Asset("LoadingStage", () => Stage<LoadController>("LoadingStage", true));
         Values["ScreenManager.MainPrefab"] = owner => Asset("MainStage", MainStage);
         Values["ScreenManager.PlayPrefab"] = owner => Asset("PlayStage", PlayStage);

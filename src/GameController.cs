@@ -203,9 +203,6 @@ public class GameController : BaseController
         if (product == null) return;
         int goldReceived = product.Value;
         int vipPoint = product.VipPoint;
-        // Gems are added before the sale check, so the multiplied goldReceived below only changes
-        // what the success dialog shows.
-        Preference.Instance.DataGame.PlayerProfile.Gem += goldReceived;
         DataManager.Instance.AddVipPoint(vipPoint);
 
         // The sale bonus applies to one purchase of the sale product, after which PurchaseSale
@@ -216,6 +213,7 @@ public class GameController : BaseController
             Preference.Instance.DataGame.PurchaseSale = true;
             ScreenManager.MainController.ShopPanel.ProductItemSale.SetPurchase(Preference.Instance.DataGame.PurchaseSale);
         }
+        Preference.Instance.DataGame.PlayerProfile.Gem += goldReceived;
         DialogManager.DialogPurchaseSuccess.Show(goldReceived, vipPoint, product.Id);
         if (ScreenManager.MainController)
         {

@@ -86,9 +86,9 @@ public class Home : GameState
         }).AppendInterval(0.5f).SetLoops(-1);
         ButtonDrone.onClick.AddListener(() =>
         {
-            // The drone opens only after stage 24 is passed. InitDrone uses the same threshold to
-            // tint the button, so change both together.
-            if (DataManager.Instance.LastCompleteStage() > 24)
+            // The drone opens once level 25 (stage index 24) is passed. InitDrone uses the same
+            // threshold to tint the button, so change both together.
+            if (DataManager.Instance.LastCompleteStage() >= 24)
             {
                 DialogManager.DialogDrone.Show();
             }
@@ -120,7 +120,7 @@ public class Home : GameState
         {
             // A null material restores default UI rendering. Below the threshold every child image
             // gets ScaleScaleMaterial.
-            image.material = DataManager.Instance.LastCompleteStage() > 24 ? null : PrefabController.ScaleScaleMaterial;
+            image.material = DataManager.Instance.LastCompleteStage() >= 24 ? null : PrefabController.ScaleScaleMaterial;
         }
     }
 

@@ -156,7 +156,7 @@ public class EndlessTests
         Assert.True(Match.CoinColect >= 2 * coins && Match.CoinColect % 2 == 0, Match.CoinColect + " for " + coins);
         Assert.Contains("TextCoin: " + Match.CoinColect, screen);
         Assert.Contains("TextTime: " + FormatUtil.FormatTime((int)Match.TimePlay), screen);
-        Assert.True(GameController.DialogManager.DialogGameOver.TextX2.gameObject.activeSelf);
+        Assert.Contains("TextX2: x2", screen);
         Assert.Equal(500 + (int)Match.CoinColect, Profile.Coin);
 
         // Next leads to the endless pre-match, which counts the run's kills to the mission and best.

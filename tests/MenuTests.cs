@@ -81,11 +81,11 @@ public class MenuTests
         Assert.Equal(10, Player.Gem);
 
         // Forty pieces buy a rank; without them the offer goes to the store.
-        run.Do("tap TabUpgrade\nwait 1\ntap ShipItems/ButtonUpgradeStar\nwait 1\ntap DialogEvolution/ButtonUpgrade\nwait 1");
+        run.Do("tap TabUpgrade\nwait 1\ntap ShipItems/ProgressBarPiece/ButtonUpgradeStar\nwait 1\ntap DialogEvolution/ButtonUpgrade\nwait 1");
         Assert.Equal((1, 0), (Player.ShipParts[1].Rank, Player.ShipParts[1].Piece));
         Assert.Contains("[DialogNewDevice]", run.Screen());
         Assert.Contains("ShipItems/TextCurrentLevel: 0/60", run.Screen());
-        string log = run.Do("wait 4\ntap ShipItems/ButtonUpgradeStar\nwait 1\ntap ButtonOffer\nwait 1\ntap ButtonPurchase\nwait 1");
+        string log = run.Do("wait 4\ntap ShipItems/ProgressBarPiece/ButtonUpgradeStar\nwait 1\ntap ButtonOffer\nwait 1\ntap ButtonPurchase\nwait 1");
         Assert.Contains(PurchaseController.OfferPackage + " not paid", log);
         Assert.Equal(1, Player.ShipParts[1].Rank);
 
@@ -245,17 +245,17 @@ public class MenuTests
             Assert.True(data.PurchaseSale);
             run.Do("tap DialogPurchaseSuccess/ButtonOk\nwait 1\ntap GemPack1/Button\nwait 1");
             Assert.Contains("TextValue: +350", run.Screen());
-            Assert.Equal((2700, 1400), (Player.Gem, Player.VipPoint));
+            Assert.Equal((3400, 1400), (Player.Gem, Player.VipPoint));
 
             run.Do("tap DialogPurchaseSuccess/ButtonOk\nwait 1\ntap ProductPremium/Button\nwait 1\ntap DialogPremium/ButtonBuy\nwait 1");
             Assert.True(data.IsPremium);
-            Assert.Equal(3700, Player.Gem);
+            Assert.Equal(4400, Player.Gem);
 
             // The offer package evolves the part on offer and pays gems and coins.
             run.Do("tap DialogPurchaseSuccess/ButtonOk\nwait 1\ntap DialogDailyPremium/ButtonClaim\nwait 1\ntap TabUpgrade\nwait 1"
-                + "\ntap ShipItems/ButtonUpgradeStar\nwait 1\ntap ButtonOffer\nwait 1\ntap ButtonPurchase\nwait 1");
+                + "\ntap ShipItems/ProgressBarPiece/ButtonUpgradeStar\nwait 1\ntap ButtonOffer\nwait 1\ntap ButtonPurchase\nwait 1");
             Assert.Equal(1, Player.ShipParts[0].Rank);
-            Assert.Equal((350000, 3700 + 400 + 1000), (Player.Coin, Player.Gem));
+            Assert.Equal((350000, 4400 + 400 + 1000), (Player.Coin, Player.Gem));
             Assert.Contains("[DialogNewDevice]", run.Screen());
         }
         finally
@@ -359,7 +359,7 @@ public class MenuTests
         });
         run.Do("tap ButtonVip\nwait 1");
         Assert.Contains("TextVip: VIP 3", run.Screen());
-        run.Do("tap DialogVip/ButtonClaim\nwait 1");
+        run.Do("tap DialogVip/GoBenefit/ButtonClaim\nwait 1");
         Assert.Equal((5000, 200), (Player.Coin, Player.Gem));
         Assert.True(Player.VipRewardReceiver[2]);
         run.Do("tap DialogVip/ButtonClose\nwait 1\ntap ButtonVip\nwait 1");
@@ -410,7 +410,7 @@ public class MenuTests
 
         var later = GameRun.AtMainMenu(data =>
         {
-            CompleteStages(data, 25);
+            CompleteStages(data, 24);
             data.StarterPackPurchased = true;
         });
         later.Do("tap ButtonDrone\nwait 1\ntap DroneItems2\nwait 0.5");

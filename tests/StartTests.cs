@@ -73,7 +73,7 @@ public class StartTests
     {
         var run = GameRun.AtMainMenu();
         GameRun.Data.PlayerProfile.Coin = 777;
-        Engine.Broadcast("OnApplicationPause", true);
+        run.Do("pause");
         Assert.Contains("&lt;Coin&gt;777&lt;", File.ReadAllText(run.SavePath).Replace("<", "&lt;").Replace(">", "&gt;"));
 
         GameRun.Data.PlayerProfile.Gem = 55;
