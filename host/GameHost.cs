@@ -196,7 +196,7 @@ public sealed class GameHost
         var text = new System.Text.StringBuilder();
         var view = new Rect(-3.6f, -6.4f, 7.2f, 12.8f);
         var shown = Object.FindObjectsOfType<MonoBehaviour>()
-            .Where(m => (m is IngameObject || m is ItemObject || m is Bullet) && view.Contains(m.transform.position) && !(m is CharacterPart))
+            .Where(m => (m is IngameObject || m is ItemObject || m is Bullet || m is SecondShooting) && view.Contains(m.transform.position) && !(m is CharacterPart))
             .ToList();
         foreach (var fighter in shown.OfType<MainFighter>())
         {

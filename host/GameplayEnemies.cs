@@ -229,14 +229,14 @@ public sealed partial class Content
     }
 
     /// <summary>An enemy's weapon part: its shooter faces down (angle 180) unless told; a hittable
-    /// part has its own collider on the Enemy layer.</summary>
+    /// part has its own collider on the Enemy layer and health, another has neither.</summary>
     private MainPart EnemyPart(GameObject parent, string name, float x, float y, int damage, float interval, int bullets, string bullet,
         float angle = 180, bool hittable = false, int hp = 100)
     {
         var go = Child(parent, name, x, y);
         var part = go.AddComponent<MainPart>();
         float speed = bullet == "EnemyBig" ? 3 : bullet == "EnemyHoming" ? 3.5f : 4.5f;
-        part.PartInfo = Weapon(0, PartType.MAIN, false, damage, interval, bullets, speed, hp);
+        part.PartInfo = Weapon(0, PartType.MAIN, false, damage, interval, bullets, speed, hittable ? hp : 0);
         if (hittable)
         {
             Art(go, 0.8f, 0.8f);
@@ -364,7 +364,8 @@ public sealed partial class Content
         }
     }
 
-    /// <summary>A laser beam straight down from the part, hurting the player who stays in it.</summary>
+    /// <summary>A laser beam straight down from the part, hurting the player who stays in it; hidden
+    /// until the part's shooter prepares it.</summary>
     private void EnemyLaser(MainPart part)
     {
         var go = Child(part.gameObject, "Laser");
@@ -376,6 +377,7 @@ public sealed partial class Content
         laser.LaserStartEffect = Child(go, "LaserStartEffect", 0, -0.3f);
         var collider = (BoxCollider2D)Trigger(go, null, 0.4f, 12.7f);
         collider.offset = new Vector2(0, -6.65f);
+        go.SetActive(false);
     }
 
     // ---- Meteors ----

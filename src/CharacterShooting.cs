@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,6 +7,8 @@ using UnityEngine;
 /// Fires a part's weapon: while the game is playing and the character shoots, every gun makes a
 /// shot once per the part's fire rate. Power cores fire only when their skill calls ActiveShoot.
 /// Bullets come from the pool, under the character's parent, aimed along this object's up.
+/// A second weapon that the part carries (a boss laser) is prepared on the same cycle, unless it
+/// is still showing, and shoots once its warning is over.
 /// </summary>
 public class CharacterShooting : MonoBehaviour
 {
@@ -26,10 +29,13 @@ public class CharacterShooting : MonoBehaviour
 
     private float _nextFire;
 
+    private SecondShooting _secondShooting;
+
     public virtual void Setup(MainPart weaponParent, Character characterParent)
     {
         WeaponParent = weaponParent;
         CharacterParent = characterParent;
+        _secondShooting = weaponParent.GetComponentInChildren<SecondShooting>(true);
 
         if (Guns == null || Guns.Length == 0)
         {
@@ -69,10 +75,22 @@ public class CharacterShooting : MonoBehaviour
             MakeAShot(Guns[i], i);
         }
 
+        if (_secondShooting && !_secondShooting.gameObject.activeSelf)
+        {
+            _secondShooting.OnPrepare();
+            StartCoroutine(_SecondShoot());
+        }
+
         if (ShootCallBack != null)
         {
             ShootCallBack();
         }
+    }
+
+    IEnumerator _SecondShoot()
+    {
+        yield return new WaitForSeconds(_secondShooting.TimeDelay);
+        _secondShooting.OnShoot();
     }
 
     protected virtual void MakeAShot(Transform gun, int indexGun)

@@ -262,6 +262,41 @@ public class ContentTests
     }
 
     [Fact]
+    public void HomingShotsTurnToAnEnemyOffTheShipsLineAndKillIt()
+    {
+        var run = Stage(data => data.PlayerProfile.DefaultShip = 1);
+        Player.Instance.TinyL.CharacterShooting.enabled = Player.Instance.TinyR.CharacterShooting.enabled = false;
+        var position = Fighter.transform.position;
+        var enemy = Place<Enemy>(Endless.EnemySmall[0], position.x + 2.5f, position.y + 4);
+        enemy.IsShoot = false;
+        Fighter.IsShoot = true;
+        run.Do("wait 3");
+        Assert.False(enemy);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void TheBossLaserWarnsThenHitsThenPausesInTurn()
+    {
+        var run = Stage();
+        Fighter.IsImmortal = true;
+        var wave = Prefab.StagePrefabs[19].GetComponent<LevelController>().enemyWaves.Last();
+        var boss = Bring<Boss8>(wave.EnemyPrefab, wave.TempWave);
+        var laser = boss.MainParts[2].GetComponentInChildren<EnemyLaser>(true);
+        var collider = laser.GetComponent<BoxCollider2D>();
+        // Off, warning (shown, harmless), beam (hurting), sampled every quarter second.
+        string states = string.Empty;
+        for (int i = 0; i < 56; i++)
+        {
+            states += !laser.gameObject.activeSelf ? '.' : collider.enabled ? 'B' : 'w';
+            run.Do("wait 0.25");
+        }
+        Assert.Matches(@"^\.+w{3,4}B{11,12}\.+w{3,4}B", states);
+        Assert.Contains("boss_laser", run.Log);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
     public void ShieldsTakeWholeHitsOnScreenUntilSpentAndStunsHoldEnemiesOnScreenForTheirTime()
     {
         var run = Stage(data => data.PlayerProfile.DefaultTinyShip = 3);
