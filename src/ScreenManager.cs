@@ -68,6 +68,7 @@ public class ScreenManager : BaseController
             Destroy(_stage);
             foreach (var loose in FindObjectsOfType<Transform>(true).Where(t => t.parent == null && !_sceneRoots.Contains(t.gameObject)))
             {
+                loose.gameObject.SetActive(false);
                 Destroy(loose.gameObject);
             }
         }
