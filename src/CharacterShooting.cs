@@ -78,7 +78,7 @@ public class CharacterShooting : MonoBehaviour
         if (_secondShooting && !_secondShooting.gameObject.activeSelf)
         {
             _secondShooting.OnPrepare();
-            StartCoroutine(_SecondShoot());
+            StartCoroutine(SecondShoot());
         }
 
         if (ShootCallBack != null)
@@ -87,7 +87,7 @@ public class CharacterShooting : MonoBehaviour
         }
     }
 
-    IEnumerator _SecondShoot()
+    private IEnumerator SecondShoot()
     {
         yield return new WaitForSeconds(_secondShooting.TimeDelay);
         _secondShooting.OnShoot();
