@@ -36,9 +36,12 @@ public sealed class GameRun
         return new GameRun(NewSavePath());
     }
 
-    private static string NewSavePath()
+    /// <summary>A save file of its own, removed when the test process ends.</summary>
+    public static string NewSavePath()
     {
-        return Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid() + ".json");
+        string path = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid() + ".json");
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(path);
+        return path;
     }
 
     /// <summary>A launch on a save that has finished the tutorial, booted to the main menu.</summary>

@@ -13,7 +13,7 @@ public class SaveGameTests
 
     private static Preference StartWithEmptySave()
     {
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid() + ".json");
+        PlayerPrefs.FilePath = GameRun.NewSavePath();
         return LoadFresh();
     }
 
