@@ -20,9 +20,7 @@ public class DeadBulletEnemy : Enemy
         float delta = Random.Range(0, 360);
         for (int i = 0; i < BulletNum; i++)
         {
-            // 360 / BulletNum is integer division, so with 7 bullets the step is 51 degrees and
-            // the ring leaves a gap of 3 degrees.
-            CreateBullet(transform.position, Vector3.forward * (360 / BulletNum * i + delta));
+            CreateBullet(transform.position, Vector3.forward * (360f / BulletNum * i + delta));
         }
     }
 

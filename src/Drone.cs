@@ -26,6 +26,7 @@ public class Drone : IngameObject
     private float _timeUD;
     private float _textureScrollSpeed = 0.5f;
     private float _textureLengthScale = 2f;
+    private bool _isFlyingOff;
 
     public void Setup(MainFighter character)
     {
@@ -122,11 +123,16 @@ public class Drone : IngameObject
     }
 
     /// <summary>
-    /// Called directly when the lifetime expires; IsDead guards against running it twice. Unity
-    /// also calls this name when the object is destroyed.
+    /// Called directly when the lifetime expires or the shield breaks, and by Unity when the object
+    /// is destroyed at the end of the fly-off; it runs once.
     /// </summary>
     public void OnDestroy()
     {
+        if (_isFlyingOff)
+        {
+            return;
+        }
+        _isFlyingOff = true;
         if (PlayerShield)
         {
             PlayerShield.gameObject.SetActive(false);

@@ -14,6 +14,7 @@ public class Enemy : Character
     float _shieldAmount;
     public float ShieldAmount = 300;
     public bool IsRotateBegin;
+    int _stunCount;
 
     public virtual void Start()
     {
@@ -159,17 +160,22 @@ public class Enemy : Character
         // The stun effect is parented so it moves with the enemy and is destroyed by BecomeNormal.
         effs.transform.SetParent(transform);
         IsShoot = false;
+        _stunCount++;
         StartCoroutine(BecomeNormal(time, effs));
     }
     IEnumerator BecomeNormal(float time, GameObject eff)
     {
         yield return new WaitForSeconds(time);
-        // The path is always enabled again, even for towers whose path was never disabled.
-        if (GetComponent<FollowThePath>())
+        // Only the last stun running ends it. The path is then always enabled again, even for
+        // towers whose path was never disabled.
+        if (--_stunCount == 0)
         {
-            GetComponent<FollowThePath>().enabled = true;
+            if (GetComponent<FollowThePath>())
+            {
+                GetComponent<FollowThePath>().enabled = true;
+            }
+            IsShoot = true;
         }
-        IsShoot = true;
         Destroy(eff);
     }
 }

@@ -43,13 +43,16 @@ public class Flamethrower : MonoBehaviour
             AppendInterval(1).
             AppendCallback(delegate
             {
-                gameObject.SetActive(true);
+                if (this)
+                {
+                    gameObject.SetActive(true);
+                }
             }).
             AppendInterval(3).
             OnComplete(delegate
             {
                 // Guards against the object being destroyed before the sequence finishes.
-                if (gameObject)
+                if (this)
                 {
                     gameObject.SetActive(false);
                 }

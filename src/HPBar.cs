@@ -28,9 +28,10 @@ public class HPBar : MonoBehaviour
         gameObject.SetActive(true);
 
         // The hide coroutine can only start if the bar is active in the hierarchy. Each call
-        // starts a new coroutine, and the earlier ones are not stopped.
+        // starts it again, so the bar hides two seconds after the last hit.
         if (gameObject.activeInHierarchy)
         {
+            StopAllCoroutines();
             StartCoroutine(Hide());
         }
     }

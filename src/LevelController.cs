@@ -207,8 +207,8 @@ public class LevelController : BaseController {
     }
 
     /// <summary>
-    /// Must mirror the mode scaling in CreateEnemyWave, plus each DeadSummonEnemy's summons, or the
-    /// stage's enemy total will not match.
+    /// Must mirror the mode scaling in CreateEnemyWave, plus the summons of each DeadSummonEnemy in
+    /// a wave, or the stage's enemy total will not match.
     /// </summary>
     public int TotalEnemy() {
         int result = 0;
@@ -221,7 +221,7 @@ public class LevelController : BaseController {
                 count += count > 1 ? 3 : 0;
             }
             if (enemyWaves[i].EnemyPrefab.GetComponent<DeadSummonEnemy>()) {
-                count += enemyWaves[i].EnemyPrefab.GetComponent<DeadSummonEnemy>().NumEnemy;
+                count += count * enemyWaves[i].EnemyPrefab.GetComponent<DeadSummonEnemy>().NumEnemy;
             }
             result += count;
         }

@@ -330,9 +330,7 @@ public class PlayController : StageController
 	{
         for (int i = 0; i < ListEnemy.Count; i++)
         {
-            // Destroy is given the component, so it removes the Character component only and not
-            // its GameObject.
-            Destroy(ListEnemy[i]);
+            Destroy(ListEnemy[i].gameObject);
         }
         ListEnemy.Clear();
         LastWave = false;

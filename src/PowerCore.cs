@@ -18,7 +18,7 @@ public class PowerCore : MainPart
     // Update is called once per frame
     void Update()
     {
-        // The UI gets the cooldown as a fraction of Value3.
+        // The UI gets the cooldown as a fraction of Value3, or of the 10 s floor that ActiveSkill sets.
         if (_cooldownTime > 0)
         {
             _cooldownTime -= Time.deltaTime;
@@ -26,7 +26,7 @@ public class PowerCore : MainPart
             {
                 _cooldownTime = 0;
             }
-            PlayController.UIPlay.SetSkillCooldownTime(_cooldownTime / Value3);
+            PlayController.UIPlay.SetSkillCooldownTime(_cooldownTime / Mathf.Max(Value3, 10));
         }
 
         if (_blockTime > 0)
@@ -51,11 +51,10 @@ public class PowerCore : MainPart
             }
         }
 
-        // Core 0 at level 10 or more regenerates 1 percent each second. The timer advances by
-        // fixedDeltaTime inside Update.
+        // Core 0 at level 10 or more regenerates 1 percent each second of game time.
         if (Id == 0 && PartLevel >= 10)
         {
-            _1Second += Time.fixedDeltaTime;
+            _1Second += Time.deltaTime;
             if (_1Second >= 1)
             {
                 Regen2();

@@ -26,7 +26,7 @@ public class SecondShooting : MonoBehaviour
     public virtual void OnShootDone()
     {
         // Unity's overloaded null check stops the tween callback from touching a destroyed object.
-        if (gameObject)
+        if (this)
         {
             gameObject.SetActive(false);
         }

@@ -19,9 +19,9 @@ public class lightScript : MonoBehaviour
     {
         if (Impact)
         {
-            // The per-frame drop is 1/deltaTime × Sqr × 0.0001; at 60 fps that is 60 × 49 × 0.0001
-            // ≈ 0.29.
-            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.0001f;
+            // The drop is 3600 × deltaTime × Sqr × 0.0001, about 17.6 a second; at 60 fps each frame
+            // removes 60 × 49 × 0.0001 ≈ 0.29.
+            gameObject.GetComponent<Light>().intensity -= 3600 * Time.deltaTime * Sqr * 0.0001f;
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {
                 Destroy(gameObject);

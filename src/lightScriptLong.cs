@@ -17,8 +17,9 @@ public class lightScriptLong : MonoBehaviour
 	void Update ()
 	{
 		if (Impact) {
-			// At 60 fps each frame removes 60 × 25 × 0.00005 = 0.075 intensity.
-			gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.00005f;
+			// 3600 × deltaTime × 25 × 0.00005 = 4.5 intensity a second; at 60 fps each frame removes
+			// 60 × 25 × 0.00005 = 0.075.
+			gameObject.GetComponent<Light>().intensity -= 3600 * Time.deltaTime * Sqr * 0.00005f;
 			if (gameObject.GetComponent<Light>().intensity <= 0) {	
 				Destroy (gameObject);
 			}

@@ -192,6 +192,12 @@ public class ContentTests
         Assert.Equal(2 * gold + 1, Play.ListItem.Count);
         Assert.Equal(3, DataManager.Instance.MatchData.EnemyDestroy);
 
+        // The stage's total counts the summons of every carrier in a wave.
+        var level = Object.FindObjectOfType<LevelController>();
+        var carrier = Endless.EnemyFighterMedium[2].GetComponent<DeadSummonEnemy>();
+        level.enemyWaves = new[] { new EnemyWaves { EnemyPrefab = carrier.gameObject, NumberOfEnemy = 2 } };
+        Assert.Equal(2 + 2 * carrier.NumEnemy, level.TotalEnemy());
+
         // At full health and no power-up, a drop is a power-up or, one at a time, an aura.
         ClearItems();
         var dropper = Place<Enemy>(prefab, 0, 3);
@@ -215,6 +221,17 @@ public class ContentTests
         Assert.Equal((1, 1, 1, 1), (Count(ItemType.AURA), Count(ItemType.SHIP), Count(ItemType.TINY_SHIP), Count(ItemType.DRONE)));
         Assert.NotEqual(Player.Instance.CurrentShip, Play.ListItem.Single(item => item.ItemType == ItemType.SHIP).Id);
         Assert.NotEqual(Player.Instance.CurrentTinyShip, Play.ListItem.Single(item => item.ItemType == ItemType.TINY_SHIP).Id);
+
+        // The explosions' lights fade on game time: they stay while time stands still.
+        Time.timeScale = 0;
+        Kill(Place<Enemy>(prefab, -1, 2));
+        Kill(Place<Enemy>(Endless.EnemyFighterMedium[0], 1, 2));
+        run.Do("wait 1");
+        var lights = new Object[] { Object.FindObjectOfType<lightScript>(), Object.FindObjectOfType<lightScriptLong>() };
+        Assert.All(lights, light => Assert.True(light));
+        Time.timeScale = 1;
+        run.Do("wait 1.3");
+        Assert.All(lights, light => Assert.False(light));
         Assert.Equal(0, Engine.ErrorCount);
     }
 
@@ -337,6 +354,15 @@ public class ContentTests
         Assert.NotEqual(at, small.transform.position);
         Assert.Equal((true, true, false), (small.IsShoot, tower.IsShoot, Stunned(small)));
 
+        // A second stun before the first ends holds the enemy until its own end.
+        small.SetStun(1);
+        run.Do("wait 0.5");
+        small.SetStun(1);
+        run.Do("wait 0.7");
+        Assert.False(small.IsShoot);
+        run.Do("wait 0.4");
+        Assert.True(small.IsShoot);
+
         // The fourth tiny ship's shots home in on the weakest enemy on screen and stun it.
         Fighter.IsShoot = true;
         bool stunned = false;
@@ -377,6 +403,10 @@ public class ContentTests
         Assert.InRange(healed - 50 - AtLevel10(info.Value2, info.IncreaseValue2), 0, 1.01f);
         run.Do("wait 2\ntap UIPlay/ButtonActivePowercore");
         Assert.InRange(Fighter.GetCurrentHpPercentage() - healed, 1.99f, 3.01f);
+        // Paused, it heals nothing.
+        healed = Fighter.GetCurrentHpPercentage();
+        run.Do("tap UIPlay/ButtonPause\nwait 3");
+        Assert.Equal(healed, Fighter.GetCurrentHpPercentage());
 
         // Core 1 fires its missiles.
         run = CoreStage(1);
