@@ -123,6 +123,7 @@ public sealed partial class Content
         ["ProductItemSale.GoPurchased"] = "PURCHASED",
         ["CardsPanel.GoPurchased"] = "PURCHASED",
         ["QuestItem.GameObjectDone"] = "DONE",
+        ["AchievItem.GameObjectDone"] = "DONE",
         ["BossIncoming.TextIncoming"] = "WARNING! BOSS INCOMING",
         ["DialogGameOver.TextX2"] = "x2",
         ["GameVictory.TextX2Coin"] = "x2",

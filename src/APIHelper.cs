@@ -20,19 +20,19 @@ public class APIHelper : BaseController
         {SystemLanguage.Arabic, "SA"},
         {SystemLanguage.Basque, "US"},
         {SystemLanguage.Belarusian, "BY"},
-        {SystemLanguage.Bulgarian, "BJ"},
+        {SystemLanguage.Bulgarian, "BG"},
         {SystemLanguage.Catalan, "ES"},
         {SystemLanguage.Chinese, "CN"},
-        {SystemLanguage.Czech, "HK"},
+        {SystemLanguage.Czech, "CZ"},
         {SystemLanguage.Danish, "DK"},
         {SystemLanguage.Dutch, "BE"},
         {SystemLanguage.English, "US"},
         {SystemLanguage.Estonian, "EE"},
-        {SystemLanguage.Faroese, "FU"},
+        {SystemLanguage.Faroese, "FO"},
         {SystemLanguage.Finnish, "FI"},
         {SystemLanguage.French, "FR"},
         {SystemLanguage.German, "DE"},
-        {SystemLanguage.Greek, "JR"},
+        {SystemLanguage.Greek, "GR"},
         {SystemLanguage.Hebrew, "IL"},
         {SystemLanguage.Icelandic, "IS"},
         {SystemLanguage.Indonesian, "ID"},
@@ -46,7 +46,7 @@ public class APIHelper : BaseController
         {SystemLanguage.Portuguese, "PT"},
         {SystemLanguage.Romanian, "RO"},
         {SystemLanguage.Russian, "RU"},
-        {SystemLanguage.SerboCroatian, "SP"},
+        {SystemLanguage.SerboCroatian, "RS"},
         {SystemLanguage.Slovak, "SK"},
         {SystemLanguage.Slovenian, "SI"},
         {SystemLanguage.Spanish, "ES"},
@@ -102,6 +102,7 @@ public class APIHelper : BaseController
         yield return download.SendWebRequest();
         if (download.isNetworkError || download.isHttpError)
         { 
+            callBack.Invoke(null);
         }
         else
         {
@@ -200,7 +201,8 @@ public class APIHelper : BaseController
             
             JSONNode json = JSON.Parse(download.downloadHandler.text);
 
-            Preference.Instance.DataGame.PlayerProfile.CurrentCountryCode = (string)json["countryCode"];
+            // A reply without a code (a failed lookup) leaves it empty, so the next start asks again.
+            Preference.Instance.DataGame.PlayerProfile.CurrentCountryCode = (string)json["countryCode"] ?? string.Empty;
             
         }
     }

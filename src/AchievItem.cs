@@ -95,7 +95,7 @@ public class AchievItem : MonoBehaviour
         AchieveInfo = achieveInfo;
         TextCoin.text = "+" + FormatUtil.FormatMoneyDetail(AchieveInfo.Reward);
         TextProcess.text = AchieveInfo.CurrentValue + "/" + AchieveInfo.NextValue;
-        GameObjectDone.SetActive(false);
+        GameObjectDone.SetActive(AchieveInfo.Status == 2);
         ButtonClaim.gameObject.SetActive(AchieveInfo.Status == 1);
         ButtonGo.gameObject.SetActive(AchieveInfo.Status == 0);
         _achievPanel = AchievPanel;

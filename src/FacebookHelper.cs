@@ -118,28 +118,35 @@ public class FacebookHelper : BaseController
     }
 
     /// <summary>
-    /// Fetches the global table into GlobalRankInfo, ranked by level, then calls callBack.
+    /// Fetches the global table into GlobalRankInfo, ranked by level, then calls callBack; a failed
+    /// request keeps the last table.
     /// </summary>
     public void GetRankTable(Action callBack)
     {
         GameController.APIHelper.GetRankTable(RankTableLimit, string.Empty, delegate (UserInfoEntity table)
         {
-            table.Sort();
-            GlobalRankInfo = table;
+            if (table != null)
+            {
+                table.Sort();
+                GlobalRankInfo = table;
+            }
             callBack();
         });
     }
 
     /// <summary>
     /// Fetches the table of the player's country into CurrentRankInfo, ranked by level, then
-    /// calls callBack.
+    /// calls callBack; a failed request keeps the last table.
     /// </summary>
     public void GetCurrentRankTable(Action callBack)
     {
         GameController.APIHelper.GetRankTable(RankTableLimit, GameController.APIHelper.GetUserCountry(), delegate (UserInfoEntity table)
         {
-            table.Sort();
-            CurrentRankInfo = table;
+            if (table != null)
+            {
+                table.Sort();
+                CurrentRankInfo = table;
+            }
             callBack();
         });
     }

@@ -118,7 +118,7 @@ public class MainController : StageController
 			{
 				// Running size tweens are killed first so a quick tab change cannot leave a button
 				// stuck halfway between normal and focus size.
-				DOTween.Kill(TabOption.Buttons[i]);
+				DOTween.Kill(TabOption.Buttons[i].transform);
 				if (i != TabOption.Value)
 				{
 					TabOption.Buttons[i].GetComponent<RectTransform>().DOSizeDelta(SpriteNormal.rect.size, 0.1f);

@@ -48,7 +48,7 @@ public class PartItem : BaseController
         }
         // Core power icons use a grey tint when locked instead of the black silhouette set just
         // above, so this must run after that step.
-        if (!isUnlock && PartType == PartType.COREPOWER)
+        if (ImageIcon && !isUnlock && PartType == PartType.COREPOWER)
         {
             ImageIcon.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         }

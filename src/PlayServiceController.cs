@@ -18,7 +18,9 @@ public class PlayServiceController:MonoBehaviour
 	public void Signin ()
 	{
 		Social.localUser.Authenticate ((bool success) => {
-			Preference.Instance.DataGame.IsLoginGG = true;
+			if (success) {
+				Preference.Instance.DataGame.IsLoginGG = true;
+			}
 		});
 	}
 

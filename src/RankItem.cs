@@ -20,6 +20,8 @@ public class RankItem : MonoBehaviour
     public Image Background;
     public Sprite[] SpRanks;
     private UserInfoEntity.Param _info;
+    private Sprite _avatar;
+    private Sprite _flag;
 
     void Start()
     {
@@ -94,6 +96,12 @@ public class RankItem : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        Free(_avatar);
+        Free(_flag);
+    }
+
     IEnumerator LoadAvatarImage(string url)
     {
         // Waiting one frame before the request lets the row finish its setup first.
@@ -101,10 +109,15 @@ public class RankItem : MonoBehaviour
 
         WWW www = new WWW(url);
         yield return www;
+        // Each read of www.texture makes a new texture, so it is read once; the download and the
+        // avatar that this row made before are freed.
+        Texture2D texture = www.texture;
+        www.Dispose();
         // A failed download leaves the current avatar untouched.
-        if (www.texture != null)
+        if (texture != null)
         {
-            ImageAvatar.overrideSprite=Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0.0f, 0.0f));
+            Free(_avatar);
+            ImageAvatar.overrideSprite = _avatar = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.0f, 0.0f));
         }
 
     }
@@ -116,12 +129,27 @@ public class RankItem : MonoBehaviour
         // FlagAPI is a format string that takes the lower-cased country code.
         WWW www = new WWW(string.Format(APIHelper.FlagAPI, country.ToLower()));
         yield return www;
-        if (www.texture != null)
+        Texture2D texture = www.texture;
+        www.Dispose();
+        if (texture != null)
         {
             // The flag shows only after a texture arrives.
             ImageFlag.gameObject.SetActive(true);
-            ImageFlag.sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0.0f, 0.0f));
+            Free(_flag);
+            ImageFlag.sprite = _flag = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.0f, 0.0f));
         }
 
+    }
+
+    /// <summary>
+    /// Destroys a sprite that this row made, with its texture.
+    /// </summary>
+    void Free(Sprite sprite)
+    {
+        if (sprite)
+        {
+            Destroy(sprite.texture);
+            Destroy(sprite);
+        }
     }
 }

@@ -174,7 +174,7 @@ public class SelectStage : GameState
 
                        // A locked stage reports its star requirement if it has one; otherwise it
                        // must be unlocked in order.
-                       if (Preference.Instance.DataGame.ListStages[_missionPoints[j].Id].StarRequire > 0)
+                       if (_missionPoints[j].Id < Preference.Instance.DataGame.ListStages.Length && Preference.Instance.DataGame.ListStages[_missionPoints[j].Id].StarRequire > 0)
                        {
                            DialogManager.Toast.Show(string.Format(TextData.STAR_REQUIRE, Preference.Instance.DataGame.ListStages[_missionPoints[j].Id].StarRequire));
                        }

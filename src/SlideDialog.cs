@@ -12,6 +12,7 @@ public class SlideDialog : Popup
 	public Button ButtonBackground;
 	public DIALOG_TYPE DialogType;
 	private Vector3 _origilPosition = Vector3.zero;
+	private bool _isOrigilTaken;
 
 	public enum DIALOG_TYPE
 	{
@@ -37,10 +38,10 @@ public class SlideDialog : Popup
 	{
 		base.Show();
 		Group.transform.localScale = Vector3.one;
-		// The home position is captured on the first Show, before any offset is applied. Zero
-		// marks it as not captured yet.
-		if (this._origilPosition == Vector3.zero)
+		// The home position is captured on the first Show, before any offset is applied.
+		if (!this._isOrigilTaken)
 		{
+			this._isOrigilTaken = true;
 			this._origilPosition = Group.anchoredPosition;
 		}
 

@@ -62,7 +62,7 @@ public class Tab : MonoBehaviour
             item.GetComponent<Image>().sprite = SpriteNormal;
             if (IsChangeTextColor)
             {
-                item.GetComponentInChildren<Text>().color = ColorTextNormal;
+                item.GetComponentInChildren<Text>(true).color = ColorTextNormal;
             }
         }
 
@@ -72,7 +72,7 @@ public class Tab : MonoBehaviour
         {
             for (int i = 0; i < Buttons.Length; i++)
             {
-                DOTween.Kill(Buttons[i]);
+                DOTween.Kill(Buttons[i].transform);
                 Buttons[i].transform.DOLocalMoveY(OrigilLocalPosition.y, 0.3f);
                 Buttons[i].GetComponentInChildren<Text>(true).gameObject.SetActive(false);
             }
@@ -83,7 +83,7 @@ public class Tab : MonoBehaviour
         Buttons[value].GetComponent<Image>().sprite = SpriteFocus;
         if (IsChangeTextColor)
         {
-            Buttons[value].GetComponentInChildren<Text>().color = ColorTextFocus;
+            Buttons[value].GetComponentInChildren<Text>(true).color = ColorTextFocus;
         }
         // Panels with a GameState are skipped when hiding and opened through GameState instead of
         // SetActive.

@@ -40,6 +40,7 @@ public class TutorialController : SlideDialog
         if (_currentButton != null)
         {
 			_currentButton.transform.SetParent(_parentButon);
+			_currentButton.onClick.RemoveListener(HideOnClick);
 		}
         
     }
@@ -48,12 +49,17 @@ public class TutorialController : SlideDialog
     {
         base.OnShowComplete();
         TextTalk.SetText(_text);
-        _currentButton.onClick.AddListener(() =>
+        _currentButton.onClick.AddListener(HideOnClick);
+    }
+
+    /// <summary>
+    /// The focused button's click hides this tutorial; Hide takes the listener off again.
+    /// </summary>
+    private void HideOnClick()
+    {
+        if (gameObject.activeInHierarchy)
         {
-            if (gameObject.activeInHierarchy)
-            {
-                Hide();
-            }
-        });
+            Hide();
+        }
     }
 }

@@ -130,11 +130,11 @@ public class UpgradeItem : BaseController
                         Preference.Instance.DataGame.PlayerProfile.DefaultPowerCore = SelectPart.PartItems[SelectPart.FocusId].PartId;
                         break;
                 }
+                // Every item is refreshed with the unlock flags of its own part type.
+                Part[] parts = ItemInfo.Type == 0 ? Preference.Instance.DataGame.PlayerProfile.ShipParts : ItemInfo.Type == 1 ? Preference.Instance.DataGame.PlayerProfile.TinyParts : Preference.Instance.DataGame.PlayerProfile.PowerCoreParts;
                 for (var i = 0; i < SelectPart.PartItems.Length; i++)
                 {
-                    // Every item is refreshed with ShipParts unlock flags, whatever the focused
-                    // part type.
-                    SelectPart.PartItems[i].SetInfo(Preference.Instance.DataGame.PlayerProfile.ShipParts[i].IsUnlock, SelectPart.PartItems[SelectPart.FocusId].PartId, -1, true);
+                    SelectPart.PartItems[i].SetInfo(parts[i].IsUnlock, SelectPart.PartItems[SelectPart.FocusId].PartId, -1, true);
                 }
                 // Id passed as both default and current, since Change below makes it current too.
                 SetInfo(ItemInfo, ItemInfo.Id, ItemInfo.Id);

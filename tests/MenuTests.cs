@@ -67,6 +67,7 @@ public class MenuTests
             data.PlayerProfile.Coin = 5000;
             data.PlayerProfile.Gem = 30;
             data.PlayerProfile.ShipParts[1].Piece = 40;
+            data.PlayerProfile.ShipParts[2].IsUnlock = true;
             data.TutorialInfo.FirstUpgrade = false;
         });
         // Ship 1 is not the default: switching to it costs 1000 + 1 x 1000 coins.
@@ -94,6 +95,13 @@ public class MenuTests
         Assert.Contains("SkillDetail/TextDes: " + TextData.GetSkillDescription(Player.ShipParts[1], 0), run.Screen());
         run.Do("wait 0.5");
         Assert.DoesNotContain("SkillDetail/TextDes", run.Screen());
+
+        // A tiny ship made the default leaves the tiny ships' list locked as their own parts are.
+        Player.Gem = 20;
+        run.Do("tap TabTinyShip\nwait 1\ntap TinyShipItems/SelectPart/Part2\nwait 1\ntap TinyShipItems/ButtonDefault\nwait 1\ntap DialogReplacePlane/ButtonOk\nwait 1");
+        Assert.Equal((1, 0), (Player.DefaultTinyShip, Player.Gem));
+        var tinyItems = GameController.ScreenManager.MainController.UpgradePanel.TinyShipItems.SelectPart.PartItems;
+        Assert.Equal(Player.TinyParts.Select(part => part.IsUnlock), tinyItems.Select(item => item.IsUnlock));
         Assert.Equal(0, Engine.ErrorCount);
     }
 
@@ -176,6 +184,7 @@ public class MenuTests
         Assert.Equal((2, 2), (achievement.Level, achievement.Status));
         Assert.Equal(10 + 20 + 50, Player.Gem);
         Assert.DoesNotContain("UPGRADE_MAIN/Button", run.Screen());
+        Assert.Contains("UPGRADE_MAIN/GameObjectDone: DONE", run.Screen());
         Assert.Contains("Achievements/KILL_ENEMY/ButtonGo", run.Screen());
         Assert.Equal(0, Engine.ErrorCount);
     }

@@ -387,12 +387,16 @@ public class PlayTests
         Assert.StartsWith("[PlayStage]", run.Screen());
         Assert.DoesNotContain("ButtonPause", run.Screen());
         Assert.Contains("TextTalk: Welcome on board", run.Screen());
+        var said = GameController.DialogManager.DialogPlayerSaid.Group;
+        var place = said.anchoredPosition;
 
         // The tutorial ends when the ship is blown up: the last line, then the main menu.
         run.Do("wait 2");
         Crash(run);
         run.Do("wait 2");
         Assert.Contains("TextTalk: You don't look", run.Screen());
+        // The speech box slides in again to where it came the first time.
+        Assert.Equal(place, said.anchoredPosition);
         run.WaitFor(() => !GameRun.Data.IsFirstTimeOpen, 6);
         Assert.Contains("[analytics] finish_stage_tutorial", run.Log);
         run.Do("wait 1");

@@ -39,6 +39,12 @@ public class RankTests : IClassFixture<GameServerRun>
         Assert.Equal(FacebookHelper.GetAvatarUrl(me), mine.ImageAvatar.overrideSprite.name);
         Assert.Equal(1, mine.ImageAvatar.overrideSprite.texture.width);
         Assert.Equal(1, mine.ImageFlag.sprite.texture.width);
+
+        // Shown again, the rows load their images afresh and free the ones they had.
+        var images = new[] { mine.ImageAvatar.overrideSprite, mine.ImageFlag.sprite };
+        run.Do("tap DialogRank/ButtonClose\nwait 1\ntap ButtonRank\nwait 0.5");
+        Assert.All(images, image => Assert.False(image));
+        Assert.True(mine.ImageAvatar.overrideSprite && mine.ImageFlag.sprite);
     }
 
     [Fact]
@@ -47,6 +53,19 @@ public class RankTests : IClassFixture<GameServerRun>
         GameRun.AtMainMenu();
 
         Assert.Equal(GameServerRun.Country, GameRun.Data.PlayerProfile.CurrentCountryCode);
+
+        // A reply without a code (here the rank table's) leaves it empty, to be asked at the next start.
+        string lookup = APIHelper.IpLookup;
+        APIHelper.IpLookup = APIHelper.RankTableAPI;
+        try
+        {
+            GameRun.AtMainMenu();
+        }
+        finally
+        {
+            APIHelper.IpLookup = lookup;
+        }
+        Assert.Equal(string.Empty, GameRun.Data.PlayerProfile.CurrentCountryCode);
     }
 
     [Fact]

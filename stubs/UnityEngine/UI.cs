@@ -23,6 +23,8 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => _listeners.Add(call);
 
+        public void RemoveListener(UnityAction call) => _listeners.Remove(call);
+
         public void Invoke()
         {
             foreach (var listener in _listeners.ToArray())
