@@ -4,7 +4,8 @@ using Xunit;
 
 /// <summary>
 /// One run of the game in this process, as the start command makes it: a fresh scene on a save
-/// file of its own. Statics that a new process would start without are cleared first.
+/// file of its own. Statics that a new process would start without are cleared first, and the
+/// engine's random numbers start from one seed, so that a test plays the same each time.
 /// </summary>
 public sealed class GameRun
 {
@@ -16,6 +17,7 @@ public sealed class GameRun
     {
         SavePath = savePath;
         Engine.Reset();
+        UnityEngine.Random.InitState(1);
         Reset(typeof(Preference), "_instance");
         Reset(typeof(DataManager), "_instance");
         Reset(typeof(PurchaseController), "m_StoreController");

@@ -369,6 +369,12 @@ namespace UnityEngine
     {
         private static System.Random _random = new System.Random();
 
+        /// <summary>Starts the numbers again from the seed.</summary>
+        public static void InitState(int seed)
+        {
+            _random = new System.Random(seed);
+        }
+
         /// <summary>Floats: min and max both inclusive.</summary>
         public static float Range(float min, float max)
         {
