@@ -121,8 +121,7 @@ public sealed partial class Content
             int kind = i == 1 && KindFrom.Contains(n) ? Array.IndexOf(KindFrom, n)
                 : i % 2 == 1 && heavy.Count > 0 && i < count - 1 ? heavy[(n + i / 2) % heavy.Count] : small[(n + i / 2) % small.Count];
             var type = EnemyKinds[kind].Type;
-            // A carrier comes alone: the stage's enemy count adds its summons once a wave.
-            int number = type == CharacterType.ENEMY_SMALL ? (i == count - 1 ? 5 : 4) + Math.Min(n / 8, 4) : type == CharacterType.ENEMY_TOWER || kind == Carrier ? 1 : 1 + n / 25;
+            int number = type == CharacterType.ENEMY_SMALL ? (i == count - 1 ? 5 : 4) + Math.Min(n / 8, 4) : type == CharacterType.ENEMY_TOWER ? 1 : 1 + n / 25;
             waves.Add(Wave(wait, EnemyAsset(kind), LineFor(kind, i + n), number, type == CharacterType.ENEMY_SMALL ? 0.3f : 1.5f, flip, i == count - 2));
         }
         if ((n + 1) % 10 == 0)
