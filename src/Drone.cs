@@ -14,7 +14,7 @@ public class Drone : IngameObject
     public GameObject Start1;
     public GameObject Start2;
     public MainPart[] MainParts;
-    public MainFighter ChaPa;
+    public MainFighter Owner;
 
     private Transform _target;
     public GameObject PlayerShield;
@@ -23,7 +23,7 @@ public class Drone : IngameObject
     public int Level;
     public float Speed = 1f;
     private float _timeAlive;
-    private float _timeUD;
+    private float _searchTimer;
     private float _textureScrollSpeed = 0.5f;
     private float _textureLengthScale = 2f;
     private bool _isFlyingOff;
@@ -33,7 +33,7 @@ public class Drone : IngameObject
         for (int i = 0; i < MainParts.Length; i++)
             MainParts[i].Setup(character);
 
-        ChaPa = character;
+        Owner = character;
         if (PlayerShield)
             PlayerShield.GetComponent<BulletproofShield>().Shield = (MainParts[0].PartInfo.Value1 + MainParts[0].PartInfo.IncreaseValue1 * Level);
 
@@ -43,7 +43,7 @@ public class Drone : IngameObject
 
     void Update()
     {
-        if (ChaPa)
+        if (Owner)
         {
             if (IsConnectPlayer)
             {
@@ -53,12 +53,12 @@ public class Drone : IngameObject
                 // renderer using it.
                 LineRendererConnect1.sharedMaterial.mainTextureScale = new Vector2(distance / _textureLengthScale, 1f);
                 LineRendererConnect1.sharedMaterial.mainTextureOffset -= new Vector2(Time.deltaTime * _textureScrollSpeed, 0f);
-                LineRendererConnect1.SetPosition(0, ChaPa.transform.position);
+                LineRendererConnect1.SetPosition(0, Owner.transform.position);
                 LineRendererConnect1.SetPosition(1, transform.position);
 
                 LineRendererConnect2.sharedMaterial.mainTextureScale = new Vector2(distance / _textureLengthScale, 1f);
                 LineRendererConnect2.sharedMaterial.mainTextureOffset -= new Vector2(Time.deltaTime * _textureScrollSpeed, 0f);
-                LineRendererConnect2.SetPosition(1, ChaPa.transform.position);
+                LineRendererConnect2.SetPosition(1, Owner.transform.position);
                 LineRendererConnect2.SetPosition(0, transform.position);
 
                 Start1.transform.position = LineRendererConnect1.GetPosition(0);
@@ -67,9 +67,9 @@ public class Drone : IngameObject
             }
 
             if (PlayerShield)
-                PlayerShield.transform.position = ChaPa.transform.position;
+                PlayerShield.transform.position = Owner.transform.position;
 
-            Vector3 targetPos = ChaPa.transform.position + new Vector3(-2f, 1f, 0f);
+            Vector3 targetPos = Owner.transform.position + new Vector3(-2f, 1f, 0f);
 
             if (_target)
             {
@@ -82,21 +82,21 @@ public class Drone : IngameObject
             }
             // Clamping to the owner's borders keeps an off-screen target from dragging the drone
             // out of the play area.
-            targetPos = new Vector3(Mathf.Clamp(targetPos.x, ChaPa.PlayerMoving.Borders.MinX, ChaPa.PlayerMoving.Borders.MaxX), Mathf.Clamp(targetPos.y, ChaPa.PlayerMoving.Borders.MinY, ChaPa.PlayerMoving.Borders.MaxY), 0);
+            targetPos = new Vector3(Mathf.Clamp(targetPos.x, Owner.PlayerMoving.Borders.MinX, Owner.PlayerMoving.Borders.MaxX), Mathf.Clamp(targetPos.y, Owner.PlayerMoving.Borders.MinY, Owner.PlayerMoving.Borders.MaxY), 0);
             Vector3 dir = targetPos - transform.position;
-            Vector3 pos = dir.normalized * Speed;
+            Vector3 velocity = dir.normalized * Speed;
             // Stops within 0.3 units so the drone does not jitter around the target point.
             if (Distance(targetPos) > 0.3f)
             {
-                transform.position += pos * Time.deltaTime;
+                transform.position += velocity * Time.deltaTime;
             }
 
-            _timeUD += Time.deltaTime;
-            // _timeUD is pinned at 1 rather than reset, so once it reaches 1 the search runs every
+            _searchTimer += Time.deltaTime;
+            // _searchTimer is pinned at 1 rather than reset, so once it reaches 1 the search runs every
             // frame.
-            if (_timeUD >= 1f)
+            if (_searchTimer >= 1f)
             {
-                _timeUD = 1f;
+                _searchTimer = 1f;
 
                 for (int m = 0; m < PlayController.ListItem.Count; m++)
                 {

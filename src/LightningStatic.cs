@@ -13,7 +13,7 @@ public class LightningStatic : BaseController
     /// The edge collider spans the two parts' starting local positions and does not follow them as
     /// they move.
     /// </summary>
-    public new void Start()
+    public void Start()
     {
         Vector2[] points = EdgeCollider2D.points;
         points[0] = Enemy.MainParts[0].transform.localPosition;
