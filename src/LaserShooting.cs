@@ -38,21 +38,21 @@ public class LaserShooting : CharacterShooting
 
         if (hits.Length > 0)
         {
-            foreach (RaycastHit2D rhit in hits)
+            foreach (RaycastHit2D rayHit in hits)
             {
-                IngameObject io = rhit.transform.GetComponent<IngameObject>();
-                if (io != null)
+                IngameObject hitObject = rayHit.transform.GetComponent<IngameObject>();
+                if (hitObject != null)
                 {
                     // Damage scales linearly with bullet amount rather than spawning separate
                     // bullets.
                     float damage = WeaponParent.GetDamage() * GetBulletAmount();
-                    Instantiate(EffectHit, new Vector2(transform.position.x + Random.Range(-0.15f, 0.15f), io.transform.position.y - 0.3f), Quaternion.identity, CharacterParent.transform.parent);
-                    io.OnHit(damage);
+                    Instantiate(EffectHit, new Vector2(transform.position.x + Random.Range(-0.15f, 0.15f), hitObject.transform.position.y - 0.3f), Quaternion.identity, CharacterParent.transform.parent);
+                    hitObject.OnHit(damage);
 
-                    Character c = io as Character;
+                    Character character = hitObject as Character;
                     // The beam passes through ENEMY_SMALL characters only; any other hit object
                     // stops it after taking damage.
-                    if (c == null || c.CharacterInfo.CharacterType != CharacterType.ENEMY_SMALL)
+                    if (character == null || character.CharacterInfo.CharacterType != CharacterType.ENEMY_SMALL)
                     {
                         break;
                     }
@@ -83,8 +83,8 @@ public class LaserShooting : CharacterShooting
 
             if (hit)
             {
-                Character c = hit.transform.GetComponent<IngameObject>() as Character;
-                if (c != null && c.CharacterInfo.CharacterType == CharacterType.ENEMY_SMALL)
+                Character character = hit.transform.GetComponent<IngameObject>() as Character;
+                if (character != null && character.CharacterInfo.CharacterType == CharacterType.ENEMY_SMALL)
                 {
                     // These branches mirror the piercing rules in MakeAShot: a piercing beam is
                     // drawn to full length at local y 20, otherwise it ends on the hit point.

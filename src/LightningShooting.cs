@@ -12,7 +12,7 @@ public class LightningShooting : CharacterShooting
     public GameObject LaserStart;
 
     public GameObject EffectHit;
-    private IngameObject iOb;
+    private IngameObject _target;
     private float _timeShot;
     private float _specialTime;
 
@@ -27,18 +27,18 @@ public class LightningShooting : CharacterShooting
         base.MakeAShot(gun, indexGun);
         LineRenderer.widthMultiplier = BeginSize + GetBulletAmount() / 2f * IncreaseSize;
 
-        iOb = FindWeakEnemy();
+        _target = FindWeakEnemy();
 
-        // FindWeakEnemy is called a second time here, and only this result decides the branch; iOb
-        // holds the first call's result.
+        // FindWeakEnemy is called a second time here, and only this result decides the branch;
+        // _target holds the first call's result.
         if (FindWeakEnemy())
         {
             LineRenderer.positionCount = 2;
             LineRenderer.SetPosition(0, LaserStart.transform.position);
-            LaserHit.transform.position = iOb.transform.position + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0);
+            LaserHit.transform.position = _target.transform.position + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0);
             LineRenderer.SetPosition(1, LaserHit.transform.position);
 
-            iOb.OnHit(WeaponParent.GetDamage() * GetBulletAmount());
+            _target.OnHit(WeaponParent.GetDamage() * GetBulletAmount());
             _timeShot = 0;
 
             // At part level 10 or above, sub part 2 also hits every other enemy within 1.3 units
@@ -50,7 +50,7 @@ public class LightningShooting : CharacterShooting
                 foreach (IngameObject enemy in listEnemies)
                 {
                     // The main target is skipped so it is not damaged twice by the splash.
-                    if (enemy != iOb)
+                    if (enemy != _target)
                     {
                         enemy.OnHit(WeaponParent.GetDamage() * GetBulletAmount(), EffectHit);
                     }
@@ -77,9 +77,9 @@ public class LightningShooting : CharacterShooting
             LineRenderer.sharedMaterial.mainTextureScale = new Vector2(dist / _textureLengthScale, 1);
             LineRenderer.sharedMaterial.mainTextureOffset -= new Vector2(Time.deltaTime * _textureScrollSpeed, 0);
             LineRenderer.SetPosition(0, LaserStart.transform.position);
-            if (iOb)
+            if (_target)
             {
-                LaserHit.transform.position = iOb.transform.position + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0);
+                LaserHit.transform.position = _target.transform.position + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0);
                 LineRenderer.SetPosition(1, LaserHit.transform.position);
             }
             else

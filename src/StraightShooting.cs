@@ -16,12 +16,12 @@ public class StraightShooting : CharacterShooting
             space = allSpace / amount;
         }
         // Starts at half the spread to the left so the row is centred on the gun.
-        float currentPos = -(amount - 1) * space / 2;
+        float startX = -(amount - 1) * space / 2;
 
         for (int i = 0; i < amount; i++)
         {
-            float d = space * i;
-            Vector3 pos = new Vector3(currentPos + d, 0);
+            float offsetX = space * i;
+            Vector3 pos = new Vector3(startX + offsetX, 0);
             pos = gun.position + pos;
 
             if (amount > 1)

@@ -28,15 +28,15 @@ public class Tiny6Skill : MonoBehaviour
         RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, transform.up, 50, 1 << LayerMask.NameToLayer("Enemy"));
         if (hits.Length > 0)
         {
-            foreach (RaycastHit2D rhit in hits)
+            foreach (RaycastHit2D rayHit in hits)
             {
-                IngameObject io = rhit.transform.GetComponent<IngameObject>();
-                if (io != null)
+                IngameObject hitObject = rayHit.transform.GetComponent<IngameObject>();
+                if (hitObject != null)
                 {
                     // Each tick deals one fifth of the weapon's damage times its bullet amount to
                     // every enemy along the ray, with no piercing limit.
                     float damage = WeaponParent.GetDamage() * WeaponParent.GetBulletAmount() / 5f;
-                    io.OnHit(damage, EffectHit);
+                    hitObject.OnHit(damage, EffectHit);
                 }
             }
         }
@@ -87,34 +87,34 @@ public class Tiny6Skill : MonoBehaviour
 
             // Width ramps up over 0.3 seconds after the beam starts, e.g. at 3.15 seconds it is
             // half of NormalWidth.
-            float b = (_timeFire - 3) / 0.3f * NormalWidth;
-            if (b > NormalWidth)
+            float width = (_timeFire - 3) / 0.3f * NormalWidth;
+            if (width > NormalWidth)
             {
-                b = NormalWidth;
+                width = NormalWidth;
             }
-            LineRenderer.widthMultiplier = b;
+            LineRenderer.widthMultiplier = width;
         }
         else
         {
             // Shrinks over the first 0.3 seconds of the new cycle after _timeFire resets to 0. In
-            // the idle phase before 6 seconds, b stays at or below zero, so the beam remains
+            // the idle phase before 6 seconds, width stays at or below zero, so the beam remains
             // hidden.
-            float b = NormalWidth - _timeFire / 0.3f * NormalWidth;
-            if (b > NormalWidth)
+            float width = NormalWidth - _timeFire / 0.3f * NormalWidth;
+            if (width > NormalWidth)
             {
-                b = NormalWidth;
+                width = NormalWidth;
             }
 
-            if (b <= 0)
+            if (width <= 0)
             {
-                b = 0;
+                width = 0;
                 LineRenderer.enabled = false;
             }
             else
             {
                 if (LineRenderer.enabled)
                 {
-                    LineRenderer.widthMultiplier = b;
+                    LineRenderer.widthMultiplier = width;
                     LineRenderer.positionCount = 2;
                     LineRenderer.SetPosition(0, LaserStart.transform.position);
                     LineRenderer.SetPosition(1, LaserHit.transform.position);
