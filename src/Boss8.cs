@@ -22,10 +22,10 @@ public class Boss8 : Boss
         for (int i = 7; i < 10; i++)
         {
             // Copies the loop variable so each delegate captures its own index.
-            int k = i;
+            int partIndex = i;
             MainParts[i].DeadCallBack = delegate
             {
-                AppearMainPart(k + 1);
+                AppearMainPart(partIndex + 1);
             };
         }
         MainParts[10].DeadCallBack = delegate

@@ -122,8 +122,7 @@ public class Enemy : Character
 
             DropCoin();
             // GetDeadDropRate is taken as a percentage from 0 to 100.
-            int rand = Random.Range(0, 100);
-            if (rand < CharacterInfo.GetDeadDropRate())
+            if (Random.Range(0, 100) < CharacterInfo.GetDeadDropRate())
             {
                 OnDropItem();
             }
@@ -156,14 +155,14 @@ public class Enemy : Character
         {
             GetComponent<FollowThePath>().enabled = false;
         }
-        GameObject effs = Instantiate(GameController.PrefabController.StunEffect, transform.position, Quaternion.identity) as GameObject;
+        GameObject stunEffect = Instantiate(GameController.PrefabController.StunEffect, transform.position, Quaternion.identity);
         // The stun effect is parented so it moves with the enemy and is destroyed by BecomeNormal.
-        effs.transform.SetParent(transform);
+        stunEffect.transform.SetParent(transform);
         IsShoot = false;
         _stunCount++;
-        StartCoroutine(BecomeNormal(time, effs));
+        StartCoroutine(BecomeNormal(time, stunEffect));
     }
-    IEnumerator BecomeNormal(float time, GameObject eff)
+    IEnumerator BecomeNormal(float time, GameObject stunEffect)
     {
         yield return new WaitForSeconds(time);
         // Only the last stun running ends it. The path is then always enabled again, even for
@@ -176,6 +175,6 @@ public class Enemy : Character
             }
             IsShoot = true;
         }
-        Destroy(eff);
+        Destroy(stunEffect);
     }
 }

@@ -99,28 +99,28 @@ public class IngameObject : MonoBehaviour
     /// </summary>
     public virtual void OnDropItem()
     {
-        int[] ok = new int[] {20, 50, 70, 85, 100, 101};
+        int[] thresholds = new int[] {20, 50, 70, 85, 100, 101};
 
-        int[] okOld = new int[] {20, 50, 70, 80, 90, 100};
+        int[] oldThresholds = new int[] {20, 50, 70, 80, 90, 100};
 
-        int[] rate = ok;
+        int[] rate = thresholds;
 
         ItemObject item = null;
 
-        int ran = UnityEngine.Random.Range(0, 100);
+        int roll = UnityEngine.Random.Range(0, 100);
 
         if (Preference.Instance.DataGame.IsFirstTimeOpen)
         {
-            ran = UnityEngine.Random.Range(0, 70);
+            roll = UnityEngine.Random.Range(0, 70);
         }
 
         // Regen drops only when the player's HP is below 80 percent. Otherwise the same roll falls
         // through to the next band.
-        if (ran < rate[0] && Player.Instance.MainFighter.GetCurrentHpPercentage() < 80)
+        if (roll < rate[0] && Player.Instance.MainFighter.GetCurrentHpPercentage() < 80)
         {
             item = GameController.PrefabController.CreateRegenItem(transform.position);
         }
-        else if (ran < rate[1])
+        else if (roll < rate[1])
         {
             // On a first-time open with at least 6 boosters, this band drops an aura instead of a
             // power-up.
@@ -134,7 +134,7 @@ public class IngameObject : MonoBehaviour
                 item = GameController.PrefabController.CreatePowerUp(transform.position, true);
             }
         }
-        else if (ran < rate[2])
+        else if (roll < rate[2])
         {
             // At most one aura item is on screen at a time; the fallback is a power-up.
             if(!PlayController.HaveItemOnScreen(ItemType.AURA))
@@ -146,7 +146,7 @@ public class IngameObject : MonoBehaviour
                 item = GameController.PrefabController.CreatePowerUp(transform.position, true);
             }
         }
-        else if (ran < rate[3] && !PlayController.HaveItemOnScreen(ItemType.SHIP))
+        else if (roll < rate[3] && !PlayController.HaveItemOnScreen(ItemType.SHIP))
         {
             // Ship and tiny-ship items need at least one booster, and they always differ from the
             // ship currently equipped.
@@ -160,7 +160,7 @@ public class IngameObject : MonoBehaviour
                 item = GameController.PrefabController.CreatePowerUp(transform.position, true);
             }
         }
-        else if (ran < rate[4] && !PlayController.HaveItemOnScreen(ItemType.TINY_SHIP))
+        else if (roll < rate[4] && !PlayController.HaveItemOnScreen(ItemType.TINY_SHIP))
         {
             if (Player.Instance.MainFighter.GetCurrentBooster() >= 1)
             {
@@ -172,7 +172,7 @@ public class IngameObject : MonoBehaviour
                 item = GameController.PrefabController.CreatePowerUp(transform.position, true);
             }
         }
-        else if (ran <= rate[4] && !PlayController.HaveItemOnScreen(ItemType.SHIP))
+        else if (roll <= rate[4] && !PlayController.HaveItemOnScreen(ItemType.SHIP))
         {
             if (Player.Instance.MainFighter.GetCurrentBooster() >= 1)
             {
@@ -184,7 +184,7 @@ public class IngameObject : MonoBehaviour
                 item = GameController.PrefabController.CreatePowerUp(transform.position, true);
             }
         }
-        else if (ran <= rate[5] && !PlayController.HaveItemOnScreen(ItemType.DRONE))
+        else if (roll <= rate[5] && !PlayController.HaveItemOnScreen(ItemType.DRONE))
         {
             item = GameController.PrefabController.CreateDroneItem(transform.position, DataManager.Instance.RandomAvailableDrone());
         }

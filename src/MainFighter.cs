@@ -162,7 +162,7 @@ public class MainFighter : Character
     {
         if (IsInsideCamera() && DestructionVFX)
         {
-            Instantiate(DestructionVFX, base.transform.position, Quaternion.identity);
+            Instantiate(DestructionVFX, transform.position, Quaternion.identity);
         }
 
         // IsDead is set before GameOver so other checks see the player as dead.
@@ -195,7 +195,7 @@ public class MainFighter : Character
         if (MainParts[3])
         {
             // Part 3 is enabled only when part 0 is at level 10 or higher.
-            MainParts[3].gameObject.SetActive(MainParts[0].PartLevel >= 10 ? true : false);
+            MainParts[3].gameObject.SetActive(MainParts[0].PartLevel >= 10);
         }
     }
     

@@ -50,8 +50,8 @@ public class Player : BaseController
     {
         if (MainFighter)
         {
-            var obj = Instantiate(ClearEnemyPrefab,Vector3.zero,Quaternion.identity);
-            obj.transform.position = MainFighter.transform.position;
+            var clearEnemy = Instantiate(ClearEnemyPrefab,Vector3.zero,Quaternion.identity);
+            clearEnemy.transform.position = MainFighter.transform.position;
         }
     }
     /// <summary>
@@ -186,8 +186,8 @@ public class Player : BaseController
         TinyR.transform.SetParent(this.transform);
 
         // The right ship's skeleton is mirrored on X so it faces the other way from the left ship.
-        var re = TinyR.SkeletonAnimation.transform;
-        re.localScale = re.localScale * new Vector2(-1, 1);
+        var rightSkeleton = TinyR.SkeletonAnimation.transform;
+        rightSkeleton.localScale = rightSkeleton.localScale * new Vector2(-1, 1);
         // Side ship 3 at level 10 or more gets slower rotation and 0.5 taken off AttackSpeed on
         // each side.
         if (id == 3 && Preference.Instance.DataGame.PlayerProfile.GetTinyInfo(id).Level>=10)

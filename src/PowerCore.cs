@@ -13,7 +13,7 @@ public class PowerCore : MainPart
     private float _blockTime;
 
 
-    private float _1Second;
+    private float _regenTimer;
 
     // Update is called once per frame
     void Update()
@@ -54,11 +54,11 @@ public class PowerCore : MainPart
         // Core 0 at level 10 or more regenerates 1 percent each second of game time.
         if (Id == 0 && PartLevel >= 10)
         {
-            _1Second += Time.deltaTime;
-            if (_1Second >= 1)
+            _regenTimer += Time.deltaTime;
+            if (_regenTimer >= 1)
             {
-                Regen2();
-                _1Second = 0;
+                RegenOnePercent();
+                _regenTimer = 0;
             }
         }
 
@@ -83,7 +83,7 @@ public class PowerCore : MainPart
     {
         Character.AddPercentHp(Value2, true);
     }
-    void Regen2()
+    void RegenOnePercent()
     {
         Character.AddPercentHp(1,false);
     }
@@ -147,8 +147,8 @@ public class PowerCore : MainPart
 
         if (EffectBuff && transform.parent)
         {
-            var re = Instantiate(EffectBuff, transform.parent);
-            re.transform.position = transform.position;
+            var buffEffect = Instantiate(EffectBuff, transform.parent);
+            buffEffect.transform.position = transform.position;
         }
 
         // Id 3 has no active effect here; its effect is passive through BlockDamage.
