@@ -17,17 +17,16 @@ public class DeadBulletEnemy : Enemy
     /// </summary>
     public void SpawnButllet()
     {
-        float delta = Random.Range(0, 360);
+        float startAngle = Random.Range(0, 360);
         for (int i = 0; i < BulletNum; i++)
         {
-            CreateBullet(transform.position, Vector3.forward * (360f / BulletNum * i + delta));
+            CreateBullet(transform.position, Vector3.forward * (360f / BulletNum * i + startAngle));
         }
     }
 
     protected Bullet CreateBullet(Vector3 pos, Vector3 rot)
     {
-        GameObject temp = IxraTixPool.Spawn(BulletPrefab, transform.parent);
-        Bullet bullet = temp.GetComponent<Bullet>();
+        Bullet bullet = IxraTixPool.Spawn(BulletPrefab, transform.parent).GetComponent<Bullet>();
 
         bullet.transform.position = pos;
         bullet.transform.eulerAngles = rot;

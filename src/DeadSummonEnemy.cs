@@ -15,7 +15,7 @@ public class DeadSummonEnemy : Enemy
         {
             Enemy enemy = Instantiate(EnemyPrefab, transform.position, Quaternion.identity).GetComponent<Enemy>();
             enemy.SetLevel(CharacterLevel);
-            var tmpI = i;
+            var summonIndex = i;
             bool loop = GetComponent<FollowThePath>().Loop;
             bool rotateByPath = GetComponent<FollowThePath>().RotationByPath;
             Vector3[] paths = GetComponent<FollowThePath>().GetPaths();
@@ -25,11 +25,11 @@ public class DeadSummonEnemy : Enemy
             {
                 // Path following is added only after the spread tween ends; even and odd summons
                 // get opposite values in SetPath.
-                FollowThePath ftp = enemy.gameObject.AddComponent<FollowThePath>();
-                ftp.Loop = loop;
-                ftp.RotationByPath = rotateByPath;
-                ftp.Enemy = enemy;
-                ftp.SetPath(paths, tmpI % 2 == 0);
+                FollowThePath pathFollower = enemy.gameObject.AddComponent<FollowThePath>();
+                pathFollower.Loop = loop;
+                pathFollower.RotationByPath = rotateByPath;
+                pathFollower.Enemy = enemy;
+                pathFollower.SetPath(paths, summonIndex % 2 == 0);
             });
             // Registered at once so the victory check in Enemy.Destruction does not see an empty
             // list during the spread.

@@ -11,11 +11,11 @@ public class FadeObject : MonoBehaviour
     {
         // SpriteRenderer wins when both exist; fades to FadeTo over Speed seconds and back,
         // forever.
-        if ((bool)GetComponent<SpriteRenderer>())
+        if (GetComponent<SpriteRenderer>())
         {
             GetComponent<SpriteRenderer>().DOFade(FadeTo, Speed).SetLoops(-1, LoopType.Yoyo);
         }
-        else if ((bool)GetComponent<Image>())
+        else if (GetComponent<Image>())
         {
             GetComponent<Image>().DOFade(FadeTo, Speed).SetLoops(-1, LoopType.Yoyo);
         }

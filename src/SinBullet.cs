@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class SinBullet : Bullet
 {
-    private float _timeAlive = 0;
+    private float _timeSinceFlip = 0;
     private Vector3 _target = new Vector3(-8f, -10, 0);
     private float _rotateSpeed = 6f;
 
@@ -16,10 +16,10 @@ public class SinBullet : Bullet
 
         // Every 0.5 seconds the steer point flips between x = -8 and x = 8 at y = -10, producing
         // the weave.
-        _timeAlive += Time.deltaTime;
-        if (_timeAlive > 0.5f)
+        _timeSinceFlip += Time.deltaTime;
+        if (_timeSinceFlip > 0.5f)
         {
-            _timeAlive = 0;
+            _timeSinceFlip = 0;
             _target = new Vector3(-_target.x, _target.y, _target.z);
         }
 
