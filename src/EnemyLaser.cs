@@ -10,7 +10,7 @@ public class EnemyLaser : SecondShooting
     public GameObject LaserHit;
     public GameObject LaserStart;
     public GameObject LaserStartEffect;
-    float _time = 0;
+    float _hitCooldown = 0;
     public float BeginSize = 0.5f;
     public float ShootSize = 1f;
     float _specialTime;
@@ -22,18 +22,18 @@ public class EnemyLaser : SecondShooting
     /// </summary>
     void OnTriggerStay2D(Collider2D other)
     {
-        if (other.CompareTag("Player") && _time <= 0)
+        if (other.CompareTag("Player") && _hitCooldown <= 0)
         {
             Player.Instance.MainFighter.OnHit(MainPart.GetDamage() * 2, true);
-            _time = .5f;
+            _hitCooldown = .5f;
         }
     }
     void Update()
     {
-        _time -= Time.deltaTime;
-        if (_time < 0)
+        _hitCooldown -= Time.deltaTime;
+        if (_hitCooldown < 0)
         {
-            _time = 0;
+            _hitCooldown = 0;
         }
         //set direction for LineRenderer
         LineRenderer.positionCount = 2;

@@ -5,7 +5,7 @@ public class Flamethrower : MonoBehaviour
 {
 
     public MainPart MainPart;
-    float _time = 0;
+    float _hitCooldown = 0;
 
     void Start()
     {
@@ -16,19 +16,19 @@ public class Flamethrower : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D other)
     {
-        if (other.CompareTag("Player") && _time <= 0)
+        if (other.CompareTag("Player") && _hitCooldown <= 0)
         {
             Player.Instance.MainFighter.OnHit(MainPart.GetDamage(), true);
-            _time = .5f;
+            _hitCooldown = .5f;
         }
     }
 
     void Update()
     {
-        _time -= Time.deltaTime;
-        if (_time < 0)
+        _hitCooldown -= Time.deltaTime;
+        if (_hitCooldown < 0)
         {
-            _time = 0;
+            _hitCooldown = 0;
         }
     }
 

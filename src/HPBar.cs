@@ -3,14 +3,14 @@ using System.Collections;
 
 public class HPBar : MonoBehaviour 
 {
-    private float _maxW;
+    private float _maxWidth;
 
     public SpriteRenderer SpriteRenderer;
 
     void Awake () 
     {
        // Records the full sprite width. The bar then starts hidden.
-       _maxW = SpriteRenderer.size.x; 
+       _maxWidth = SpriteRenderer.size.x; 
 
        gameObject.SetActive(false);
     }
@@ -23,7 +23,7 @@ public class HPBar : MonoBehaviour
     public void SetPercent(float percent)
     {
         // percent is on a 0–100 scale, so 50 gives half of the recorded width.
-        SpriteRenderer.size = new Vector2(percent * _maxW / 100, SpriteRenderer.size.y);
+        SpriteRenderer.size = new Vector2(percent * _maxWidth / 100, SpriteRenderer.size.y);
 
         gameObject.SetActive(true);
 

@@ -5,7 +5,7 @@ public class RotateFollowTarget : MonoBehaviour
 {
     Transform _target;
     public float _rotateSpeed = 2f;
-    float _time;
+    float _timeSinceSearch;
     // Use this for initialization
     void Start()
     {
@@ -32,10 +32,10 @@ public class RotateFollowTarget : MonoBehaviour
         {
             // Without a target (none yet or destroyed), searches again only once per second,
             // because FindObjectOfType scans the whole scene.
-            _time += Time.deltaTime;
-            if (_time >= 1)
+            _timeSinceSearch += Time.deltaTime;
+            if (_timeSinceSearch >= 1)
             {
-                _time = 0;
+                _timeSinceSearch = 0;
                 if (FindObjectOfType<MainFighter>())
                 {                                                  
                     SetTarget(FindObjectOfType<MainFighter>().transform);

@@ -9,7 +9,7 @@ public class SpriteSheetEff : MonoBehaviour
     public float Speed = 0.1f;
 
     private int _currentSprite;
-    private float _time;
+    private float _frameTimer;
 
     private void Start()
     {
@@ -17,13 +17,13 @@ public class SpriteSheetEff : MonoBehaviour
 
     private void Update()
     {
-        _time += Time.deltaTime;
+        _frameTimer += Time.deltaTime;
 
-        if (_time >= Speed)
+        if (_frameTimer >= Speed)
         {
             // Zeroing drops leftover time, so at most one frame advances per Update, even when
             // frames run longer than Speed.
-            _time = 0.0f;
+            _frameTimer = 0.0f;
             ++_currentSprite;
 
             if (_currentSprite >= Sprites.Length)

@@ -41,33 +41,33 @@ public class UIHPBar : BaseController
         ImageHp.DOFillAmount(percent / 100f, 0.2f).SetUpdate(true);
     }
 
-    public void SetBoostNum(int num)
+    public void SetBoostNum(int boostCount)
     {
-        if (num > ImagePower.Length)
+        if (boostCount > ImagePower.Length)
         {
-            num = ImagePower.Length;
+            boostCount = ImagePower.Length;
         }
 
-        // True when the top pip for num was already visible (or num is 0), so only a newly lit pip
-        // blinks.
-        var isIncrement = num < 1 || ImagePower[num - 1].gameObject.activeInHierarchy;
+        // True when the top pip for boostCount was already visible (or boostCount is 0), so only a
+        // newly lit pip blinks.
+        var wasTopPipShown = boostCount < 1 || ImagePower[boostCount - 1].gameObject.activeInHierarchy;
 
-        for (var i = 0; i < num; i++)
+        for (var i = 0; i < boostCount; i++)
         {
             ImagePower[i].DOKill();
             ImagePower[i].color = Color.white;
             ImagePower[i].gameObject.SetActive(true);
         }
 
-        if (!isIncrement && num >= 1)
+        if (!wasTopPipShown && boostCount >= 1)
         {
-            ImagePower[num - 1].DOKill();
-            ImagePower[num - 1].color = Color.white;
+            ImagePower[boostCount - 1].DOKill();
+            ImagePower[boostCount - 1].color = Color.white;
             // Six yoyo loops of 0.1s make three dim-and-return blinks ending at full alpha.
-            ImagePower[num - 1].DOFade(0.2f, 0.1f).SetLoops(6, LoopType.Yoyo);
+            ImagePower[boostCount - 1].DOFade(0.2f, 0.1f).SetLoops(6, LoopType.Yoyo);
         }
 
-        for (var i = num; i < ImagePower.Length; i++)
+        for (var i = boostCount; i < ImagePower.Length; i++)
         {
             ImagePower[i].gameObject.SetActive(false);
         }

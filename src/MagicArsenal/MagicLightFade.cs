@@ -11,17 +11,17 @@ namespace MagicArsenal
         public float life = 0.2f;
         public bool killAfterLife = true;
 
-        private Light li;
+        private Light fadingLight;
         private float initIntensity;
 
         // Use this for initialization
         private void Start()
         {
-            // Without a Light, li stays unset; Update checks for the component before touching li.
+            // Without a Light, fadingLight stays unset; Update checks for the component before touching it.
             if (gameObject.GetComponent<Light>())
             {
-                li = gameObject.GetComponent<Light>();
-                initIntensity = li.intensity;
+                fadingLight = gameObject.GetComponent<Light>();
+                initIntensity = fadingLight.intensity;
             }
             else
             {
@@ -36,11 +36,11 @@ namespace MagicArsenal
             {
                 // Each frame removes the share of the start intensity that deltaTime is of life:
                 // life 0.2, intensity 1, 0.05 s removes 0.25.
-                li.intensity -= initIntensity * (Time.deltaTime / life);
+                fadingLight.intensity -= initIntensity * (Time.deltaTime / life);
 
                 if (killAfterLife)
                 {
-                    if (li.intensity <= 0)
+                    if (fadingLight.intensity <= 0)
                     {
                         Destroy(gameObject);
                     }
