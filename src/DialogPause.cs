@@ -45,10 +45,10 @@ public class DialogPause : Popup
     /// <summary>
     /// Saves the chosen mode and highlights its button. Any value other than 0 counts as mode 1.
     /// </summary>
-    private void SetModeControl(int i)
+    private void SetModeControl(int mode)
     {
-        Preference.Instance.DataGame.ModeControl = i;
-        if(i == 0)
+        Preference.Instance.DataGame.ModeControl = mode;
+        if(mode == 0)
         {
             ImageFocusControl1.gameObject.SetActive(true);
             ImageFocusControl2.gameObject.SetActive(false);

@@ -64,16 +64,16 @@ public class DialogVictory : Popup
 		image.transform.localPosition = new Vector2(0f, UnityEngine.Random.Range(-15, 15));
 		image.transform.localScale = Vector3.zero;
 		image.color = Color.white;
-		float num = UnityEngine.Random.Range(1f, 2f);
+		float moveTime = UnityEngine.Random.Range(1f, 2f);
 		float delay = UnityEngine.Random.Range(0f, 2f);
 		image.DOFade(1f, 0.2f).SetDelay(delay);
-		// The fade-out takes num - 0.2 s after the 0.2 s fade-in, so the whole fade matches the
-		// num-second move.
-		image.DOFade(0f, num - 0.2f).SetDelay(delay + 0.2f).OnPlay(delegate
+		// The fade-out takes moveTime - 0.2 s after the 0.2 s fade-in, so the whole fade matches the
+		// moveTime-second move.
+		image.DOFade(0f, moveTime - 0.2f).SetDelay(delay + 0.2f).OnPlay(delegate
 		{
 			image.transform.localScale = UnityEngine.Random.Range(0.5f, 1f) * Vector2.one;
 		});
-		image.transform.DOLocalMoveX(ImageGirl.rectTransform.sizeDelta.x / 2f * (float)((UnityEngine.Random.Range(0, 2) == 0) ? 1 : (-1)), num).OnComplete(delegate
+		image.transform.DOLocalMoveX(ImageGirl.rectTransform.sizeDelta.x / 2f * ((UnityEngine.Random.Range(0, 2) == 0) ? 1 : (-1)), moveTime).OnComplete(delegate
 		{
 			IxraTixPool.Despawn(image.gameObject);
 			CreateDot();
