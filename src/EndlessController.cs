@@ -40,7 +40,7 @@ public class EndlessController : BaseController {
         _idBackground = Random.Range(0, BackgroundPrefab.Length);
         // The background is parented under the shared background root so that the level change can
         // copy its position and sorting order.
-        _background = (GameObject)Instantiate(BackgroundPrefab[_idBackground], PlayController.Background.transform);
+        _background = Instantiate(BackgroundPrefab[_idBackground], PlayController.Background.transform);
         PlayController.UIPlay.SetBorderColor(_background.GetComponent<ParallaxBackground>().BorderColor);
 
         StartCoroutine(CreateBombRocket());
@@ -61,7 +61,7 @@ public class EndlessController : BaseController {
             sortOrder = _background.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder;
         }
 
-        GameObject cloud = (GameObject)Instantiate(Cloud, PlayController.Background.transform.parent);
+        GameObject cloud = Instantiate(Cloud, PlayController.Background.transform.parent);
         cloud.transform.position = new Vector2(0, 15);
 
         // Candidate list excludes the current background so the swap always changes scenery; it is
@@ -75,7 +75,7 @@ public class EndlessController : BaseController {
         }
         yield return new WaitForSeconds(2);
         _idBackground = listAvail[Random.Range(0, listAvail.Count)];
-        GameObject background = (GameObject)Instantiate(BackgroundPrefab[_idBackground], PlayController.Background.transform);
+        GameObject background = Instantiate(BackgroundPrefab[_idBackground], PlayController.Background.transform);
         PlayController.UIPlay.SetBorderColor(background.GetComponent<ParallaxBackground>().BorderColor);
 
         // Only the Land sprites are faded, starting from alpha 0 back to their own authored alpha.
@@ -103,17 +103,17 @@ public class EndlessController : BaseController {
         // First small wave comes after 2 seconds; later ones after 3 to 5, since the integer
         // Random.Range excludes its upper bound.
         yield return new WaitForSeconds(isStart ? 2 : Random.Range(3, 6));
-        EnemyWaves newWaveSmall2 = new EnemyWaves();
-        newWaveSmall2.EnemyPrefab = EnemySmall[Random.Range(0, EnemySmall.Length)];
-        newWaveSmall2.TempWave = EnemySmallLine[Random.Range(0, EnemySmallLine.Length)];
-        newWaveSmall2.IsFlipHorizontal = (Random.Range(0, 2) == 0);
-        newWaveSmall2.TimeBettween2Enemy = 0.28f;
-        newWaveSmall2.NumberOfEnemy = Random.Range(5, 9);
+        EnemyWaves newWaveSmall = new EnemyWaves();
+        newWaveSmall.EnemyPrefab = EnemySmall[Random.Range(0, EnemySmall.Length)];
+        newWaveSmall.TempWave = EnemySmallLine[Random.Range(0, EnemySmallLine.Length)];
+        newWaveSmall.IsFlipHorizontal = (Random.Range(0, 2) == 0);
+        newWaveSmall.TimeBettween2Enemy = 0.28f;
+        newWaveSmall.NumberOfEnemy = Random.Range(5, 9);
         // The counter still advances while waves are suppressed, so a level change keeps counting
         // small-wave ticks rather than spawned waves.
         _countWave += 1;
         if (!_isChangeLevel) {
-            StartCoroutine(CreateEnemyWave(newWaveSmall2, _level));
+            StartCoroutine(CreateEnemyWave(newWaveSmall, _level));
         }
         // Counter values 1..10 give one level change per ten small-wave ticks.
         if (_countWave > 9) {
@@ -132,8 +132,8 @@ public class EndlessController : BaseController {
         int enemyType = Random.Range(0, 5);
         GameObject enemyPrefab = null;
         GameObject enemyLinePrefab = null;
-        float timeBt = 0.28f;
-        int numE = 1;
+        float timeBetweenEnemies = 0.28f;
+        int enemyCount = 1;
         switch (enemyType) {
             case 0:
             enemyPrefab = EnemyFighterMedium[Random.Range(0, EnemyFighterMedium.Length)];
@@ -162,7 +162,7 @@ public class EndlessController : BaseController {
             newWaveOther.EnemyPrefab = enemyPrefab;
             newWaveOther.TempWave = EnemyPlanMediumLine[0];
             newWaveOther.IsFlipHorizontal = false;
-            newWaveOther.TimeBettween2Enemy = timeBt;
+            newWaveOther.TimeBettween2Enemy = timeBetweenEnemies;
             newWaveOther.NumberOfEnemy = 1;
             if (!_isChangeLevel) {
                 StartCoroutine(CreateEnemyWave(newWaveOther, _level));
@@ -172,7 +172,7 @@ public class EndlessController : BaseController {
             newWaveOther.EnemyPrefab = enemyPrefab;
             newWaveOther.TempWave = EnemyPlanMediumLine[1];
             newWaveOther.IsFlipHorizontal = false;
-            newWaveOther.TimeBettween2Enemy = timeBt;
+            newWaveOther.TimeBettween2Enemy = timeBetweenEnemies;
             newWaveOther.NumberOfEnemy = 1;
             if (!_isChangeLevel) {
                 StartCoroutine(CreateEnemyWave(newWaveOther, _level));
@@ -181,7 +181,7 @@ public class EndlessController : BaseController {
             newWaveOther.EnemyPrefab = enemyPrefab;
             newWaveOther.TempWave = EnemyPlanMediumLine[2];
             newWaveOther.IsFlipHorizontal = false;
-            newWaveOther.TimeBettween2Enemy = timeBt;
+            newWaveOther.TimeBettween2Enemy = timeBetweenEnemies;
             newWaveOther.NumberOfEnemy = 1;
             if (!_isChangeLevel) {
                 StartCoroutine(CreateEnemyWave(newWaveOther, _level));
@@ -194,8 +194,8 @@ public class EndlessController : BaseController {
         newWaveOther.TempWave = enemyLinePrefab;
         newWaveOther.IsFlipHorizontal = (Random.Range(0, 2) == 0);
 
-        newWaveOther.TimeBettween2Enemy = timeBt;
-        newWaveOther.NumberOfEnemy = numE;
+        newWaveOther.TimeBettween2Enemy = timeBetweenEnemies;
+        newWaveOther.NumberOfEnemy = enemyCount;
         // The plan case already spawned its enemies above, so it is excluded here to avoid a
         // fourth spawn.
         if (!_isChangeLevel && enemyType != 4) {
@@ -285,7 +285,7 @@ public class EndlessController : BaseController {
 
         // One index in [0, count) is picked to carry a guaranteed drop when the wave is marked
         // sure-item.
-        int random = Random.Range(0, count);
+        int sureItemIndex = Random.Range(0, count);
         for (int i = 0; i < count; ++i) {
             GameObject newEnemy = Instantiate(enemyWave.EnemyPrefab, enemyWave.EnemyPrefab.transform.position, Quaternion.identity);
             FollowThePath followComponent = newEnemy.AddComponent<FollowThePath>();
@@ -310,7 +310,7 @@ public class EndlessController : BaseController {
             }
             PlayController.ListEnemy.Add(enemyComponent);
             newEnemy.SetActive(true);
-            if (i == random && enemyWave.IsSureItem) {
+            if (i == sureItemIndex && enemyWave.IsSureItem) {
                 // In a sure-item wave one enemy always drops and the rest drop half as often.
                 enemyComponent.CharacterInfo.DeadDropRate = 100;
             } else if (enemyWave.IsSureItem) {

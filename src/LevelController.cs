@@ -175,7 +175,7 @@ public class LevelController : BaseController {
         } else {
             WaveLine waveLine = enemyWave.TempWave.GetComponent<WaveLine>();
 
-            int random = UnityEngine.Random.Range(0, count);
+            int sureItemIndex = UnityEngine.Random.Range(0, count);
             for (int i = 0; i < count; ++i) {
                 GameObject newEnemy = Instantiate(enemyWave.EnemyPrefab, enemyWave.EnemyPrefab.transform.position, Quaternion.identity);
                 FollowThePath followComponent = newEnemy.AddComponent<FollowThePath>();
@@ -196,7 +196,7 @@ public class LevelController : BaseController {
                 }
                 PlayController.ListEnemy.Add(enemyComponent);
                 newEnemy.SetActive(true);
-                if (i == random && enemyWave.IsSureItem) {
+                if (i == sureItemIndex && enemyWave.IsSureItem) {
                     enemyComponent.CharacterInfo.DeadDropRate = 100;
                 } else if (enemyWave.IsSureItem) {
                     enemyComponent.CharacterInfo.DeadDropRate /= 2;
