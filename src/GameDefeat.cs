@@ -42,12 +42,12 @@ public class GameDefeat : GameState {
             if (_isTut) {
                 // The coroutine runs on MainController because Close() has just deactivated this
                 // object, and Unity won't start a coroutine on an inactive one.
-                this.MainController.StartCoroutine(Tutorial2());
+                this.MainController.StartCoroutine(ShowUpgradeCoinTutorial());
             }
         });
     }
 
-    IEnumerator Tutorial2() {
+    IEnumerator ShowUpgradeCoinTutorial() {
         yield return new WaitForSeconds(0.75f);
         GameController.DialogManager.TutorialController.ShowTutorial(this.MainController.UpgradePanel.ShipItems.ButtonUpgradeCoin, string.Empty, false);
     }
@@ -62,8 +62,8 @@ public class GameDefeat : GameState {
         // defeat that showed the upgrade hint.
         _isTut = false;
         TextLevel.text = "LEVEL " + (Preference.Instance.DataGame.CurrentStage + 1);
-        TextMode.text = TextData.MODE_GAME[(int)DataManager.Instance.CurrentModeGame];
-        ImageModeGame.sprite = SpritesModeGame[(int)DataManager.Instance.CurrentModeGame];
+        TextMode.text = TextData.MODE_GAME[DataManager.Instance.CurrentModeGame];
+        ImageModeGame.sprite = SpritesModeGame[DataManager.Instance.CurrentModeGame];
         TextScore.text = "0";
         TextX2Coin.gameObject.SetActive(DataManager.Instance.ListBoosters[2]);
 
@@ -110,7 +110,7 @@ public class GameDefeat : GameState {
 
         // Miss percent uses integer division and logs 0 when there were no enemies: 7 of 20
         // destroyed gives 100 - 35 = 65.
-        GameController.AnalyticsController.LogEvent(AnalyticsController.LOSE_GAME + "_" + TextData.MODE_GAME[(int)DataManager.Instance.MatchData.ModeGame].ToLower(), (Preference.Instance.DataGame.CurrentStage + 1) + "",
+        GameController.AnalyticsController.LogEvent(AnalyticsController.LOSE_GAME + "_" + TextData.MODE_GAME[DataManager.Instance.MatchData.ModeGame].ToLower(), (Preference.Instance.DataGame.CurrentStage + 1) + "",
             new EventParam("time", (int)DataManager.Instance.MatchData.TimePlay),
             new EventParam("score", DataManager.Instance.MatchData.Score),
             new EventParam("gold", (int)DataManager.Instance.MatchData.CoinColect),

@@ -55,12 +55,12 @@ public class GameVictory : GameState {
         bool[] _isMissionDone = { true, (DataManager.Instance.MatchData.EnemyDestroy == DataManager.Instance.MatchData.TotalEnemy)
             , DataManager.Instance.MatchData.IsUndamaged };
 
-        int n = 0;
+        int newStarCount = 0;
         int mission_complete = 0;
         for (int i = 0; i < MissionItems.Length; i++) {
             MissionItems[i].SetCoin(DataManager.Instance.GetMissionReward(Preference.Instance.DataGame.CurrentStage, DataManager.Instance.CurrentModeGame));
             // Statuses are stored three per mode: mode 2, mission 1 reads index 7.
-            MissionStatus _currentMission = Preference.Instance.DataGame.ListStages[Preference.Instance.DataGame.CurrentStage].MissionsStatus[i + 3 * (int)DataManager.Instance.CurrentModeGame];
+            MissionStatus _currentMission = Preference.Instance.DataGame.ListStages[Preference.Instance.DataGame.CurrentStage].MissionsStatus[i + 3 * DataManager.Instance.CurrentModeGame];
             // Counts missions done now or on an earlier win, for the log.
             mission_complete += (_isMissionDone[i] || _currentMission.IsComplete) ? 1 : 0;
             MissionItems[i].SetDone(_isMissionDone[i] || _currentMission.IsComplete);
@@ -70,8 +70,8 @@ public class GameVictory : GameState {
                 // Added before the x2 booster below, so mission rewards are doubled too: 40 gold
                 // plus a 50 reward pays 180.
                 DataManager.Instance.MatchData.CoinColect += MissionItems[i].Coin;
-                GameController.PrefabController.StartStarEffect(MissionItems[i].ImageStar.rectTransform, n * 0.2f);
-                n++;
+                GameController.PrefabController.StartStarEffect(MissionItems[i].ImageStar.rectTransform, newStarCount * 0.2f);
+                newStarCount++;
                 _currentMission.IsComplete = true;
                 Preference.Instance.DataGame.StarColect++;
             }
@@ -86,8 +86,8 @@ public class GameVictory : GameState {
         Preference.Instance.DataGame.PlayerProfile.Coin += (int)DataManager.Instance.MatchData.CoinColect;
 
         TextLevel.text = "LEVEL " + (Preference.Instance.DataGame.CurrentStage + 1);
-        TextMode.text = TextData.MODE_GAME[(int)DataManager.Instance.CurrentModeGame];
-        ImageModeGame.sprite = SpritesModeGame[(int)DataManager.Instance.CurrentModeGame];
+        TextMode.text = TextData.MODE_GAME[DataManager.Instance.CurrentModeGame];
+        ImageModeGame.sprite = SpritesModeGame[DataManager.Instance.CurrentModeGame];
         TextScore.text = "0";
         float delayTween = 0.5f;
         TweenNumber(0, (int)DataManager.Instance.MatchData.CoinColect, TextGoldCollect, delayTween, string.Empty);
@@ -107,7 +107,7 @@ public class GameVictory : GameState {
         // Ends the losing streak that the defeat screen counts toward its evolution offer.
         DataManager.Instance.NumLose = 0;
 
-        GameController.AnalyticsController.LogEvent(AnalyticsController.WIN_GAME + "_" + TextData.MODE_GAME[(int)DataManager.Instance.MatchData.ModeGame].ToLower(), (Preference.Instance.DataGame.CurrentStage + 1) + "",
+        GameController.AnalyticsController.LogEvent(AnalyticsController.WIN_GAME + "_" + TextData.MODE_GAME[DataManager.Instance.MatchData.ModeGame].ToLower(), (Preference.Instance.DataGame.CurrentStage + 1) + "",
             new EventParam("time", (int)DataManager.Instance.MatchData.TimePlay),
             new EventParam("score", DataManager.Instance.MatchData.Score),
             new EventParam("gold", (int)DataManager.Instance.MatchData.CoinColect),
