@@ -55,14 +55,14 @@ public class MeteoriteGroup : IngameObject
                     }
                 }
                 //create
-                Meteorite temp = IxraTixPool.Spawn(ojToSpawn, transform.parent).GetComponent<Meteorite>() as Meteorite;
-                temp.SetLevel(Level);
+                Meteorite meteorite = IxraTixPool.Spawn(ojToSpawn, transform.parent).GetComponent<Meteorite>();
+                meteorite.SetLevel(Level);
                 // The width is split into equal slots with one meteorite placed at random in each,
                 // so a row never bunches up.
-                temp.transform.position = new Vector3(minX + j * width / numOfMeteorite + Random.Range(0, width / numOfMeteorite), posY, 0);
-                temp.Body.transform.eulerAngles = new Vector3(0, 0, Random.Range(-5, 5));
+                meteorite.transform.position = new Vector3(minX + j * width / numOfMeteorite + Random.Range(0, width / numOfMeteorite), posY, 0);
+                meteorite.Body.transform.eulerAngles = new Vector3(0, 0, Random.Range(-5, 5));
                 // A random sign flips some meteorites horizontally for variety.
-                temp.Body.transform.localScale = new Vector2(Random.Range(.9f, 1) * (Random.Range(0, 2) == 1 ? -1 : 1), Random.Range(.9f, 1));
+                meteorite.Body.transform.localScale = new Vector2(Random.Range(.9f, 1) * (Random.Range(0, 2) == 1 ? -1 : 1), Random.Range(.9f, 1));
             }
             posY += waveTime + Random.Range(.3f, 1.2f);
         }

@@ -44,7 +44,7 @@ public class MeteoriteGroup2 : IngameObject
         
         for (int j = 0; j < NumWave; j++)
         {
-            int num = Random.Range(5, 10);
+            int meteoriteCount = Random.Range(5, 10);
 
             // Once the type is SMALL it is turned into MIX for good, so the SMALL branch below
             // never runs.
@@ -55,61 +55,61 @@ public class MeteoriteGroup2 : IngameObject
 
             if (Type == MateoriteGroupType.BROWN)
             {
-                num = Random.Range(4, 7);
+                meteoriteCount = Random.Range(4, 7);
             }
             else if (Type == MateoriteGroupType.SMALL)
             {
-                num = Random.Range(9, 14);
+                meteoriteCount = Random.Range(9, 14);
                 waveDistance = 1;
             }
 
             // Scales the per-wave count. A roll of 6 becomes 10 after the int cast truncates it.
-            num = (int)(num * 1.7f);
+            meteoriteCount = (int)(meteoriteCount * 1.7f);
             
-            for(int i = 0; i < num; i++)
+            for(int i = 0; i < meteoriteCount; i++)
             {
-                GameObject go;
+                GameObject prefab;
 
                 if (Type == MateoriteGroupType.MIX)
                 {
                     // Picks one of the first three prefabs, so MeteoriteOjs needs at least three
                     // entries.
-                    go = MeteoriteOjs[Random.Range(0, 3)];
+                    prefab = MeteoriteOjs[Random.Range(0, 3)];
                 }
                 else
                 {
-                    go = MeteoriteOjs[(int)Type];
+                    prefab = MeteoriteOjs[(int)Type];
 
                     // About one meteor in four ignores the group type and uses a random prefab.
                     if (Random.Range(0, 4) == 0)
                     {
-                        go = MeteoriteOjs[Random.Range(0, 3)];
+                        prefab = MeteoriteOjs[Random.Range(0, 3)];
                     }
                 }
 
-                Meteorite m = IxraTixPool.Spawn(go, transform).GetComponent<Meteorite>();
+                Meteorite meteorite = IxraTixPool.Spawn(prefab, transform).GetComponent<Meteorite>();
 
                 // The group is reset to the origin and tilted 35 degrees, or -35 when flipped,
                 // before each meteor is placed in its local space.
                 transform.position = Vector3.zero;
                 
                 transform.eulerAngles = new Vector3(0, 0, 35 * (IsFlipHorizontal ? -1 : 1));
-                m.SetLevel(Level);
+                meteorite.SetLevel(Level);
 
 
                 // Meteors spread across the width in equal slots, with a random offset inside each
                 // slot.
-                m.transform.localPosition = new Vector3(left + i * width / num + Random.Range(0, width / num), y, 0);
-                m.transform.eulerAngles = Vector3.zero;
+                meteorite.transform.localPosition = new Vector3(left + i * width / meteoriteCount + Random.Range(0, width / meteoriteCount), y, 0);
+                meteorite.transform.eulerAngles = Vector3.zero;
 
-                m.Body.transform.localScale = new Vector2(Random.Range(0.9f, 1.0f) * (Random.Range(0,2) == 1 ? -1 : 1), Random.Range(0.9f, 1.0f));
+                meteorite.Body.transform.localScale = new Vector2(Random.Range(0.9f, 1.0f) * (Random.Range(0,2) == 1 ? -1 : 1), Random.Range(0.9f, 1.0f));
 
                 // The meteor is reparented to the group's parent so that destroying the group at
                 // the end leaves it alive.
-                m.transform.SetParent(transform.parent);
-                m.transform.eulerAngles = new Vector3(0, 0, 35 * (IsFlipHorizontal ? -1 : 1));
+                meteorite.transform.SetParent(transform.parent);
+                meteorite.transform.eulerAngles = new Vector3(0, 0, 35 * (IsFlipHorizontal ? -1 : 1));
 
-                m.BulletSpeed = m.MeteoriteInfo.Speed + Random.Range(-0.4f, 1.5f);
+                meteorite.BulletSpeed = meteorite.MeteoriteInfo.Speed + Random.Range(-0.4f, 1.5f);
             }
 
             // Each later wave sits higher, so it arrives later.
