@@ -173,11 +173,11 @@ public class ItemObject : BaseController
         _absorb = false;
         _target = null;
 
-        float _xRandom1 = 0.5f;
+        float scatter = 0.5f;
 
         // Scatter is up to 0.5 either way on x and only downward on y (-0.5 to 0); x is then
         // clamped to the player's movement borders so the item lands where the ship can reach.
-        pos = pos + new Vector2(Random.Range(-_xRandom1, _xRandom1), Random.Range(-_xRandom1, 0));
+        pos = pos + new Vector2(Random.Range(-scatter, scatter), Random.Range(-scatter, 0));
 
         pos = new Vector2(Mathf.Clamp(pos.x,
             Player.Instance.MainFighter.PlayerMoving.Borders.MinX,
@@ -211,9 +211,7 @@ public class ItemObject : BaseController
         if (moveSpeed > moveDirection.magnitude)
             moveSpeed = moveDirection.magnitude;
 
-        var delta = moveDirection.normalized * moveSpeed;
-
-        return delta;
+        return moveDirection.normalized * moveSpeed;
     }
 
     public bool IsInsideCamera()

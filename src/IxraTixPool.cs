@@ -20,7 +20,7 @@ public static class IxraTixPool
         }
 
         // Instances destroyed with their parent are dropped from the pool.
-        pool.RemoveAll(obj => !obj);
+        pool.RemoveAll(pooled => !pooled);
 
         for (int i = 0; i < pool.Count; i++)
         {
@@ -33,14 +33,14 @@ public static class IxraTixPool
             }
         }
 
-        GameObject obj = Object.Instantiate(prefab, parent);
-        obj.SetActive(true);
-        pool.Add(obj);
-        return obj;
+        GameObject instance = Object.Instantiate(prefab, parent);
+        instance.SetActive(true);
+        pool.Add(instance);
+        return instance;
     }
 
-    public static void Despawn(GameObject obj)
+    public static void Despawn(GameObject instance)
     {
-        obj.SetActive(false);
+        instance.SetActive(false);
     }
 }

@@ -155,8 +155,7 @@ public class PlayController : StageController
             // Booster 1 spawns three power-ups at random positions near the player's start.
             for (int i = 0; i < 3; i++)
             {
-                var gmo = GameController.PrefabController.CreatePowerUp(new Vector2(Random.Range(-1f, 1f), Random.Range(0.5f, 2f)), false);
-                ListItem.Add(gmo);
+                ListItem.Add(GameController.PrefabController.CreatePowerUp(new Vector2(Random.Range(-1f, 1f), Random.Range(0.5f, 2f)), false));
             }
         }
         // The booster use is logged once per match, no matter how many boosters are active.
