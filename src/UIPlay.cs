@@ -31,7 +31,7 @@ public class UIPlay : BaseController
 
     #region PRIVATE MEMBERS
 
-    private float _cooldownP;
+    private float _skillCooldown;
 
     #endregion
 
@@ -52,8 +52,8 @@ public class UIPlay : BaseController
         });
         ButtonActivePowercore.onClick.AddListener(delegate
         {
-            // _cooldownP comes from SetSkillCooldownTime; any value above 0 blocks the skill.
-            if (_cooldownP <= 0)
+            // _skillCooldown comes from SetSkillCooldownTime; any value above 0 blocks the skill.
+            if (_skillCooldown <= 0)
             {
                 PlayController.Player.PowerCore.ActiveSkill();
             }
@@ -168,8 +168,8 @@ public class UIPlay : BaseController
     /// </summary>
     public void SetSkillCooldownTime(float time)
     {
-        _cooldownP = time;
-        ImageReload.fillAmount = _cooldownP;
+        _skillCooldown = time;
+        ImageReload.fillAmount = _skillCooldown;
     }
 
     public void SetBuffType(int id)
