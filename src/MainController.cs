@@ -242,22 +242,22 @@ public class MainController : StageController
             var energyTime = 1200;
             // One energy point is gained every 1200 s. A clock set in the future counts as zero
             // elapsed time.
-            var ticks = (DateTime.Now - DateTime.FromBinary(Preference.Instance.DataGame.PlayerProfile.TimeEnergy)).TotalSeconds;
-            if (ticks < 0)
+            var seconds = (DateTime.Now - DateTime.FromBinary(Preference.Instance.DataGame.PlayerProfile.TimeEnergy)).TotalSeconds;
+            if (seconds < 0)
             {
-                ticks = 0;
+                seconds = 0;
             }
             // Example: 3000 s elapsed gives 2 points. The clock moves forward 2400 s, so the
             // leftover 600 s carries over and the countdown shows 600 s.
-            var timeBonus = (int)ticks / energyTime;
+            var timeBonus = (int)seconds / energyTime;
             Preference.Instance.DataGame.PlayerProfile.Energy = Math.Min(Preference.Instance.DataGame.PlayerProfile.Energy + timeBonus, DataManager.Instance.MaxEnergy);
             if (Preference.Instance.DataGame.PlayerProfile.Energy < 0)
             {
                 Preference.Instance.DataGame.PlayerProfile.Energy = 0;
             }
             Preference.Instance.DataGame.PlayerProfile.TimeEnergy = DateTime.FromBinary(Preference.Instance.DataGame.PlayerProfile.TimeEnergy).AddSeconds(timeBonus * energyTime).ToBinary();
-            ticks = energyTime - (DateTime.Now - DateTime.FromBinary(Preference.Instance.DataGame.PlayerProfile.TimeEnergy)).TotalSeconds;
-            TextEnergyCountDown.text = FormatUtil.FormatTime((long)ticks);
+            seconds = energyTime - (DateTime.Now - DateTime.FromBinary(Preference.Instance.DataGame.PlayerProfile.TimeEnergy)).TotalSeconds;
+            TextEnergyCountDown.text = FormatUtil.FormatTime((long)seconds);
         }
         catch(Exception)
         {
@@ -339,7 +339,7 @@ public class MainController : StageController
     {
         IsDailyQuestWarning = false;
         IsAchievementWarning = false;
-        int num = 0;
+        int doneCount = 0;
         for (int j = 0; j < Preference.Instance.DataGame.QuestInfos.Count; j++)
         {
             // Quest status 1 appears to mean a reward is ready to claim. Status 2 quests are
@@ -348,17 +348,17 @@ public class MainController : StageController
             {
                 IsDailyQuestWarning = true;
             }
-            num += ((Preference.Instance.DataGame.QuestInfos[j].Status == 2) ? 1 : 0);
+            doneCount += ((Preference.Instance.DataGame.QuestInfos[j].Status == 2) ? 1 : 0);
         }
-        bool[] array = new bool[]
+        bool[] comboReached = new bool[]
         {
-                num >= 2,
-                num >= 4,
-                num >= 6
+                doneCount >= 2,
+                doneCount >= 4,
+                doneCount >= 6
         };
-        for (int k = 0; k < array.Length; k++)
+        for (int k = 0; k < comboReached.Length; k++)
         {
-            if (array[k] && !Preference.Instance.DataGame.ReceiveDailyCombo[k])
+            if (comboReached[k] && !Preference.Instance.DataGame.ReceiveDailyCombo[k])
             {
                 IsDailyQuestWarning = true;
             }
