@@ -194,10 +194,10 @@ public class DataManager
 
     public int RandomAvailableDrone()
     {
-        List<int> numRand = new List<int>();
+        List<int> unlockedIds = new List<int>();
         for (int i = 0; i < Preference.Instance.DataGame.PlayerProfile.ListDroneInfos.Length; i++)
         {
-            if (Preference.Instance.DataGame.PlayerProfile.ListDroneInfos[i].IsUnlock) numRand.Add(Preference.Instance.DataGame.PlayerProfile.ListDroneInfos[i].Id);
+            if (Preference.Instance.DataGame.PlayerProfile.ListDroneInfos[i].IsUnlock) unlockedIds.Add(Preference.Instance.DataGame.PlayerProfile.ListDroneInfos[i].Id);
         }
         return 2;
 
@@ -209,26 +209,26 @@ public class DataManager
     /// </summary>
     public int RandomShipItemExcept(int id)
     {
-        List<int> numRand = new List<int>();
+        List<int> unlockedIds = new List<int>();
         for (int i = 0; i < Preference.Instance.DataGame.PlayerProfile.ShipParts.Length; i++)
         {
-            if (Preference.Instance.DataGame.PlayerProfile.ShipParts[i].IsUnlock) numRand.Add(Preference.Instance.DataGame.PlayerProfile.ShipParts[i].Id);
+            if (Preference.Instance.DataGame.PlayerProfile.ShipParts[i].IsUnlock) unlockedIds.Add(Preference.Instance.DataGame.PlayerProfile.ShipParts[i].Id);
         }
-        numRand.Remove(id);
-        return numRand[Random.Range(0, numRand.Count)];
+        unlockedIds.Remove(id);
+        return unlockedIds[Random.Range(0, unlockedIds.Count)];
 
     }
 
 
     public int RandomTinyShipItemExcept(int id)
     {
-        List<int> numRand = new List<int>();
+        List<int> unlockedIds = new List<int>();
         for (int i = 0; i < Preference.Instance.DataGame.PlayerProfile.TinyParts.Length; i++)
         {
-            if (Preference.Instance.DataGame.PlayerProfile.TinyParts[i].IsUnlock) numRand.Add(Preference.Instance.DataGame.PlayerProfile.TinyParts[i].Id);
+            if (Preference.Instance.DataGame.PlayerProfile.TinyParts[i].IsUnlock) unlockedIds.Add(Preference.Instance.DataGame.PlayerProfile.TinyParts[i].Id);
         }
-        numRand.Remove(id);
-        return numRand[Random.Range(0, numRand.Count)];
+        unlockedIds.Remove(id);
+        return unlockedIds[Random.Range(0, unlockedIds.Count)];
 
     }
 
@@ -277,10 +277,10 @@ public class DataManager
 
         var value = 0.7f;
 
-        for (int i = 0; i < CardsData.Params[0].CardValues.Length; i++)
+        for (int i = 0; i < CardsData.Params[(int)CardType.MAGNET].CardValues.Length; i++)
         {
-            if (Preference.Instance.DataGame.PlayerProfile.CardsInfo[0].IsUnlock[i])
-                value += CardsData.Params[0].CardValues[i]*0.7f/100;
+            if (Preference.Instance.DataGame.PlayerProfile.CardsInfo[(int)CardType.MAGNET].IsUnlock[i])
+                value += CardsData.Params[(int)CardType.MAGNET].CardValues[i]*0.7f/100;
         }
 
         return value;
@@ -395,10 +395,9 @@ public class DataManager
     /// </summary>
     public bool NextDay()
     {
-        var nextDay = Preference.Instance.DataGame.DailyRewardLastTime == 0 ||
+        return Preference.Instance.DataGame.DailyRewardLastTime == 0 ||
                       !(new System.DateTime(Preference.Instance.DataGame.DailyRewardLastTime).Date ==
                         System.DateTime.Now.Date);
-        return nextDay;
     }
 
     /// <summary>
@@ -447,18 +446,18 @@ public class DataManager
     public void RandomItemOffer()
     {
         Preference.Instance.DataGame.OfferInfos = new OfferInfo[3];
-        var nums = RandomNumbers(3, 5);
+        var offerTypes = RandomNumbers(3, 5);
         int shipPiecePrice = 50;
         int keyPrice = 60;
 
         for (int i = 0; i < Preference.Instance.DataGame.OfferInfos.Length; i++)
         {
             Preference.Instance.DataGame.OfferInfos[i] = new OfferInfo();
-            if (nums[i] == 1 && Preference.Instance.DataGame.PlayerProfile.NumKey >= 20)
+            if (offerTypes[i] == (int)OfferType.KEY && Preference.Instance.DataGame.PlayerProfile.NumKey >= 20)
             {
-                nums[i] = 2;
+                offerTypes[i] = (int)OfferType.SHIP_PIECES;
             }
-            Preference.Instance.DataGame.OfferInfos[i].OfferType = (OfferType) nums[i];
+            Preference.Instance.DataGame.OfferInfos[i].OfferType = (OfferType) offerTypes[i];
             if (Preference.Instance.DataGame.OfferInfos[i].OfferType == OfferType.AD)
             {
                 Preference.Instance.DataGame.OfferInfos[i].Value = 1;
@@ -595,33 +594,33 @@ public class DataManager
     public int[] RandomNumbers(int size, int max)
     {
         int[] result = new int[size];
-        List<int> lNums = new List<int>();
+        List<int> remaining = new List<int>();
         for (int i = 0; i < max; i++)
         {
-            lNums.Add(i);
+            remaining.Add(i);
         }
 
         for (int i = 0; i < size; i++)
         {
             var j = UnityEngine.Random.Range(0, max - i);
-            result[i] = lNums[j];
-            lNums.RemoveAt(j);
+            result[i] = remaining[j];
+            remaining.RemoveAt(j);
         }
         return result;
     }
 
     /// <summary>
-    /// value holds percentage weights against a roll of 0..99. With {50, 30, 20}, a roll of 60
+    /// weights are percentages against a roll of 0..99. With {50, 30, 20}, a roll of 60
     /// returns 1. Rolls beyond a total under 100 return 0.
     /// </summary>
-    public int RandomId(int[] value)
+    public int RandomId(int[] weights)
     {
-        var n = UnityEngine.Random.Range(0, 100);
+        var roll = UnityEngine.Random.Range(0, 100);
         var sum = 0;
-        for (int i = 0; i < value.Length; i++)
+        for (int i = 0; i < weights.Length; i++)
         {
-            sum += value[i];
-            if (n < sum)
+            sum += weights[i];
+            if (roll < sum)
                 return i;
         }
 
