@@ -93,7 +93,7 @@ public class GameController : BaseController
 
     void Start()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Keeps the controller and its child services alive across scene loads.
         DontDestroyOnLoad(this);

@@ -177,7 +177,7 @@ public class PrefabController : MonoBehaviour
     {
         
 
-        if (part.Type == 0)
+        if (part.Type == (int)PartType.MAIN)
         {
             if (skillId == 0)
                 return GameController.PrefabController.SpriteMainShipSkill[part.Id];
@@ -187,7 +187,7 @@ public class PrefabController : MonoBehaviour
                 return GameController.PrefabController.SpriteMainShipSkillSS;
 
         }
-        if (part.Type == 1)
+        if (part.Type == (int)PartType.SUB)
         {
             if (skillId == 0)
                 return GameController.PrefabController.SpriteTinyShipSkill[part.Id];
@@ -196,7 +196,7 @@ public class PrefabController : MonoBehaviour
             if (skillId == 2)
                 return GameController.PrefabController.SpriteTinyShipSkillSS;
         }
-        if (part.Type == 2)
+        if (part.Type == (int)PartType.COREPOWER)
         {
             if (skillId == 0)
                 return GameController.PrefabController.SpritePowerCoreSkill[part.Id];

@@ -42,21 +42,21 @@ public class Profile
         {
             ShipParts[i] = new Part();
             ShipParts[i].Id = i;
-            ShipParts[i].Type = 0;
+            ShipParts[i].Type = (int)PartType.MAIN;
         }
 
         for (int i = 0; i < TinyParts.Length; i++)
         {
             TinyParts[i] = new Part();
             TinyParts[i].Id = i;
-            TinyParts[i].Type = 1;
+            TinyParts[i].Type = (int)PartType.SUB;
         }
 
         for (int i = 0; i < PowerCoreParts.Length; i++)
         {
             PowerCoreParts[i] = new Part();
             PowerCoreParts[i].Id = i;
-            PowerCoreParts[i].Type = 2;
+            PowerCoreParts[i].Type = (int)PartType.COREPOWER;
         }
 
         for (int i = 0; i < ListDroneInfos.Length; i++)
@@ -159,13 +159,13 @@ public class Part
     /// </summary>
     public string GetNameSkin(int rank)
     {
-        if (Type == 0)
+        if (Type == (int)PartType.MAIN)
         {
             if (rank == 0) return "lv1";
             if (rank == 1) return "lv2";
             return "lv3";
         }
-        else if (Type == 1)
+        else if (Type == (int)PartType.SUB)
         {
             if (rank == 0) return "s" + (Id + 1);
             if (rank == 1) return "s" + (Id + 1) + "_lv2";
