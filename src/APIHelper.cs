@@ -111,12 +111,12 @@ public class APIHelper : BaseController
                 JSONNode json = JSON.Parse(download.downloadHandler.text);
                 json["Params"] = json["data"];
                 
-                UserInfoEntity rs = JsonConvert.DeserializeObject<UserInfoEntity>(json.ToString());
+                UserInfoEntity table = JsonConvert.DeserializeObject<UserInfoEntity>(json.ToString());
                 
                 
-                if (rs != null)
+                if (table != null)
                 {
-                    callBack.Invoke(rs);
+                    callBack.Invoke(table);
                 }
                 
             }
@@ -143,23 +143,23 @@ public class APIHelper : BaseController
         }
     }
 
-    public void AddFieldObject(WWWForm form, object obj)
+    public void AddFieldObject(WWWForm form, object source)
     {
-        foreach (FieldInfo info in obj.GetType().GetFields())
+        foreach (FieldInfo field in source.GetType().GetFields())
         {
-            object value = info.GetValue(obj);
+            object value = field.GetValue(source);
             
             if (value is int)
             {
-                form.AddField("data[" + info.Name.ToLower() + "]", (int)value);
+                form.AddField("data[" + field.Name.ToLower() + "]", (int)value);
             } 
             else if (value is bool)
             {
-                form.AddField("data[" + info.Name.ToLower() + "]", (bool)value ? 1 : 0);
+                form.AddField("data[" + field.Name.ToLower() + "]", (bool)value ? 1 : 0);
             }
             else
             {
-                form.AddField("data[" + info.Name.ToLower() + "]", value != null ? (string)value : string.Empty);   
+                form.AddField("data[" + field.Name.ToLower() + "]", value != null ? (string)value : string.Empty);   
             }
         }
     }

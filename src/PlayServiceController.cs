@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 public class PlayServiceController:MonoBehaviour
 {
-	private string _lBLevel = "LEADERBOARD_LEVEL_ID";
-	private string _LBScore = "LEADERBOARD_SCORE_ID";
+	private string _levelLeaderboardId = "LEADERBOARD_LEVEL_ID";
+	private string _scoreLeaderboardId = "LEADERBOARD_SCORE_ID";
 	void Start ()
 	{
 		if (Preference.Instance.DataGame.IsLoginGG) {
@@ -26,14 +26,14 @@ public class PlayServiceController:MonoBehaviour
 
 	public void PostLevel (int score)
 	{
-		Social.ReportScore (score, _lBLevel, (bool success) => {
+		Social.ReportScore (score, _levelLeaderboardId, (bool success) => {
 			
 		});
 	}
 
 	public void PostScore (int score)
 	{
-		Social.ReportScore (score, _LBScore, (bool success) => {
+		Social.ReportScore (score, _scoreLeaderboardId, (bool success) => {
 		});
 	}
 
