@@ -416,17 +416,17 @@ public class DataManager
         {
             Preference.Instance.DataGame.QuestInfos.Clear();
             // NumQuest - 1 distinct picks, because the ads quest below takes the remaining slot.
-            var nums = RandomNumbers(NumQuest - 1, 11);
+            var questPicks = RandomNumbers(NumQuest - 1, 11);
             QuestInfo info = new QuestInfo();
             // Capping at MaxStage - 5 keeps the window stage..stage+4 within the last stage index.
             var stage = System.Math.Min(LastStage(), Preference.Instance.DataGame.MaxStage - 5);
             info.Init(QuestType.DAILY_WATCH_VIDEO, stage, stage + 4);
             Preference.Instance.DataGame.QuestInfos.Add(info);
-            for (int i = 0; i < nums.Length; i++)
+            for (int i = 0; i < questPicks.Length; i++)
             {
                 info = new QuestInfo();
                 // The cast applies before + 1, so quest types come out as values 1..11.
-                info.Init((QuestType)nums[i] + 1, stage, stage + 4);
+                info.Init((QuestType)questPicks[i] + 1, stage, stage + 4);
                 Preference.Instance.DataGame.QuestInfos.Add(info);
             }
             
