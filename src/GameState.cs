@@ -62,7 +62,7 @@ public class GameState : BaseController {
             }
         }
         DataManager.Instance.MatchData.Stage = Preference.Instance.DataGame.CurrentStage;
-        DataManager.Instance.MatchData.ModeGame = (int)DataManager.Instance.CurrentModeGame;
+        DataManager.Instance.MatchData.ModeGame = DataManager.Instance.CurrentModeGame;
         GameController.ScreenManager.OpenStage(ScreenManager.GAME_SCENE.PLAY);
 
     }
