@@ -136,16 +136,14 @@ public class PrefabController : MonoBehaviour
 
         DataManager.Instance.MatchData.AllRegen += 1;
 
-        ItemObject item = Instantiate(RegenItemPrefab, position, Quaternion.identity).GetComponent<ItemObject>();
-        return item;
+        return Instantiate(RegenItemPrefab, position, Quaternion.identity).GetComponent<ItemObject>();
     }
 
     public ItemObject CreateAuraItem(Vector3 position)
     {
         DataManager.Instance.MatchData.AllSuper += 1;
 
-        ItemObject item = Instantiate(AuraItemPrefab, position, Quaternion.identity).GetComponent<ItemObject>();
-        return item;
+        return Instantiate(AuraItemPrefab, position, Quaternion.identity).GetComponent<ItemObject>();
     }
 
     public void StartPowupEffect(RectTransform rectTransform)
