@@ -77,7 +77,7 @@ public class DialogEvolution : Popup
         ImagePowerCoreNew.gameObject.SetActive(false);
         // Part.Type picks the preview. 0 is main ship, 1 is sub ship, 2 is power core. All
         // previews are hidden first so only the matching pair shows.
-        if (part.Type==0)
+        if (part.Type==(int)PartType.MAIN)
         {
             PartOld.gameObject.SetActive(true);
             PartNew.gameObject.SetActive(true);
@@ -88,7 +88,7 @@ public class DialogEvolution : Popup
             SetSkeletionSkin(PartOld, Preference.Instance.DataGame.PlayerProfile.ShipParts[part.Id].NameSkin);
             SetSkeletionSkin(PartNew, Preference.Instance.DataGame.PlayerProfile.ShipParts[part.Id].GetNameSkin(part.Rank + 1));
         }
-        if (part.Type == 1)
+        if (part.Type == (int)PartType.SUB)
         {
             PartTinyOld.gameObject.SetActive(true);
             PartTinyNew.gameObject.SetActive(true);
@@ -97,7 +97,7 @@ public class DialogEvolution : Popup
             ImageIconPiece.sprite = GameController.PrefabController.SpriteTinyShipItem[part.Id];
             attackPoint = DataManager.Instance.GetAttackSubShipPoint(part.Id);
         }
-        if (part.Type==2)
+        if (part.Type==(int)PartType.COREPOWER)
         {
             ImagePowerCoreOld.gameObject.SetActive(true);
             ImagePowerCoreNew.gameObject.SetActive(true);

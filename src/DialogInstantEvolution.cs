@@ -58,7 +58,7 @@ public class DialogInstantEvolution : Popup {
 
         // Type 0 reads the skin from the player's profile entry at part.Id, not from the passed
         // part, so the "old" look is whatever the profile currently holds.
-        if (part.Type == 0) {
+        if (part.Type == (int)PartType.MAIN) {
             PartOld.gameObject.SetActive (true);
             PartNew.gameObject.SetActive (true);
 
@@ -72,7 +72,7 @@ public class DialogInstantEvolution : Popup {
             SetSkeletionSkin (PartNew, Preference.Instance.DataGame.PlayerProfile.ShipParts[part.Id].GetNameSkin (part.Rank + 1));
         }
 
-        if (part.Type == 1) {
+        if (part.Type == (int)PartType.SUB) {
             PartTinyOld.gameObject.SetActive (true);
             PartTinyNew.gameObject.SetActive (true);
 
@@ -84,7 +84,7 @@ public class DialogInstantEvolution : Popup {
             ImageIconPiece.sprite = PrefabController.SpriteTinyShipItem[part.Id];
         }
 
-        if (part.Type == 2) {
+        if (part.Type == (int)PartType.COREPOWER) {
             ImagePowerCoreOld.gameObject.SetActive (true);
             ImagePowerCoreNew.gameObject.SetActive (true);
 

@@ -65,7 +65,7 @@ public class DialogNewDevice : Popup {
         PartTiny.gameObject.SetActive (false);
         ImagePowerCore.gameObject.SetActive (false);
 
-        if (part.Type == 0) {
+        if (part.Type == (int)PartType.MAIN) {
             SkeletonGraphicIcon.gameObject.SetActive (true);
             SkeletonGraphicIcon.gameObject.transform.localScale = Vector3.zero;
             SkeletonGraphicIcon.gameObject.transform.localPosition = Vector3.zero;
@@ -89,7 +89,7 @@ public class DialogNewDevice : Popup {
                 Close(goTarget, SkeletonGraphicIcon.gameObject);
             });
 
-        } else if (part.Type == 1) {
+        } else if (part.Type == (int)PartType.SUB) {
             PartTiny.gameObject.SetActive (true);
             PartTiny.gameObject.transform.localScale = Vector3.zero;
             PartTiny.gameObject.transform.localPosition = Vector3.zero;
@@ -104,7 +104,7 @@ public class DialogNewDevice : Popup {
             _tween = DOTween.Sequence ().AppendInterval (0.25f).Append (PartTiny.transform.DOScale (Vector3.one * 2, 0.25f).SetEase (Ease.OutBack)).AppendInterval (2).AppendCallback (() => {
                 Close(goTarget, PartTiny.gameObject);
             });
-        } else if (part.Type == 2) {
+        } else if (part.Type == (int)PartType.COREPOWER) {
             ImagePowerCore.gameObject.SetActive (true);
             ImagePowerCore.gameObject.transform.localScale = Vector3.zero;
             ImagePowerCore.gameObject.transform.localPosition = Vector3.zero;

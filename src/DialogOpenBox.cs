@@ -347,13 +347,13 @@ public class DialogOpenBox : Popup {
             } else if (boxItemInfo.BoxItemType == DialogBox.BoxItemType.BONUS_GEM) {
                 boxItemInfo.Amount = Random.Range (5, 31) * 10;
                 boxItemInfo.IsHigh = boxItemInfo.Amount >= 250;
-            } else if ((int)boxItemInfo.BoxItemType <= 3) {
+            } else if (boxItemInfo.BoxItemType <= DialogBox.BoxItemType.HP) {
                 boxItemInfo.Amount = 3;
             } else if (boxItemInfo.BoxItemType == DialogBox.BoxItemType.KEY) {
                 boxItemInfo.Amount = 1;
                 boxItemInfo.IsHigh = true;
-            } else if ((int)boxItemInfo.BoxItemType >= 4 && boxItemInfo.BoxItemType <= DialogBox.BoxItemType.POWERCORE_PIECES) {
-                // Piece types 4 up to POWERCORE_PIECES give 2 to 4, with 4 flagged high.
+            } else if (boxItemInfo.BoxItemType >= DialogBox.BoxItemType.SHIELD && boxItemInfo.BoxItemType <= DialogBox.BoxItemType.POWERCORE_PIECES) {
+                // Types SHIELD up to POWERCORE_PIECES give 2 to 4, with 4 flagged high.
                 boxItemInfo.Amount = Random.Range (2, 5);
                 boxItemInfo.IsHigh = boxItemInfo.Amount >= 4;
             } else {

@@ -39,18 +39,18 @@ public class DialogOpenChest : Popup
                 // Prize ids 0 to 5 index NumBoosters and IconBoosterSprites directly, so both must
                 // have at least six entries. Ids 10 and 11 pay gems, 12 and up pay energy, and 6
                 // to 9 fall through to coins.
-                if ((int)Cards[i].PrizeId <= 5)
+                if ((int)Cards[i].PrizeId <= (int)DialogDailyBonus.PrizeId.CLEAR_ENEMYTER)
                 {
                     Preference.Instance.DataGame.PlayerProfile.NumBoosters[(int)Cards[i].PrizeId] += Cards[i].Value;
                     GameController.DialogManager.StartItemEffect(GameController.PrefabController.IconBoosterSprites[(int)Cards[i].PrizeId], Cards[i].transform.position, GameController.ScreenManager.MainController.SelectStage.ButtonContinue.transform.position);
 
                 }
-                else if ((int)Cards[i].PrizeId >= 10 && (int)Cards[i].PrizeId < 12)
+                else if ((int)Cards[i].PrizeId >= (int)DialogDailyBonus.PrizeId.BONUS_GEM1 && (int)Cards[i].PrizeId < (int)DialogDailyBonus.PrizeId.ENERGY)
                 {                    
                     GameController.DialogManager.StartGemEffect(Cards[i].transform.position);
                     Preference.Instance.DataGame.PlayerProfile.Gem += Cards[i].Value;
                 }
-                else if ((int)Cards[i].PrizeId >= 12)
+                else if ((int)Cards[i].PrizeId >= (int)DialogDailyBonus.PrizeId.ENERGY)
                 {                    
                     GameController.DialogManager.StartEnergyEffect(Cards[i].transform.position);
                     Preference.Instance.DataGame.PlayerProfile.Energy += Cards[i].Value;
@@ -204,7 +204,7 @@ public class DialogOpenChest : Popup
 
         // One random number for each card, drawn with a limit of 13. Each number is both a PrizeId
         // and an index into IconPrize.
-        int[] numbers = DataManager.Instance.RandomNumbers(Cards.Length, 13);
+        int[] numbers = DataManager.Instance.RandomNumbers(Cards.Length, (int)DialogDailyBonus.PrizeId.SIZE);
 
         // At 5 energy or less, every deal contains an energy prize (id 12). If none was drawn, one
         // random slot among the three is replaced.
@@ -213,7 +213,7 @@ public class DialogOpenChest : Popup
             bool has = false;
             for (int i = 0; i < numbers.Length; i++)
             {
-                if(numbers[i] == 12)
+                if(numbers[i] == (int)DialogDailyBonus.PrizeId.ENERGY)
                 {
                     has = true;
                 }
@@ -222,7 +222,7 @@ public class DialogOpenChest : Popup
             {
                 // Random.Range with ints leaves out the top value, so this picks slot 0, 1 or 2.
                 // It assumes exactly three cards.
-                numbers[Random.Range(0, 3)] = 12;
+                numbers[Random.Range(0, 3)] = (int)DialogDailyBonus.PrizeId.ENERGY;
             }
         }
 
