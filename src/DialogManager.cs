@@ -547,10 +547,10 @@ public class DialogManager : BaseController
     /// </summary>
     private Popup createDialog(GameObject prefab)
     {
-        var g = Instantiate(prefab);
-        g.SetActive(false);
-        g.transform.SetParent(ParentDialog, false);
-        var popup = g.GetComponent<Popup>();
+        var dialogObject = Instantiate(prefab);
+        dialogObject.SetActive(false);
+        dialogObject.transform.SetParent(ParentDialog, false);
+        var popup = dialogObject.GetComponent<Popup>();
         ListDialogs.Add(popup);
         return popup;
     }
@@ -634,11 +634,11 @@ public class DialogManager : BaseController
     /// scattering and three quarters flying to endPosition. For a play time of 1.2 s that is 0.3 s
     /// of scatter and 0.9 s of flight. The icon destroys itself when it arrives.
     /// </summary>
-    public void StartMoneyEffect(Vector2 position, Sprite sprite, Vector3 endPosition, int num)
+    public void StartMoneyEffect(Vector2 position, Sprite sprite, Vector3 endPosition, int count)
     {
         GameController.AudioController.PlayOneShot("Audios/Effect/coin_fly");
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
     {
             var image = CreateImage(sprite, ParentDialog);
 

@@ -15,12 +15,12 @@ public class DialogPlayerSaid : SlideDialog
     /// Keeps the original blur color so that an end line's stronger alpha does not carry over into
     /// later lines.
     /// </summary>
-    private Color _blurColor2;
+    private Color _originalBlurColor;
 
     public override void Awake()
     {
         base.Awake();
-        _blurColor2 = _blurColor;
+        _originalBlurColor = _blurColor;
     }
 
     // Start is called before the first frame update
@@ -44,12 +44,12 @@ public class DialogPlayerSaid : SlideDialog
         ImageCharacter.gameObject.SetActive(!isNPC);
 		if (!isEnd)
         {
-            _blurColor = _blurColor2;
+            _blurColor = _originalBlurColor;
         }
         else
         {
             // End lines use the same blur color at 0.9 alpha.
-            _blurColor = new Color(_blurColor2.r, _blurColor2.g, _blurColor2.b, 0.9f);
+            _blurColor = new Color(_originalBlurColor.r, _originalBlurColor.g, _originalBlurColor.b, 0.9f);
         }
         BackgroundBlur.gameObject.SetActive(isBlur);
 		base.Show();

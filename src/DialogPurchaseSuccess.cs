@@ -8,18 +8,18 @@ public class DialogPurchaseSuccess : Popup
     public UnityEngine.UI.Text TextValue;
     public UnityEngine.UI.Text TextVipPoint;
 
-    private int _id;
+    private int _packageId;
 
     public GameObject GoCoin;
 
-    public void Show(int value, int vp, int id)
+    public void Show(int value, int vipPoint, int id)
     {
 		base.Show();
         GameController.AudioController.PlayOneShot("Audios/Effect/reward");
         TextValue.text = "+" + FormatUtil.FormatMoneyDetail(value);
-        TextVipPoint.text = "+"+vp+" VIP POINT";
+        TextVipPoint.text = "+"+vipPoint+" VIP POINT";
         ImagePackageIcon.sprite = GameController.PrefabController.IconPackage[id];
-        _id = id;
+        _packageId = id;
         // Package id 7 also shows the coin icon.
         GoCoin.gameObject.SetActive(id == 7);
 
@@ -32,14 +32,14 @@ public class DialogPurchaseSuccess : Popup
             Hide();
 			GameController.DialogManager.StartGemEffect(ButtonOk.gameObject.transform.position);
 			// Package 0 opens the daily premium dialog and clears IsDailyPremium.
-			if (_id == 0)
+			if (_packageId == 0)
 			{
 				GameController.DialogManager.DialogDailyPremium.Show(1);
 				DataManager.Instance.IsDailyPremium = false;
 			}
 
             // Package 7 plays a coin effect as well as the gem effect.
-            if (_id == 7)
+            if (_packageId == 7)
             {
                 GameController.DialogManager.StartCoinEffect(ButtonOk.gameObject.transform.position);
             }

@@ -56,19 +56,19 @@ public class DialogRank : Popup
 	/// </summary>
 	private void TestUser()
 	{
-		string[] array = new string[8] { "us", "vn", "kr", "jp", "de", "za", "cn", "th" };
-		string[] array2 = new string[10] { "100000000000001", "100000000000002", "100000000000003", "100000000000004", "100000000000005", "100000000000006", "100000007", "100000000000008", "100000000000009", "100000000000010" };
+		string[] countries = new string[8] { "us", "vn", "kr", "jp", "de", "za", "cn", "th" };
+		string[] facebookIds = new string[10] { "100000000000001", "100000000000002", "100000000000003", "100000000000004", "100000000000005", "100000000000006", "100000007", "100000000000008", "100000000000009", "100000000000010" };
 		for (int i = 0; i < 10; i++)
 		{
-			UserInfoEntity.Param p = new UserInfoEntity.Param();
-			p.Level = UnityEngine.Random.Range(40, 50);
-			p.Star = UnityEngine.Random.Range(100, 150);
-			p.Endless_Point = UnityEngine.Random.Range(4000, 100000);
-			p.Country = array[UnityEngine.Random.Range(0, array.Length)];
-			p.Name = "Player " + (i + 1);
-			p.Vip_Tier = UnityEngine.Random.Range(3, 7);
-			p.Id_Facebook = UnityEngine.Random.Range(1, 10000000) + string.Empty;
-			GameController.APIHelper.UpdateInfo(p);
+			UserInfoEntity.Param player = new UserInfoEntity.Param();
+			player.Level = UnityEngine.Random.Range(40, 50);
+			player.Star = UnityEngine.Random.Range(100, 150);
+			player.Endless_Point = UnityEngine.Random.Range(4000, 100000);
+			player.Country = countries[UnityEngine.Random.Range(0, countries.Length)];
+			player.Name = "Player " + (i + 1);
+			player.Vip_Tier = UnityEngine.Random.Range(3, 7);
+			player.Id_Facebook = UnityEngine.Random.Range(1, 10000000) + string.Empty;
+			GameController.APIHelper.UpdateInfo(player);
 		}
 	}
 
@@ -149,10 +149,10 @@ public class DialogRank : Popup
 		ListPlayer.Clear();
 		for (int j = 0; j < userInfoEntity.Params.Count; j++)
 		{
-			RankItem component = UnityEngine.Object.Instantiate(RankItemPrefab).GetComponent<RankItem>();
-			component.transform.SetParent(ScrollContent, worldPositionStays: false);
-			component.SetInfo(userInfoEntity.Params[j]);
-			ListPlayer.Add(component);
+			RankItem rankItem = UnityEngine.Object.Instantiate(RankItemPrefab).GetComponent<RankItem>();
+			rankItem.transform.SetParent(ScrollContent, worldPositionStays: false);
+			rankItem.SetInfo(userInfoEntity.Params[j]);
+			ListPlayer.Add(rankItem);
 		}
 	}
 
@@ -168,10 +168,10 @@ public class DialogRank : Popup
 		ListPlayerCurrent.Clear();
 		for (int j = 0; j < userInfoEntity.Params.Count; j++)
 		{
-			RankItem component = UnityEngine.Object.Instantiate(RankItemPrefab).GetComponent<RankItem>();
-			component.transform.SetParent(ScrollContentCurrent, worldPositionStays: false);
-			component.SetInfo(userInfoEntity.Params[j]);
-			ListPlayerCurrent.Add(component);
+			RankItem rankItem = UnityEngine.Object.Instantiate(RankItemPrefab).GetComponent<RankItem>();
+			rankItem.transform.SetParent(ScrollContentCurrent, worldPositionStays: false);
+			rankItem.SetInfo(userInfoEntity.Params[j]);
+			ListPlayerCurrent.Add(rankItem);
 		}
 	}
 }

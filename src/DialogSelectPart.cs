@@ -72,23 +72,23 @@ public class DialogSelectPart : SlideDialog
 		SelectPartMainShip.gameObject.SetActive(value: false);
 		SelectPartTinyShip.gameObject.SetActive(value: false);
 		SelectPartPowerCore.gameObject.SetActive(value: false);
-		string text = string.Empty;
+		string title = string.Empty;
 		switch (partType)
 		{
 		case PartType.MAIN:
 			SelectPartMainShip.gameObject.SetActive(value: true);
-			text = "MAIN SHIP";
+			title = "MAIN SHIP";
 			break;
 		case PartType.SUB:
 			SelectPartTinyShip.gameObject.SetActive(value: true);
-			text = "TINY SHIP";
+			title = "TINY SHIP";
 			break;
 		case PartType.COREPOWER:
 			SelectPartPowerCore.gameObject.SetActive(value: true);
-			text = "POWER CORE";
+			title = "POWER CORE";
 			break;
 		}
-		TextTitle.text = text;
+		TextTitle.text = title;
 	}
 
 	/// <summary>

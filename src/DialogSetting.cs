@@ -70,10 +70,10 @@ public class DialogSetting : Popup
 	/// <summary>
 	/// 0 selects the first control mode. Any other value highlights the second.
 	/// </summary>
-	private void SetModeControl(int i)
+	private void SetModeControl(int mode)
 	{
-		Preference.Instance.DataGame.ModeControl = i;
-		if (i == 0)
+		Preference.Instance.DataGame.ModeControl = mode;
+		if (mode == 0)
 		{
 			ImageFocusControl1.gameObject.SetActive(value: true);
 			ImageFocusControl2.gameObject.SetActive(value: false);

@@ -66,14 +66,14 @@ public class DialogVip : Popup
 	{
 		foreach (GameObject child in this.HorizontalScrollSnap.ChildObjects)
 		{
-			float distance = 0.7f;
+			float scale = 0.7f;
 			// Scale falls off with the page's offset from the view, measured against two child
 			// widths, and is clamped to 0.7..1. Example: childSize 400 and offset 120 give 1 -
 			// 120/800 = 0.85. The minimum is reached at an offset of 240.
-			float retVal = Mathf.Abs(this.HorizontalScrollSnap._scroll_rect.content.localPosition.x + child.transform.localPosition.x + this.HorizontalScrollSnap._childSize / 2) / (this.HorizontalScrollSnap._childSize * 2);
-			distance = 1 - retVal;
-			distance = Mathf.Clamp(distance, .7f, 1f);
-			child.GetComponentInChildren<Image>().transform.localScale = Vector3.one * distance;
+			float offsetRatio = Mathf.Abs(this.HorizontalScrollSnap._scroll_rect.content.localPosition.x + child.transform.localPosition.x + this.HorizontalScrollSnap._childSize / 2) / (this.HorizontalScrollSnap._childSize * 2);
+			scale = 1 - offsetRatio;
+			scale = Mathf.Clamp(scale, .7f, 1f);
+			child.GetComponentInChildren<Image>().transform.localScale = Vector3.one * scale;
 		}
 	}
 
