@@ -44,10 +44,10 @@ public class DialogDailyBonus : Popup
         {
             // Copies the loop index so each card's handler keeps its own index instead of sharing
             // the final value of i.
-            var tem = i;
+            var cardIndex = i;
             _dailyBonusItems[i].Button.onClick.AddListener(() =>
             {
-                ShowResult(_dailyBonusItems[tem].Id);
+                ShowResult(_dailyBonusItems[cardIndex].Id);
             });
         }
         ButtonClaim.onClick.AddListener(() => {

@@ -15,8 +15,8 @@ public class DialogDrone : Popup
         for (int i = 0; i < DroneItems.Length; i++)
         {
             // Copies the index so each drone button focuses its own position.
-            var t = i;
-            DroneItems[i].GetComponent<Button>().onClick.AddListener(() => { SetFocus(t); });
+            var droneIndex = i;
+            DroneItems[i].GetComponent<Button>().onClick.AddListener(() => { SetFocus(droneIndex); });
         }
         // Detail starts on drone 0 until a drone is picked.
         DroneDetail.SetInfo(Preference.Instance.DataGame.PlayerProfile.ListDroneInfos[0]);

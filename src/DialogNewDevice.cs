@@ -36,19 +36,19 @@ public class DialogNewDevice : Popup {
     }
 
     void _StarEff (Image star) {
-        RectTransform rect = GetComponent<RectTransform> ();
+        RectTransform rectTransform = GetComponent<RectTransform> ();
 
         // Each cycle moves the star to a random point inside this dialog's rect, centred on its
         // pivot, e.g. a 400 wide rect gives x from -200 to 200.
-        star.transform.localPosition = new Vector2 (Random.Range (-rect.rect.width / 2, rect.rect.width / 2), Random.Range (-rect.rect.height / 2, rect.rect.height / 2));
+        star.transform.localPosition = new Vector2 (Random.Range (-rectTransform.rect.width / 2, rectTransform.rect.width / 2), Random.Range (-rectTransform.rect.height / 2, rectTransform.rect.height / 2));
 
-        float t = Random.Range (0.5f, 1.5f);
-        // Scale and fade both use the same duration t and yoyo twice, so one cycle lasts 2t,
+        float duration = Random.Range (0.5f, 1.5f);
+        // Scale and fade both use the same duration and yoyo twice, so one cycle lasts 2 * duration,
         // between 1 and 3 seconds.
-        star.transform.DOScale (Random.Range (0.5f, 1f), t).SetLoops (2, LoopType.Yoyo);
+        star.transform.DOScale (Random.Range (0.5f, 1f), duration).SetLoops (2, LoopType.Yoyo);
         // The fade's completion restarts the cycle with a new position; the scale tween has no
         // callback of its own.
-        star.DOFade (0.6f, t).SetLoops (2, LoopType.Yoyo).OnComplete (() => {
+        star.DOFade (0.6f, duration).SetLoops (2, LoopType.Yoyo).OnComplete (() => {
             _StarEff (star);
         });
     }
@@ -126,7 +126,7 @@ public class DialogNewDevice : Popup {
         base.Show();
     }
 
-    void Close (GameObject goTarget, GameObject go) {
+    void Close (GameObject goTarget, GameObject icon) {
         TextSuccess.gameObject.SetActive (false);
 
         GlowImage.DOFade (0, 0.2f);
@@ -135,8 +135,8 @@ public class DialogNewDevice : Popup {
         // With a target, the icon flies to its position and scale over 0.3 s and hides only when
         // the move ends; without one, the dialog hides at once.
         if (goTarget) {
-            go.transform.DOScale (goTarget.transform.localScale, 0.3f);
-            go.transform.DOMove (goTarget.transform.position, 0.3f).OnComplete (Hide);
+            icon.transform.DOScale (goTarget.transform.localScale, 0.3f);
+            icon.transform.DOMove (goTarget.transform.position, 0.3f).OnComplete (Hide);
         } else {
             Hide();
         }

@@ -111,13 +111,13 @@ public class DialogOpenBox : Popup {
     }
 
     void _StarEff (Image star) {
-        RectTransform rect = GetComponent<RectTransform> ();
+        RectTransform rectTransform = GetComponent<RectTransform> ();
 
-        star.transform.localPosition = new Vector2 (Random.Range (-rect.rect.width / 2, rect.rect.width / 2), Random.Range (-rect.rect.height / 2, rect.rect.height / 2));
+        star.transform.localPosition = new Vector2 (Random.Range (-rectTransform.rect.width / 2, rectTransform.rect.width / 2), Random.Range (-rectTransform.rect.height / 2, rectTransform.rect.height / 2));
 
-        float t = Random.Range (0.5f, 1.5f);
-        star.transform.DOScale (Random.Range (0.5f, 1f), t).SetLoops (2, LoopType.Yoyo);
-        star.DOFade (0.6f, t).SetLoops (2, LoopType.Yoyo).OnComplete (() => {
+        float duration = Random.Range (0.5f, 1.5f);
+        star.transform.DOScale (Random.Range (0.5f, 1f), duration).SetLoops (2, LoopType.Yoyo);
+        star.DOFade (0.6f, duration).SetLoops (2, LoopType.Yoyo).OnComplete (() => {
             _StarEff (star);
         });
     }
@@ -162,32 +162,32 @@ public class DialogOpenBox : Popup {
     /// <summary>
     /// Set Num box in inventory
     /// </summary>
-    public void SetNumBox (int num) {
+    public void SetNumBox (int count) {
         // Every pay option is hidden first, then one is shown for the box type and count.
         ButtonWatchAd.gameObject.SetActive(false);
         GoPaySuper.gameObject.SetActive (false);
         GoPayNormal.gameObject.SetActive (false);
         GoPayMega.gameObject.SetActive (false);
 
-        GoPayFree.gameObject.SetActive (num > 0);
+        GoPayFree.gameObject.SetActive (count > 0);
 
         if (_typeBox == 0) {
             // For types 0 and 1 this writes the count back to the profile, so passing a number
             // here changes the player's inventory.
-            Preference.Instance.DataGame.PlayerProfile.NumNormalBox = num;
-            ButtonWatchAd.gameObject.SetActive(num == 0);
-            GoPayNormal.gameObject.SetActive (num == 0);
+            Preference.Instance.DataGame.PlayerProfile.NumNormalBox = count;
+            ButtonWatchAd.gameObject.SetActive(count == 0);
+            GoPayNormal.gameObject.SetActive (count == 0);
 
         } else if (_typeBox == 1) {
-            Preference.Instance.DataGame.PlayerProfile.NumSuperBox = num;
-            GoPaySuper.gameObject.SetActive (num == 0);
+            Preference.Instance.DataGame.PlayerProfile.NumSuperBox = count;
+            GoPaySuper.gameObject.SetActive (count == 0);
         } else {
             GoPayFree.gameObject.SetActive (false);
             GoPayMega.gameObject.SetActive (true);
         }
 
-        TextNumBox.text = "x" + num;
-        TextNumBox.gameObject.SetActive (num > 0);
+        TextNumBox.text = "x" + count;
+        TextNumBox.gameObject.SetActive (count > 0);
     }
     /// <summary>
     /// Open box if you are able to open
@@ -278,12 +278,12 @@ public class DialogOpenBox : Popup {
         // Open Box
         for (int i = 0; i < numItem; i++) {
             // Copied so each callback uses its own index rather than the loop variable.
-            int tmp = i;
+            int itemIndex = i;
             ImageChest.transform.DORotate (new  Vector3 (0f, 0f, -10f), 0.05f, RotateMode.Fast).OnComplete (() => {
                 AudioController.PlayOneShot("Audios/Effect/card");
-                BoxItems [tmp].ImageBackground.transform.DOScale (1f, 0.3f);
-                BoxItems [tmp].ImageBackground.transform.position = ImageChest.transform.position;
-                BoxItems [tmp].ImageBackground.transform.DOLocalMove (Vector3.zero, 0.3f);
+                BoxItems [itemIndex].ImageBackground.transform.DOScale (1f, 0.3f);
+                BoxItems [itemIndex].ImageBackground.transform.position = ImageChest.transform.position;
+                BoxItems [itemIndex].ImageBackground.transform.DOLocalMove (Vector3.zero, 0.3f);
 
                 ImageChest.transform.DORotate (new  Vector3 (0f, 0f, 10f), 0.1f, RotateMode.Fast).OnComplete (() => {
                     ImageChest.transform.DORotate (new  Vector3 (0f, 0f, 0f), 0.05f, RotateMode.Fast);

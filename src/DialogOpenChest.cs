@@ -282,10 +282,10 @@ public class DialogOpenChest : Popup
 
     private void _StarEff(Image star)
     {
-        RectTransform rt = GetComponent<RectTransform>();
+        RectTransform rectTransform = GetComponent<RectTransform>();
 
         // Scatters the star at random inside this dialog's rect, centered on its pivot.
-        star.transform.localPosition = new Vector2(Random.Range(-rt.rect.width / 2, rt.rect.width / 2), Random.Range(-rt.rect.height / 2, rt.rect.height / 2));
+        star.transform.localPosition = new Vector2(Random.Range(-rectTransform.rect.width / 2, rectTransform.rect.width / 2), Random.Range(-rectTransform.rect.height / 2, rectTransform.rect.height / 2));
 
         float timeDuration = Random.Range(0.5f, 1.5f);
         star.transform.DOScale(Random.Range(0.5f, 1f), timeDuration).SetLoops(2, LoopType.Yoyo);
