@@ -32,7 +32,7 @@ public class CardItem : MonoBehaviour
 
         // Level indexes CardValues directly, so it must be within that array's bounds. Card id 3
         // shows seconds and every other id a percentage, e.g. a value of 5 reads "5s" or "5%".
-        TextPercent.text = cardInfo.CardValues[Level] + (cardInfo.CardId==3? "s":"%");
+        TextPercent.text = cardInfo.CardValues[Level] + (cardInfo.CardId==(int)CardType.SUPER_TIME? "s":"%");
         // Level 0 uses the common sprite and 1 the rare sprite. Any other value, including
         // negative ones, falls through to the legend sprite.
         if (Level == 0)

@@ -122,10 +122,10 @@ public class CardsPanel : GameState
         CardItems[_currentCardLevel].SetFocus(true);
 
         // Card 3 shows its values in seconds and every other card in percent.
-        TotalValue.text = "Total: " + DataManager.Instance.GetTotalBuffCard((CardType)_currentCard.CardId) + (_currentCard.CardId == 3 ? "s" : "%");
+        TotalValue.text = "Total: " + DataManager.Instance.GetTotalBuffCard((CardType)_currentCard.CardId) + (_currentCard.CardId == (int)CardType.SUPER_TIME ? "s" : "%");
         TextName.text = TextData.CARD_NAME[_currentCard.CardId];
         TextDes.text = TextData.CARD_DES[_currentCard.CardId];
-        ValueCard.text = _currentCard.CardValues[_currentCardLevel] + (_currentCard.CardId == 3 ? "s" : "%");
+        ValueCard.text = _currentCard.CardValues[_currentCardLevel] + (_currentCard.CardId == (int)CardType.SUPER_TIME ? "s" : "%");
         GoPurchased.gameObject.SetActive(Preference.Instance.DataGame.PlayerProfile.CardsInfo[_currentCard.CardId].IsUnlock[_currentCardLevel]);
         // Reads the active state that was just set, so both buttons are hidden exactly when this
         // level is already owned.

@@ -121,15 +121,15 @@ public class ShopPanel : GameState
         GoClaimedGift.SetActive(Preference.Instance.DataGame.IsClaimedGiftDaily);
         if (Preference.Instance.DataGame.DailyGiftId == 0)
         {
-            FreeGiftImage.sprite = GameController.PrefabController.IconPrize[6];
+            FreeGiftImage.sprite = GameController.PrefabController.IconPrize[(int)DialogDailyBonus.PrizeId.BONUS_COIN1];
         }
         else if (Preference.Instance.DataGame.DailyGiftId == 1)
         {
-            FreeGiftImage.sprite = GameController.PrefabController.IconPrize[10];
+            FreeGiftImage.sprite = GameController.PrefabController.IconPrize[(int)DialogDailyBonus.PrizeId.BONUS_GEM1];
         }
         else if (Preference.Instance.DataGame.DailyGiftId == 2)
         {
-            FreeGiftImage.sprite = GameController.PrefabController.IconPrize[12];
+            FreeGiftImage.sprite = GameController.PrefabController.IconPrize[(int)DialogDailyBonus.PrizeId.ENERGY];
         }
         else
         {

@@ -131,7 +131,7 @@ public class UpgradeItem : BaseController
                         break;
                 }
                 // Every item is refreshed with the unlock flags of its own part type.
-                Part[] parts = ItemInfo.Type == 0 ? Preference.Instance.DataGame.PlayerProfile.ShipParts : ItemInfo.Type == 1 ? Preference.Instance.DataGame.PlayerProfile.TinyParts : Preference.Instance.DataGame.PlayerProfile.PowerCoreParts;
+                Part[] parts = ItemInfo.Type == (int)PartType.MAIN ? Preference.Instance.DataGame.PlayerProfile.ShipParts : ItemInfo.Type == (int)PartType.SUB ? Preference.Instance.DataGame.PlayerProfile.TinyParts : Preference.Instance.DataGame.PlayerProfile.PowerCoreParts;
                 for (var i = 0; i < SelectPart.PartItems.Length; i++)
                 {
                     SelectPart.PartItems[i].SetInfo(parts[i].IsUnlock, SelectPart.PartItems[SelectPart.FocusId].PartId, -1, true);
@@ -158,15 +158,15 @@ public class UpgradeItem : BaseController
     public void Change()
     {
         GameController.AudioController.PlayOneShot("Audios/Effect/changeship");
-        if (ItemInfo.Type == 0)
+        if (ItemInfo.Type == (int)PartType.MAIN)
         {
             DataManager.Instance.CurrentShip = ItemInfo.Id;
         }
-        if (ItemInfo.Type == 1)
+        if (ItemInfo.Type == (int)PartType.SUB)
         {
             DataManager.Instance.CurrentTinyShip = ItemInfo.Id;
         }
-        if (ItemInfo.Type == 2)
+        if (ItemInfo.Type == (int)PartType.COREPOWER)
         {
             DataManager.Instance.CurrentPowerCore = ItemInfo.Id;
         }
@@ -210,7 +210,7 @@ public class UpgradeItem : BaseController
                 TextCurrentLevel.transform.DOKill();
                 TextCurrentLevel.transform.localScale = Vector3.one;
                 TextCurrentLevel.transform.DOScale(1.2f, 0.2f).SetLoops(2, LoopType.Yoyo);
-                if (ItemInfo.Type == 0)
+                if (ItemInfo.Type == (int)PartType.MAIN)
                 {
                     if (DataManager.Instance.GetQuestInfo(QuestType.UPGRADE_SHIP) != null)
                     {
@@ -230,7 +230,7 @@ public class UpgradeItem : BaseController
                     Preference.Instance.DataGame.TutorialInfo.FirstUpgrade = false;
                     GameController.AnalyticsController.LogEvent("upgrade_ship", "id", ItemInfo.Id);
                 }
-                if (ItemInfo.Type == 1)
+                if (ItemInfo.Type == (int)PartType.SUB)
                 {
                     if (DataManager.Instance.GetQuestInfo(QuestType.UPGRADE_TINY) != null)
                     {
@@ -243,7 +243,7 @@ public class UpgradeItem : BaseController
                     GameController.PrefabController.StartPowupEffect(SkeletonGraphicIcon.rectTransform);
                     GameController.AnalyticsController.LogEvent("upgrade_sub", "id", ItemInfo.Id);
                 }
-                if (ItemInfo.Type == 2)
+                if (ItemInfo.Type == (int)PartType.COREPOWER)
                 {
                     if (DataManager.Instance.GetQuestInfo(QuestType.UPGRADE_POWER_CORE) != null)
                     {
@@ -276,7 +276,7 @@ public class UpgradeItem : BaseController
     /// </summary>
     public GameObject GetIconTransform()
     {
-        if (ItemInfo.Type == 2)
+        if (ItemInfo.Type == (int)PartType.COREPOWER)
         {
             return ImagePowerCore1.gameObject;
         }
@@ -325,7 +325,7 @@ public class UpgradeItem : BaseController
         {
             TextUpgrade.text = TextData.MAX_LEVEL;
         }
-        if (info.Type == 0)
+        if (info.Type == (int)PartType.MAIN)
         {
             SetSkeletonDataAsset(SkeletonGraphicIcon, PrefabController.ShipsConstructAsset[info.Id]);
             SetSkeletionSkin(SkeletonGraphicIcon, Preference.Instance.DataGame.PlayerProfile.ShipParts[info.Id].NameSkin);
@@ -345,7 +345,7 @@ public class UpgradeItem : BaseController
             ImageAvatar.material = info.IsUnlock ? null : GrayScaleMaterialSprite;
             ImageAvatar.color = info.IsUnlock ? Color.white : new Color(1f, 1f, 1f, 0.75f);
         }
-        else if (info.Type == 1)
+        else if (info.Type == (int)PartType.SUB)
         {
             TextName.text = TextData.TINY_NAME[info.Id];
             TextDescription.text = TextData.TINE_DES[info.Id];
@@ -461,21 +461,21 @@ public class UpgradeItem : BaseController
         ButtonUpgradeGem.gameObject.SetActive(ItemInfo.Level < ItemInfo.MaxLevel);
         ButtonUpgradeCoin.gameObject.SetActive(ItemInfo.Level < ItemInfo.MaxLevel);
 
-        if (ItemInfo.Type == 0)
+        if (ItemInfo.Type == (int)PartType.MAIN)
         {
             _priceUpgradeCoin = DataManager.Instance.GetUpgradePriceShip(ItemInfo.Id, ItemInfo.Level);
             _priceUpgradeGem = DataManager.Instance.ConvertGoldToGem(_priceUpgradeCoin);
             TextPower.text = DataManager.Instance.GetAttackMainShipPoint(ItemInfo.Id) + string.Empty;
         }
 
-        if (ItemInfo.Type == 1)
+        if (ItemInfo.Type == (int)PartType.SUB)
         {
             _priceUpgradeCoin = DataManager.Instance.GetUpgradePriceTinyShip(ItemInfo.Id, ItemInfo.Level);
             _priceUpgradeGem = DataManager.Instance.ConvertGoldToGem(_priceUpgradeCoin);
             TextPower.text = DataManager.Instance.GetAttackSubShipPoint(ItemInfo.Id) + string.Empty;
         }
 
-        if (ItemInfo.Type == 2)
+        if (ItemInfo.Type == (int)PartType.COREPOWER)
         {
             _priceUpgradeCoin = DataManager.Instance.GetUpgradePricePowercore(ItemInfo.Id, ItemInfo.Level);
             _priceUpgradeGem = DataManager.Instance.ConvertGoldToGem(_priceUpgradeCoin);
