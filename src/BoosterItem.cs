@@ -12,7 +12,7 @@ public class BoosterItem : BaseController
 
     public int Id;
 
-    private int _num;
+    private int _count;
     private void Start()
     {
 
@@ -22,17 +22,17 @@ public class BoosterItem : BaseController
     {
 
     }
-    public void SetNumber(int num)
+    public void SetNumber(int count)
     {
-        _num = num;
+        _count = count;
         // At zero the slot shows the plus sign, the blur and a dimmed count background in place of
         // the number.
-        ImagePlus.gameObject.SetActive(num==0);
-        TextNum.gameObject.SetActive(num > 0);
-        TextNum.text = num+"";
-        ImageBlur.gameObject.SetActive(num == 0);
+        ImagePlus.gameObject.SetActive(count==0);
+        TextNum.gameObject.SetActive(count > 0);
+        TextNum.text = count+"";
+        ImageBlur.gameObject.SetActive(count == 0);
         // Expects the count text's parent to carry an Image.
-        TextNum.transform.parent.GetComponent<Image>().color = num == 0 ? new Color(0, 0, 0, 0.4f) : Color.white;
+        TextNum.transform.parent.GetComponent<Image>().color = count == 0 ? new Color(0, 0, 0, 0.4f) : Color.white;
     }
 
     public void SetFocus(bool isFocus)

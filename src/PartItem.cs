@@ -12,7 +12,7 @@ public class PartItem : BaseController
     public PartType PartType;
     public SkeletonGraphic SkeletonGraphicIcon;
     public bool IsUnlock;
-    private int _idDefault;
+    private int _idCurrent;
     private void Awake()
     {
     }
@@ -30,7 +30,7 @@ public class PartItem : BaseController
     /// </summary>
     public void SetInfo(bool isUnlock, int idCurrent, int idDefault = -1, bool setfocus = true)
     {
-        _idDefault = idCurrent == -1 ? _idDefault : idCurrent;
+        _idCurrent = idCurrent == -1 ? _idCurrent : idCurrent;
 
         ImageCurrent.gameObject.SetActive(idCurrent == PartId);
         if (setfocus)

@@ -19,7 +19,7 @@ public class SelectStage : GameState
     /// <summary>
     /// Zero-based stage index, so endless needs the tenth stage open and the toast shows index + 1.
     /// </summary>
-    int _endlessRq = 9;
+    int _endlessStageIndex = 9;
 
     public override void Start()
     {
@@ -39,14 +39,14 @@ public class SelectStage : GameState
         });
         ButtonEndless.onClick.AddListener(() =>
         {
-            if (Preference.Instance.DataGame.ListStages[_endlessRq].IsOpen)
+            if (Preference.Instance.DataGame.ListStages[_endlessStageIndex].IsOpen)
             {
                 Close();
                 MainController.StartGameEndless.Open();
             }
             else
             {
-                DialogManager.Toast.Show(string.Format(TextData.STAGE_REQUIRE, _endlessRq + 1));
+                DialogManager.Toast.Show(string.Format(TextData.STAGE_REQUIRE, _endlessStageIndex + 1));
             }
         });
         for (int i = 0; i < BoxsReward.Length; i++)
@@ -196,8 +196,8 @@ public class SelectStage : GameState
         StarChest.SetProgress(Preference.Instance.DataGame.StarColect);
         TextStar.text = DataManager.Instance.CountStars + string.Empty;
 
-        EndlessEnable.gameObject.SetActive(Preference.Instance.DataGame.ListStages[_endlessRq].IsOpen);
-        EndlessDisable.gameObject.SetActive(!Preference.Instance.DataGame.ListStages[_endlessRq].IsOpen);
+        EndlessEnable.gameObject.SetActive(Preference.Instance.DataGame.ListStages[_endlessStageIndex].IsOpen);
+        EndlessDisable.gameObject.SetActive(!Preference.Instance.DataGame.ListStages[_endlessStageIndex].IsOpen);
         // Both panels start offset right by their own width and slide in, the endless panel 0.2 s
         // later.
         StarChest.GetComponent<RectTransform>().anchoredPosition = new Vector2(StarChest.GetComponent<RectTransform>().rect.width, StarChest.GetComponent<RectTransform>().anchoredPosition.y);
