@@ -219,11 +219,11 @@ public class AchievPanel : GameState
 		this.QuestItems.Clear();
 		for (int i = 0; i < questInfos.Count; i++)
 		{
-			var item = Instantiate(this.QuestItemPrefab).GetComponent<QuestItem>();
+			var questItem = Instantiate(this.QuestItemPrefab).GetComponent<QuestItem>();
 			// false keeps the prefab's local layout instead of its world position.
-			item.transform.SetParent(this.QuestContent.transform, false);
-			item.SetInfo(questInfos[i], GameController.PrefabController.QuestSprites[(int) questInfos[i].QuestType], this);
-			this.QuestItems.Add(item);
+			questItem.transform.SetParent(this.QuestContent.transform, false);
+			questItem.SetInfo(questInfos[i], GameController.PrefabController.QuestSprites[(int) questInfos[i].QuestType], this);
+			this.QuestItems.Add(questItem);
 		}
 	}
 

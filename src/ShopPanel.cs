@@ -166,9 +166,9 @@ public class ShopPanel : GameState
             }
         }
 
-        foreach (var item in GetComponentsInChildren<ProductItem>())
+        foreach (var productItem in GetComponentsInChildren<ProductItem>())
         {
-            item.SetPrice();
+            productItem.SetPrice();
         }
         // Offers are rolled only when none are stored, so the same offers persist across refreshes
         // until cleared.

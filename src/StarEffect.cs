@@ -21,12 +21,12 @@ public class StarEffect : MonoBehaviour
 	/// The target is hidden while the star flies. Its earlier active state is restored and the star
 	/// destroyed after delay + 0.2s fade + 1.2s spin.
 	/// </summary>
-	public void StartEffect(RectTransform rectTransform, float delay)
+	public void StartEffect(RectTransform target, float delay)
 	{
 		this.transform.localPosition = Vector2.zero;
 		this.transform.localScale = Vector3.one;
-		var active = rectTransform.gameObject.activeInHierarchy;
-		rectTransform.gameObject.SetActive(false);
+		var wasActive = target.gameObject.activeInHierarchy;
+		target.gameObject.SetActive(false);
 		this.ImageStar.color = new Color(1, 1, 1, 0);
 		DOTween.Sequence().AppendInterval(delay).AppendCallback(() =>
 		{
@@ -35,11 +35,11 @@ public class StarEffect : MonoBehaviour
 			this.transform.DOLocalMove(new Vector2(Random.Range(-150, 150), Random.Range(-100, 100)), 0.2f);
 		}).Append(this.ImageStar.DOFade(1f,0.2f)).AppendCallback(() =>
 		{
-			ImageStar.rectTransform.DOSizeDelta(rectTransform.sizeDelta, 1f);
-			this.transform.DOMove(rectTransform.position, 0.7f).SetEase(Ease.InQuad).OnComplete(() => { GameController.AudioController.PlayOneShot("Audios/Effect/star"); });
+			ImageStar.rectTransform.DOSizeDelta(target.sizeDelta, 1f);
+			this.transform.DOMove(target.position, 0.7f).SetEase(Ease.InQuad).OnComplete(() => { GameController.AudioController.PlayOneShot("Audios/Effect/star"); });
 		}).Append(this.transform.DORotate(new Vector3(0f, 0f, -360f), 1.2f, RotateMode.FastBeyond360)).OnComplete(() =>
 		{
-			rectTransform.gameObject.SetActive(active);
+			target.gameObject.SetActive(wasActive);
 			Destroy(this.gameObject);
 		});
 	}

@@ -57,12 +57,12 @@ public class Tab : MonoBehaviour
 
     public void SetFocus(int value)
     {
-        foreach (var item in Buttons)
+        foreach (var button in Buttons)
         {
-            item.GetComponent<Image>().sprite = SpriteNormal;
+            button.GetComponent<Image>().sprite = SpriteNormal;
             if (IsChangeTextColor)
             {
-                item.GetComponentInChildren<Text>(true).color = ColorTextNormal;
+                button.GetComponentInChildren<Text>(true).color = ColorTextNormal;
             }
         }
 
