@@ -40,8 +40,8 @@ public class DialogRank : Popup
 		{
 			GameController.FacebookHelper.LoginWithCallBack(delegate
 			{
-				ButtonLoginFb.gameObject.SetActive(value: false);
-				MyInfoItem.gameObject.SetActive(value: true);
+				ButtonLoginFb.gameObject.SetActive(false);
+				MyInfoItem.gameObject.SetActive(true);
 				MyInfoItem.SetInfo(GameController.FacebookHelper.UpdateAndGetMyInfo());
 				GameController.APIHelper.UpdateMyInfo();
 				RefreshTable();
@@ -82,7 +82,7 @@ public class DialogRank : Popup
 		yield return www;
 		if (www.texture != null)
 		{
-			ImageFlag.gameObject.SetActive(value: true);
+			ImageFlag.gameObject.SetActive(true);
 			ImageFlag.sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0f, 0f));
 		}
 	}
@@ -97,23 +97,23 @@ public class DialogRank : Popup
 	/// </summary>
 	private void RefreshTable()
 	{
-		ImageLoad.gameObject.SetActive(value: true);
+		ImageLoad.gameObject.SetActive(true);
 		GameController.FacebookHelper.GetRankTable(delegate
 		{
-			ImageLoad.gameObject.SetActive(value: false);
+			ImageLoad.gameObject.SetActive(false);
 			InitInfo(GameController.FacebookHelper.GlobalRankInfo);
 		});
 		GameController.FacebookHelper.GetCurrentRankTable(delegate
 		{
-			ImageLoad.gameObject.SetActive(value: false);
+			ImageLoad.gameObject.SetActive(false);
 			InitInfoCurrent(GameController.FacebookHelper.CurrentRankInfo);
 		});
 	}
 
 	public override void Show()
 	{
-		base.transform.SetAsLastSibling();
-		base.gameObject.SetActive(value: true);
+		transform.SetAsLastSibling();
+		gameObject.SetActive(true);
 		// Only an empty global list triggers a fetch. Later opens reuse the cached rows until a
 		// login refreshes them.
 		if (ListPlayer.Count == 0)
@@ -122,17 +122,17 @@ public class DialogRank : Popup
 		}
 		else
 		{
-			ImageLoad.gameObject.SetActive(value: false);
+			ImageLoad.gameObject.SetActive(false);
 		}
 		ButtonLoginFb.gameObject.SetActive(!GameController.FacebookHelper.IsLoggedIn());
 		if (GameController.FacebookHelper.IsLoggedIn())
 		{
-			MyInfoItem.gameObject.SetActive(value: true);
+			MyInfoItem.gameObject.SetActive(true);
 			MyInfoItem.SetInfo(GameController.FacebookHelper.UpdateAndGetMyInfo());
 		}
 		else
 		{
-			MyInfoItem.gameObject.SetActive(value: false);
+			MyInfoItem.gameObject.SetActive(false);
 		}
 	}
 

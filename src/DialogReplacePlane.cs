@@ -50,26 +50,26 @@ public class DialogReplacePlane : Popup
 	{
 		base.Show();
 		_callBack = callBack;
-		ImageIcon.gameObject.SetActive(value: false);
-		SkeletonGraphicShip.gameObject.SetActive(value: false);
-		SkeletonGraphicTiny.gameObject.SetActive(value: false);
+		ImageIcon.gameObject.SetActive(false);
+		SkeletonGraphicShip.gameObject.SetActive(false);
+		SkeletonGraphicTiny.gameObject.SetActive(false);
 		// MAIN ships swap in their own skeleton data asset by id before setting the saved skin.
 		// SUB parts reuse the tiny skeleton and change only the skin, and any other type falls
 		// back to a power core sprite.
 		if (part.Type == (int)PartType.MAIN)
 		{
-			SkeletonGraphicShip.gameObject.SetActive(value: true);
+			SkeletonGraphicShip.gameObject.SetActive(true);
 			BaseController.SetSkeletonDataAsset(SkeletonGraphicShip, GameController.PrefabController.ShipsConstructAsset[part.Id]);
 			BaseController.SetSkeletionSkin(SkeletonGraphicShip, Preference.Instance.DataGame.PlayerProfile.ShipParts[part.Id].NameSkin);
 		}
 		else if (part.Type == (int)PartType.SUB)
 		{
-			SkeletonGraphicTiny.gameObject.SetActive(value: true);
+			SkeletonGraphicTiny.gameObject.SetActive(true);
 			BaseController.SetSkeletionSkin(SkeletonGraphicTiny, part.NameSkin);
 		}
 		else
 		{
-			ImageIcon.gameObject.SetActive(value: true);
+			ImageIcon.gameObject.SetActive(true);
 			ImageIcon.sprite = GameController.PrefabController.GetPowerCoreSprite(part.Rank, part.Id);
 		}
 		// Premium players see the free button instead. Both buttons run the same callback, so no

@@ -69,22 +69,22 @@ public class DialogSelectPart : SlideDialog
 	public void Show(PartType partType)
 	{
 		base.Show();
-		SelectPartMainShip.gameObject.SetActive(value: false);
-		SelectPartTinyShip.gameObject.SetActive(value: false);
-		SelectPartPowerCore.gameObject.SetActive(value: false);
+		SelectPartMainShip.gameObject.SetActive(false);
+		SelectPartTinyShip.gameObject.SetActive(false);
+		SelectPartPowerCore.gameObject.SetActive(false);
 		string title = string.Empty;
 		switch (partType)
 		{
 		case PartType.MAIN:
-			SelectPartMainShip.gameObject.SetActive(value: true);
+			SelectPartMainShip.gameObject.SetActive(true);
 			title = "MAIN SHIP";
 			break;
 		case PartType.SUB:
-			SelectPartTinyShip.gameObject.SetActive(value: true);
+			SelectPartTinyShip.gameObject.SetActive(true);
 			title = "TINY SHIP";
 			break;
 		case PartType.COREPOWER:
-			SelectPartPowerCore.gameObject.SetActive(value: true);
+			SelectPartPowerCore.gameObject.SetActive(true);
 			title = "POWER CORE";
 			break;
 		}

@@ -75,13 +75,13 @@ public class DialogSetting : Popup
 		Preference.Instance.DataGame.ModeControl = mode;
 		if (mode == 0)
 		{
-			ImageFocusControl1.gameObject.SetActive(value: true);
-			ImageFocusControl2.gameObject.SetActive(value: false);
+			ImageFocusControl1.gameObject.SetActive(true);
+			ImageFocusControl2.gameObject.SetActive(false);
 		}
 		else
 		{
-			ImageFocusControl1.gameObject.SetActive(value: false);
-			ImageFocusControl2.gameObject.SetActive(value: true);
+			ImageFocusControl1.gameObject.SetActive(false);
+			ImageFocusControl2.gameObject.SetActive(true);
 		}
 	}
 
